@@ -1,0 +1,9 @@
+namespace jp.co.zenvilia.JukenKisoApp.ViewModels.Data
+{
+	/// <summary>
+	/// ピッカー値
+	/// </summary>
+	public class PickerValue : FormValue
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Text.Json.Serialization;
+
+namespace jp.co.zenvilia.KzemiApiClient.Api.Auth.Responses;
+
+/// <summary>
+/// AuthApiの結果モデル
+/// </summary>
+public class AuthApiResponse : AuthApiResponseBase
+{
+    /// <summary>ログインID</summary>
+    [JsonPropertyName("loginid")] public string LoginId { get; set; }
+
+    /// <summary>ユーザーID</summary>
+    [JsonPropertyName("userid")] public string UserId { get; set; }
+
+    /// <summary>アプリ内連携セッション情報</summary>
+    [JsonPropertyName("session")] public IList<AuthApiResponseSession> Session { get; set; }
+
+    /// <summary>認証ID</summary>
+    [JsonPropertyName("authid")] public string AuthId { get; set; }
+}

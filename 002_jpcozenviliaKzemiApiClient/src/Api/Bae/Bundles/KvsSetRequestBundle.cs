@@ -1,0 +1,169 @@
+using jp.co.zenvilia.KzemiApiClient.Utils;
+using jp.co.zenvilia.KzemiApiClient.Api.Bae.Requests;
+using jp.co.zenvilia.KzemiApiClient.Api.Bae.Responses;
+
+namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Bundles
+{
+    /// <summary>
+    /// KVSSet エンドポイント リクエストデータ
+    /// </summary>
+    /// <since>ver.1.0</since>
+    public class KvsSetRequestBundle : BaeApiRequestBundle<KvsSetRequest, KvsSetResponse>
+    {
+        #region Constructors
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="kvsKey1"></param>
+        /// <param name="kvsValue"></param>
+        public KvsSetRequestBundle(string appliId, string kvsKey1, string kvsValue)
+            : this(appliId, kvsKey1, string.Empty, string.Empty, kvsValue)
+        { }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="kvsKey1"></param>
+        /// <param name="kvsKey2"></param>
+        /// <param name="kvsValue"></param>
+        public KvsSetRequestBundle(string appliId, string kvsKey1, string kvsKey2, string kvsValue)
+            : this(appliId, kvsKey1, kvsKey2, string.Empty, kvsValue)
+        { }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="kvsKey1"></param>
+        /// <param name="kvsKey2"></param>
+        /// <param name="kvsKey3"></param>
+        /// <param name="kvsValue"></param>
+        public KvsSetRequestBundle(string appliId, string kvsKey1, string kvsKey2, string kvsKey3, string kvsValue)
+        {
+            // The shorter constructors pass string.Empty for the keys they leave out, and
+            // ContainsKey depends on that. kvsValue is always the last argument whatever the key
+            // depth.
+            Request = new KvsSetRequest
+            {
+                JsonRpc = KzemiApi.Bae.Preference.JsonRPCVersion,
+                Id = StringUtil.CreateGuid(),
+                Params = new KvsSetRequestParam
+                {
+                    AppliID = appliId,
+                    KvsKey1 = kvsKey1,
+                    KvsKey2 = kvsKey2,
+                    KvsKey3 = kvsKey3,
+                    KvsValue = kvsValue
+                }
+            };
+        }
+
+        /// <summary>
+        /// リクエストパラメータの会員IDを設定
+        /// </summary>
+        /// <remarks>基底クラスのメソッドを再定義しています</remarks>
+        /// <param name="memberId"></param>
+        public override void SetMemberId(string memberId)
+        {
+            // MemberID is not set in the constructor; it is sent only if this method is called.
+            Request.Params.MemberID = memberId;
+        }
+
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// アプリケーションID取得
+        /// </summary>
+        public string AppliId => Request.Params.AppliID;
+
+        /// <summary>
+        /// Key1 取得
+        /// </summary>
+        public string Key1 => Request.Params.KvsKey1;
+
+        /// <summary>
+        /// Key2 取得
+        /// </summary>
+        public string Key2 => Request.Params.KvsKey2;
+
+        /// <summary>
+        /// Key3 取得
+        /// </summary>
+        public string Key3 => Request.Params.KvsKey3;
+
+        /// <summary>
+        /// Value 取得・設定
+        /// </summary>
+        public string Value
+        {
+            get { return Request.Params.KvsValue; }
+            // This writes straight into the request parameters, so a change takes effect only for
+            // a send made after it.
+            set { Request.Params.KvsValue = value; }
+        }
+
+        /// <summary>
+        /// 実行結果判定
+        /// </summary>
+        public bool IsExecSucceeded => string.Equals(Response?.Result?.RegRst, "1");
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// 指定したキーを保持している場合は <code>true</code> を、
+        /// その他の場合は <code>false</code> を取得する。
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="key1"></param>
+        /// <returns></returns>
+        public bool ContainsKey(string appliId, string key1)
+        {
+            // This matches only a key of depth one, so a bundle built with a Key2 or Key3 never
+            // matches here. Key2 and Key3 may be null or empty.
+            return string.Equals(AppliId, appliId) && string.Equals(Key1, key1) &&
+                string.IsNullOrEmpty(Key2) && string.IsNullOrEmpty(Key3);
+        }
+
+        /// <summary>
+        /// 指定したキーを保持している場合は <code>true</code> を、
+        /// その他の場合は <code>false</code> を取得する。
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="key1"></param>
+        /// <param name="key2"></param>
+        /// <returns></returns>
+        public bool ContainsKey(string appliId, string key1, string key2)
+        {
+            // This matches only a key of depth two, so Key3 must be null or empty.
+            return string.Equals(AppliId, appliId) &&
+                string.Equals(Key1, key1) && string.Equals(Key2, key2) &&
+                string.IsNullOrEmpty(Key3);
+        }
+
+        /// <summary>
+        /// 指定したキーを保持している場合は <code>true</code> を、
+        /// その他の場合は <code>false</code> を取得する。
+        /// </summary>
+        /// <param name="appliId"></param>
+        /// <param name="key1"></param>
+        /// <param name="key2"></param>
+        /// <param name="key3"></param>
+        /// <returns></returns>
+        public bool ContainsKey(string appliId, string key1, string key2, string key3)
+        {
+            // Every part is compared with ordinal string.Equals, so an empty key and a null key do
+            // not count as equal here.
+            return string.Equals(AppliId, appliId) &&
+                string.Equals(Key1, key1) && string.Equals(Key2, key2) &&
+                string.Equals(Key3, key3);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace jp.co.zenvilia.KzemiApiClient.Api.Log.Responses;
+
+/// <summary>
+/// デバッグログの応答
+/// </summary>
+public class DebugLogApiResponse
+{
+}
