@@ -1,9 +1,8 @@
 using System.Text.Json.Serialization;
-using jp.co.zenvilia.DortaTro.Api.Aws.Data;
-using jp.co.zenvilia.DortaTro.Base.Extensions;
+using jp.co.zenvilia.KzemiApiClient.Api.Aws.Data;
 
 
-namespace jp.co.zenvilia.DortaTro.Api.Aws.Requests;
+namespace jp.co.zenvilia.KzemiApiClient.Api.Aws.Requests;
 
 /// <summary>
 /// 受験生応援ＡＰＩ「予習シリ検索キー削除」のJSONリクエストのリクエストデータ

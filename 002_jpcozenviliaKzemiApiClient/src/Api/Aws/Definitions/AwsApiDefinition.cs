@@ -1,4 +1,4 @@
-namespace jp.co.zenvilia.DortaTro.Api.Aws.Definitions
+namespace jp.co.zenvilia.KzemiApiClient.Api.Aws.Definitions
 {
 
     /// <summary>

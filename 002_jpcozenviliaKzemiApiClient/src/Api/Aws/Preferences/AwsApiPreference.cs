@@ -1,8 +1,4 @@
-using jp.co.zenvilia.DortaTro.Api.Interface;
-
-using jp.co.zenvilia.DortaTro.Base;
-
-namespace jp.co.zenvilia.DortaTro.Api.Aws.Preferences
+namespace jp.co.zenvilia.KzemiApiClient.Api.Aws.Preferences
 {
 
     /// <summary>

@@ -1,8 +1,7 @@
 using System.Text.Json.Serialization;
 
-using jp.co.zenvilia.DortaTro.Base.Attributes;
 
-namespace jp.co.zenvilia.DortaTro.Api.Aws.Data
+namespace jp.co.zenvilia.KzemiApiClient.Api.Aws.Data
 {
     /// <summary>
     /// 中断中単元情報

@@ -1,13 +1,13 @@
-using jp.co.zenvilia.DortaTro.Definitions;
-using jp.co.zenvilia.DortaTro.Models.Data;
-using jp.co.zenvilia.DortaTro.Models.Extensions;
+using jp.co.zenvilia.KzemiApiClient.Definitions;
+using jp.co.zenvilia.KzemiApiClient.Models.Data;
+using jp.co.zenvilia.KzemiApiClient.Models.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Runtime.Serialization;
 
-namespace jp.co.zenvilia.DortaTro.Exceptions
+namespace jp.co.zenvilia.KzemiApiClient.Exceptions
 {
     /// <summary>
     /// アプリケーションの独自例外クラス

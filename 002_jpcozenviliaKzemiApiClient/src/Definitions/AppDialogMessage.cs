@@ -1,6 +1,6 @@
-using jp.co.zenvilia.DortaTro.Utils;
+using jp.co.zenvilia.KzemiApiClient.Utils;
 
-namespace jp.co.zenvilia.DortaTro.Definitions
+namespace jp.co.zenvilia.KzemiApiClient.Definitions
 {
     /// <summary>
     /// Fixed Japanese texts for dialogs; the {0} entries are format strings for string.Format.

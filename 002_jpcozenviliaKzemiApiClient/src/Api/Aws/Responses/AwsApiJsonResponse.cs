@@ -1,10 +1,9 @@
-using jp.co.zenvilia.DortaTro.Api.Aws.Data;
-using jp.co.zenvilia.DortaTro.Base.Extensions;
+using jp.co.zenvilia.KzemiApiClient.Api.Aws.Data;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace jp.co.zenvilia.DortaTro.Api.Aws.Responses
+namespace jp.co.zenvilia.KzemiApiClient.Api.Aws.Responses
 {
     /// <summary>
     /// 受験生応援ＡＰＩ「学習継続日数と学習回数取得取得」の結果のレスポンスデータ（歴史データの共通基礎データ）
