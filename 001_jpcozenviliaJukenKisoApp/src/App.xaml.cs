@@ -61,8 +61,8 @@ public partial class App : Microsoft.Maui.Controls.Application
         // アプリケーションのフォアグラウンド化のログを記録
         LogModel.Instance.Pool(
             screenId: "JK000",
-            actionName: "DISP",
-            objectName: "foreground");
+            action: "DISP",
+            @object: "foreground");
     }
 
     private void OnWindowDeactivated(object sender, System.EventArgs e)
@@ -81,14 +81,14 @@ public partial class App : Microsoft.Maui.Controls.Application
         // アプリケーションのバックグラウンド化のログを記録
         LogModel.Instance.Pool(
             screenId: "JK000",
-            actionName: "DISP",
-            objectName: "background");
+            action: "DISP",
+            @object: "background");
 
         // Runs off the UI thread so the deactivation handler returns at once; the task is
         // discarded, so a failure while storing is never observed here.
         _ = Task.Run(async () =>
         {
-            await LogModel.Instance.StoreLogRecordAsync(isForeground: true);
+            await LogModel.Instance.StoreLogRecordAsync();
         });
     }
 }

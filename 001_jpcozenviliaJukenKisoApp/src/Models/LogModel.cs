@@ -42,6 +42,41 @@ namespace jp.co.zenvilia.JukenKisoApp.Models
         }
 
         /// <summary>
+        /// 画面ID
+        /// </summary>
+        public static class ScreenIdEn
+        {
+            public const string JK203 = "JK203";
+        }
+
+        /// <summary>
+        /// アクション種別
+        /// </summary>
+        public static class ActionTypeEn
+        {
+            public const string DISP = "DISP";
+            public const string BTDW = "BTDW";
+        }
+
+        /// <summary>
+        /// アクション対象
+        /// </summary>
+        public static class ObjectTypeEn
+        {
+            public const string subunit = "subunit";
+        }
+
+        /// <summary>
+        /// タグのキー
+        /// </summary>
+        public static class EventInfoKeyEn
+        {
+            public const string unit_cd = "unit_cd";
+            public const string subunit_cd = "subunit_cd";
+            public const string nigate = "nigate";
+        }
+
+        /// <summary>
         /// セマフォ
         /// </summary>
         private readonly SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);

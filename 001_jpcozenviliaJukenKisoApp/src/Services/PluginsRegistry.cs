@@ -1,4 +1,6 @@
+#if ANDROID
 using jp.co.zenvilia.JukenKisoApp.Platforms.Android.Utils;
+#endif
 using jp.co.zenvilia.JukenKisoApp.Utils;
 
 using Microsoft.Maui.LifecycleEvents;
@@ -12,6 +14,7 @@ public static class PluginsRegistry
     {
         builder.UseUserDialogs();
 
+#if ANDROID
         builder.ConfigureLifecycleEvents(events =>
         {
             // Firebase is set up on each Android activity OnCreate.
@@ -20,6 +23,7 @@ public static class PluginsRegistry
                 FirebaseUtil.Initialize(activity);
             }));
         });
+#endif
 
         // The factory runs on first resolve, giving the plugin's shared auth instance.
         builder.Services.AddSingleton<IFirebaseAuth>(_ => CrossFirebaseAuth.Current);

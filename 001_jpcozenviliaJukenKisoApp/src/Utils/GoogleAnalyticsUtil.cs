@@ -13,6 +13,52 @@ namespace jp.co.zenvilia.JukenKisoApp.Utils
 		private static KzemiDebugger Debugger = KzemiDebugger.Get(typeof(GoogleAnalyticsUtil));
 
 		/// <summary>
+		/// イベント名：画面表示
+		/// </summary>
+		public const string EVENT_DISPLAY_PAGE = EventNames.DisplayPage;
+
+		/// <summary>
+		/// 遷移元：単元選択
+		/// </summary>
+		public const string REFERER_UNIT_SELECT = "unit_select";
+
+		/// <summary>
+		/// イベント名
+		/// </summary>
+		public static class EventNames
+		{
+			/// <summary>
+			/// 画面表示
+			/// </summary>
+			public const string DisplayPage = "display_page";
+
+			/// <summary>
+			/// 前の問題へ
+			/// </summary>
+			public const string GoPrev = "go_prev";
+
+			/// <summary>
+			/// 次の問題へ
+			/// </summary>
+			public const string GoNext = "go_next";
+
+			/// <summary>
+			/// 指定の問題へ移動
+			/// </summary>
+			public const string JumpQuestion = "jump_question";
+
+			/// <summary>
+			/// 解答
+			/// </summary>
+			public const string AnswerQuestion = "answer_question";
+
+			/// <summary>
+			/// StudyCast連携解除
+			/// </summary>
+			public const string Disconnect = "disconnect";
+		}
+
+		/// <summary>
 		///  ユーザID
 		/// </summary>
 		public static string UserId { get; private set; }
@@ -119,7 +165,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Utils
 		/// </summary>
 		/// <param name="screenName">画面名</param>
 		/// <param name="value">パラメータ値</param>
-		public static Dictionary<string, object> CreateParams(string screenName, int value)
+		public static Dictionary<string, object> CreateParams(string screenName, int value = 1)
 		{
 			return new Dictionary<string, object>
 			{

@@ -4,6 +4,11 @@ namespace jp.co.zenvilia.JukenKisoApp.Utils;
 
 public static class TimerUtil
 {
+    /// <summary>
+    /// 1分あたりの秒数
+    /// </summary>
+    public const int SecondsPerMinute = 60;
+
     public static StudyTimerImpl CreateStudyTimer(IStudyTimerDelegate @delegate)
     {
         var interval = TimeSpan.FromMilliseconds(40);

@@ -85,13 +85,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         public AppException(
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert("エラー", AppDialogMessage.MESSAGE_ERROR, AppDialogMessage.BUTTON_CLOSE), type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert("エラー", AppDialogMessage.MESSAGE_ERROR, AppDialogMessage.BUTTON_CLOSE), type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -101,7 +101,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -111,13 +111,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert("エラー", AppDialogMessage.MESSAGE_ERROR, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert("エラー", AppDialogMessage.MESSAGE_ERROR, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -129,13 +129,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             string message,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert("エラー", message, AppDialogMessage.BUTTON_CLOSE), type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert("エラー", message, AppDialogMessage.BUTTON_CLOSE), type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -146,7 +146,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -157,13 +157,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert("エラー", message, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert("エラー", message, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -175,13 +175,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             string message,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert(title, message, AppDialogMessage.BUTTON_CLOSE), type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert(title, message, AppDialogMessage.BUTTON_CLOSE), type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -193,7 +193,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -205,13 +205,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert(title, message, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert(title, message, AppDialogMessage.BUTTON_CLOSE), inneeException, type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -221,16 +221,16 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         public AppException(
             string title,
             string message,
-            string cancel,
+            string button,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert(title, message, cancel), type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert(title, message, button), type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -239,11 +239,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// </summary>
         /// <param name="title"></param>
         /// <param name="message"></param>
-        /// <param name="cancel"></param>
+        /// <param name="button"></param>
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -252,17 +252,17 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         public AppException(
             string title,
             string message,
-            string cancel,
+            string button,
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Alert(title, message, cancel), inneeException, type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Alert(title, message, button), inneeException, type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -277,13 +277,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             string cancel,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Confirm(title, message, accept, cancel), type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Confirm(title, message, accept, cancel), type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -297,7 +297,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -311,13 +311,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
             [System.Runtime.CompilerServices.CallerLineNumber] int callerLineNo = -1,
             [System.Runtime.CompilerServices.CallerMemberName] string callerMethod = null)
-            : this(DialogInfo.Confirm(title, message, accept, cancel), inneeException, type, errorCode, nextOperation, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
+            : this(DialogInfo.Confirm(title, message, accept, cancel), inneeException, type, errorCode, recoveryOption, param, debugInfo, callerFilePath, callerLineNo, callerMethod)
         {
         }
 
@@ -329,7 +329,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             DialogInfo dialogInfo,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
@@ -341,7 +341,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             DialogInfo = dialogInfo;
             Type = type;
             ErrorCode = errorCode;
-            NextOperation = nextOperation;
+            NextOperation = recoveryOption;
             Param = param;
 
             // A fresh dictionary is created only when none is passed; a passed dictionary is not
@@ -377,7 +377,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// <param name="inneeException"></param>
         /// <param name="type"></param>
         /// <param name="errorCode"></param>
-        /// <param name="nextOperation"></param>
+        /// <param name="recoveryOption"></param>
         /// <param name="param"></param>
         /// <param name="debugInfo"></param>
         /// <param name="callerFilePath"></param>
@@ -388,7 +388,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             Exception inneeException,
             AppExceptionType type = AppExceptionType.None,
             string errorCode = null,
-            string nextOperation = "none",
+            string recoveryOption = "none",
             string param = null,
             IDictionary<string, string> debugInfo = null,
             [System.Runtime.CompilerServices.CallerFilePath] string callerFilePath = null,
@@ -402,7 +402,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
             DialogInfo = dialogInfo;
             Type = type;
             ErrorCode = errorCode;
-            NextOperation = nextOperation;
+            NextOperation = recoveryOption;
             Param = param;
 
             if (debugInfo == null)
@@ -491,9 +491,9 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
                     this.ErrorCode = errorCode;
                 }
 
-                if (info.TryGetString("NextOperation", out string nextOperation))
+                if (info.TryGetString("NextOperation", out string recoveryOption))
                 {
-                    this.NextOperation = nextOperation;
+                    this.NextOperation = recoveryOption;
                 }
 
                 if (info.TryGetString("Param", out string param))
@@ -765,7 +765,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
         /// Recognises a full disk from the message text alone, compared in lower case; a null
         /// exception or empty message gives false.
         /// </summary>
-        public static bool IsDiskFullException(IOException exception)
+        public static bool IsDiskFullException(this IOException exception)
         {
             if (!string.IsNullOrEmpty(exception?.Message))
             {

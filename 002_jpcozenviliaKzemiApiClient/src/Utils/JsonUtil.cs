@@ -17,14 +17,14 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <summary>
         /// Json文字列に変換する
         /// </summary>
-        /// <param name="value"></param>
-        /// <param name="inclueNullValue">nullな値もJsonに含めるか</param>
-        /// <param name="indented">改行、スペース等の整形をするか</param>
+        /// <param name="data"></param>
+        /// <param name="ignoreNullValue">nullな値をJsonから除くか</param>
+        /// <param name="writeIndented">改行、スペース等の整形をするか</param>
         /// <returns></returns>
-        public static string SerializeObject<T>(T value, bool inclueNullValue = true, bool indented = false)
+        public static string SerializeObject<T>(T data, bool ignoreNullValue = true, bool writeIndented = false)
         {
-            var setting = GetSerializerSetting(inclueNullValue, indented);
-            return SerializeObject(value, setting);
+            var setting = GetSerializerSetting(ignoreNullValue, writeIndented);
+            return SerializeObject(data, setting);
         }
 
         /// <summary>
@@ -41,21 +41,23 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <summary>
         /// Json文字列からオブジェクトに変換する
         /// </summary>
-        /// <param name="value"></param>
-        /// <param name="inclueNullValue">nullな値もJsonに含めるか</param>
-        public static T DeserializeObject<T>(string value, bool inclueNullValue = true)
+        /// <param name="json"></param>
+        /// <param name="ignoreNullValue">nullな値をJsonから除くか</param>
+        /// <param name="ignoreCase">プロパティ名の大文字小文字を区別しないか</param>
+        public static T DeserializeObject<T>(string json, bool ignoreNullValue = true, bool ignoreCase = false)
         {
             // シリアライズの設定
             var setting = new JsonSerializerOptions()
             {
                 Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
-                DefaultIgnoreCondition = inclueNullValue
+                DefaultIgnoreCondition = ignoreNullValue
                     ? JsonIgnoreCondition.WhenWritingNull
                     : JsonIgnoreCondition.Never,
+                PropertyNameCaseInsensitive = ignoreCase,
             };
 
             // デシリアライズ
-            return JsonSerializer.Deserialize<T>(value, setting);
+            return JsonSerializer.Deserialize<T>(json, setting);
         }
 
         /// <summary>
@@ -65,10 +67,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <typeparam name="T">返却する型</typeparam>
         /// <param name="value">Json文字列</param>
         /// <param name="encoding">文字コード</param>
-        /// <param name="inclueNullValue">nullな値もJsonに含めるか</param>
-        public static async Task<T> DeserializeObjectAsync<T>(byte[] value, Encoding encoding, bool inclueNullValue = true)
+        /// <param name="ignoreNullValue">nullな値をJsonから除くか</param>
+        public static async Task<T> DeserializeObjectAsync<T>(byte[] value, Encoding encoding, bool ignoreNullValue = true)
         {
-            var setting = GetSerializerSetting(inclueNullValue);
+            var setting = GetSerializerSetting(ignoreNullValue);
             return await DeserializeObjectAsync<T>(value, encoding, setting);
         }
 
@@ -97,10 +99,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// </summary>
         /// <typeparam name="T">返却する型</typeparam>
         /// <param name="stream">Json StringのByteストリーム</param>
-        /// <param name="inclueNullValue">nullな値もJsonに含めるか</param>
-        public static async Task<T> DeserializeStreamAsync<T>(Stream stream, bool inclueNullValue = true)
+        /// <param name="ignoreNullValue">nullな値をJsonから除くか</param>
+        public static async Task<T> DeserializeStreamAsync<T>(Stream stream, bool ignoreNullValue = true)
         {
-            return await DeserializeStreamAsync<T>(stream, Encoding.UTF8, GetSerializerSetting(inclueNullValue));
+            return await DeserializeStreamAsync<T>(stream, Encoding.UTF8, GetSerializerSetting(ignoreNullValue));
         }
         
         /// <summary>
@@ -109,9 +111,9 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// </summary>
         /// <typeparam name="T">返却する型</typeparam>
         /// <param name="stream">Json StringのByteストリーム</param>
-        public static async Task<T> DeserializeStreamAsync<T>(Stream stream, Encoding encoding, bool inclueNullValue = true)
+        public static async Task<T> DeserializeStreamAsync<T>(Stream stream, Encoding encoding, bool ignoreNullValue = true)
         {
-            var setting = GetSerializerSetting(inclueNullValue);
+            var setting = GetSerializerSetting(ignoreNullValue);
             return await DeserializeStreamAsync<T>(stream, encoding, setting);
         }
 
@@ -131,10 +133,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <summary>
         /// Serializer、Deserializerで共通して使用する設定
         /// </summary>
-        /// <param name="inclueNullValue">nullな値もJsonに含めるか</param>
+        /// <param name="ignoreNullValue">nullな値をJsonから除くか</param>
         /// <param name="indented">改行、スペース等の整形をするか</param>
         /// <returns></returns>
-        public static JsonSerializerOptions GetSerializerSetting(bool inclueNullValue = true, bool indented = false)
+        public static JsonSerializerOptions GetSerializerSetting(bool ignoreNullValue = true, bool indented = false)
         {
             // シリアライズの設定
             return new JsonSerializerOptions()
@@ -142,7 +144,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 // HTMLエスケープを行わない設定にする
                 Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
                 WriteIndented = indented,
-                DefaultIgnoreCondition = inclueNullValue
+                DefaultIgnoreCondition = ignoreNullValue
                     ? JsonIgnoreCondition.WhenWritingNull
                     : JsonIgnoreCondition.Never,
             };

@@ -2,7 +2,8 @@ using jp.co.zenvilia.JukenKisoApp.Definitions;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Data;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Requests;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Responses;
-using jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
+using jp.co.zenvilia.KzemiApiClient.Api;
+using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
 using System;
 

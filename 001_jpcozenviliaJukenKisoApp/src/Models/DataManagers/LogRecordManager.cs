@@ -1,7 +1,8 @@
 using jp.co.zenvilia.JukenKisoApp.Definitions;
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
 using jp.co.zenvilia.JukenKisoApp.Utils;
-using jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
+using jp.co.zenvilia.KzemiApiClient.Api;
+using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
 using jp.co.zenvilia.KzemiApiClient.Api.Log.Data;
 using jp.co.zenvilia.KzemiApiClient.Definitions;
 using jp.co.zenvilia.KzemiApiClient.Exceptions;
@@ -207,7 +208,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 semaphore.Wait();
 
                 // ユーザID確認
-                if(String.IsNullOrEmpty(Api.Auth.UserId))
+                if(String.IsNullOrEmpty(KzemiApi.Auth.UserId))
                 {
                     return false;
                 }
@@ -240,7 +241,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 {
                     foreach (LogRecord record in Data.Logs)
                     {
-                        record.UserKey = Api.Auth.UserId;
+                        record.UserKey = KzemiApi.Auth.UserId;
                     }
                 }
 
@@ -255,14 +256,14 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                         e,
                         AppExceptionType.ApplicationErrorPage,
                         AppError.AE02_1002_0001,
-                        info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                        debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                     );
                 }
 
                 throw new AppException(e,
                     AppExceptionType.ApplicationErrorPage,
                     AppError.AE02_1002_2100,
-                    info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                    debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                 );
             }
             catch (OutOfMemoryException e)
@@ -274,7 +275,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                     e,
                     AppExceptionType.ApplicationErrorPage,
                     AppError.AE02_1002_0002,
-                    info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                    debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                 );
             }
             catch (Exception e)
@@ -282,7 +283,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 throw new AppException(e,
                     AppExceptionType.ApplicationErrorPage,
                     AppError.AE02_1002_2100,
-                    info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                    debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                 );
             }
             finally
@@ -307,7 +308,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 semaphore.Wait();
 
                 // ユーザID確認
-                if (String.IsNullOrEmpty(Api.Auth.UserId))
+                if (String.IsNullOrEmpty(KzemiApi.Auth.UserId))
                 {
                     return false;
                 }
@@ -341,7 +342,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 {
                     foreach (LogRecord record in Data.Logs)
                     {
-                        record.UserKey = Api.Auth.UserId;
+                        record.UserKey = KzemiApi.Auth.UserId;
                     }
                 }
 
@@ -356,14 +357,14 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                         e,
                         AppExceptionType.ApplicationErrorPage,
                         AppError.AE02_1002_0003,
-                        info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                        debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                     );
                 }
 
                 throw new AppException(e,
                     AppExceptionType.ApplicationErrorPage,
                     AppError.AE02_1002_2100,
-                    info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                    debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                 );
             }
             catch (OutOfMemoryException e)
@@ -375,7 +376,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                     e,
                     AppExceptionType.ApplicationErrorPage,
                     AppError.AE02_1002_0004,
-                    info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                    debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                 );
             }
             catch (Exception e)
@@ -383,7 +384,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                 throw new AppException(e,
                    AppExceptionType.ApplicationErrorPage,
                    AppError.AE02_1002_2100,
-                   info: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
+                   debugInfo: AppExceptionDebugInfoFactory.FromUrl(filePath ?? dirPath)
                );
             }
             finally

@@ -1,6 +1,7 @@
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Requests;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Responses;
-using jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
+using jp.co.zenvilia.KzemiApiClient.Api;
+using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
 
 using System;

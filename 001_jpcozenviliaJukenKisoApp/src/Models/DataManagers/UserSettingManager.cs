@@ -1,5 +1,6 @@
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
-using jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
+using jp.co.zenvilia.KzemiApiClient.Api;
+using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
 using jp.co.zenvilia.KzemiApiClient.Definitions;
 using jp.co.zenvilia.KzemiApiClient.Exceptions;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
@@ -180,7 +181,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                         // The whole file is rewritten as indented UTF-8 JSON each time.
                         await File.WriteAllTextAsync(
                              path: filePath,
-                             contents: JsonUtil.SerializeObject(data: this.Data, indent: true),
+                             contents: JsonUtil.SerializeObject(data: this.Data, writeIndented: true),
                              encoding: Encoding.UTF8
                         );
                     }

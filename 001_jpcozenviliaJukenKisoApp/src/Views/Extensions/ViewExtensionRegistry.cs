@@ -1,4 +1,6 @@
+#if ANDROID
 using jp.co.zenvilia.JukenKisoApp.Platforms.Android.Views.Extensions;
+#endif
 using Microsoft.Maui.Hosting;
 
 namespace jp.co.zenvilia.JukenKisoApp.Views.Extensions;
@@ -20,11 +22,13 @@ public static class ViewExtensionRegistry
         // messages do not reach it.
         return builder.ConfigureMauiHandlers(handler =>
         {
+#if ANDROID
             handler.AddHandler<ExEntry, ExEntryHandler>();
             handler.AddHandler<ExWebView, ExWebViewHandler>();
             handler.AddHandler<ExPicker, ExPickerHandler>();
             handler.AddHandler<ExSwitch, ExSwitchHandler>();
             handler.AddHandler<ExLabel, ExLabelHandler>();
+#endif
         });
 
     }

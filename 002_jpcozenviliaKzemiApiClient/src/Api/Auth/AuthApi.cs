@@ -510,7 +510,6 @@ public class AuthApi
             if (!string.IsNullOrEmpty(this.LatestSsoNextUrl) && string.Equals(url, this.LatestSsoNextUrl))
             {
                 // モバAPIクライアント画面(maru bookshelf) と 学習管理画面の遷移時は、onetimekeyを更新検知ができない Workaround. 一度使ったonetimeidクリア
-                this.ssoSemaphore.Release();
                 this.LatestOnetimeId = string.Empty;
                 this.LatestSsoUrl = string.Empty;
                 this.LatestSsoNextUrl = string.Empty;

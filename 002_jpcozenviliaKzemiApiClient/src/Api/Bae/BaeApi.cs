@@ -88,7 +88,8 @@ public class BaeApi
             // AppException or wrapped.
             Preference.EnsurePreferenceSetValidity();
 
-            var requestObjects = new List<BaeApiRequestBase>();
+            // 実際の型でシリアライズしてparamsを含めるため、objectで保持する
+            var requestObjects = new List<object>();
 
             var requestMethodNames = new List<string>();
 

@@ -125,7 +125,7 @@ public class CdnApi
                     throw new AppException(
                         "ネットワークエラー",
                         "ネットワークの接続がタイムアウトしました。インターネットの接続が良好な状態で再度お試しください。",
-                        buttonTitle: "閉じる",
+                        button: "閉じる",
                         ex,
                         AppExceptionType.Cdn);
 

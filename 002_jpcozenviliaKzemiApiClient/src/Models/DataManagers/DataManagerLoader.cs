@@ -347,20 +347,17 @@ namespace jp.co.zenvilia.KzemiApiClient.Models.DataManagers
         /// </summary>
         public static void ClearAll()
         {
-            var assembly = Assembly.GetExecutingAssembly();
-            // Only types in this assembly that implement IDataManager directly are found. A type
-            // that gets it only through a derived interface is not matched by this check.
-            var managerTypes = assembly.GetTypes().Where((c) => c.GetInterfaces().Any((t) => t == typeof(IDataManager))).ToArray();
+            // DataManagerはこのライブラリを参照するアセンブリ（アプリ側）にあるため、読み込み済みのそれらを探す
+            var libraryName = typeof(IDataManager).Assembly.GetName().Name;
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies().Where((a) => a.GetReferencedAssemblies().Any((r) => r.Name == libraryName));
+            var managerTypes = assemblies.SelectMany((a) => a.GetTypes()).Where((c) => c.GetInterfaces().Any((t) => t == typeof(IDataManager))).ToArray();
             foreach (Type type in managerTypes)
             {
                 if (type == null || type.IsAbstract) continue;
-                // The instance is taken from a public field named "Instance". Types without that
-                // field are skipped silently.
-                FieldInfo instanceFieldInfo = type.GetField("Instance");
-                if (instanceFieldInfo == null) continue;
-                // GetValue(null) reads a static field. If "Instance" were an instance field, this
-                // would throw.
-                object managerInstance = instanceFieldInfo.GetValue(null);
+                // シングルトンの静的プロパティ「Instance」から取得する。持たない型は対象外
+                PropertyInfo instancePropertyInfo = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
+                if (instancePropertyInfo == null) continue;
+                object managerInstance = instancePropertyInfo.GetValue(null);
                 (managerInstance as IDataManager).Clear();
             }
         }

@@ -1,4 +1,6 @@
+#if ANDROID
 using Android.OS;
+#endif
 using jp.co.zenvilia.JukenKisoApp.Definitions;
 using jp.co.zenvilia.JukenKisoApp.Models;
 using jp.co.zenvilia.JukenKisoApp.Models.Base;
@@ -473,7 +475,7 @@ public class BasePage : ExContentPage
         // looping.
         if(string.Equals(exception.NextOperation, NextOperationType.UpdateSession) && option.RetryCount == 0)
         {
-            var result = await MemberAuthStateModel.Instance.UpdateAuthSessionAsync();
+            var result = await MemberAuthStateModel.Instance.UpdateAuthSessionAsync(false);
             if (result)
             {
                 // The retry runs as a new TryInvoke while this one is still inside its finally
@@ -602,7 +604,7 @@ public class BasePage : ExContentPage
         // must be made in both.
         if(string.Equals(exception.NextOperation, NextOperationType.UpdateSession) && option.RetryCount == 0)
         {
-            var result = await MemberAuthStateModel.Instance.UpdateAuthSessionAsync();
+            var result = await MemberAuthStateModel.Instance.UpdateAuthSessionAsync(false);
             if (result)
             {
                 if (option.PreventOtherInvoke)
@@ -732,6 +734,7 @@ public class BasePage : ExContentPage
     
     protected void HideKeyboard()
     {
+#if ANDROID
         try
         {
             // CurrentActivity can be null before an activity is attached. The catch keeps that
@@ -745,6 +748,7 @@ public class BasePage : ExContentPage
         {
             AppCenterUtil.TrackError(ex);
         } 
+#endif
     }
 
     public virtual void SetUserKeyToAws()

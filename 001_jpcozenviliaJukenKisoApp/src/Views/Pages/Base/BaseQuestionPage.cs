@@ -49,6 +49,16 @@ public class BaseQuestionPage : BasePage
     None,
 
     /// <summary>
+    /// 未ロード（Noneと同じ状態）
+    /// </summary>
+    NotLoad = None,
+
+    /// <summary>
+    /// 初期化済み（Noneと同じ状態）
+    /// </summary>
+    Inited = None,
+
+    /// <summary>
     /// 練習
     /// </summary>
     Excercise,

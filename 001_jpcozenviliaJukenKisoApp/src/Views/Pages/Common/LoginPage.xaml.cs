@@ -128,7 +128,7 @@ public partial class LoginPage : BasePage
                 throw new AppException("認証エラー", "お客様の会員番号ではご利用いただけません。", AppExceptionType.Normal, "AE01-0002-0002", "none");
 
             // ログモデル：トグル：自動ログ機能
-            await LogModel.Instance.ToggleAutoLoggingEnabledAsync();
+            await LogModel.Instance.ToggleAutoLoggingEnabledAsync(true);
 
             // GA カスタムユーザープロパティ設定
             GoogleAnalyticsUtil.SetUserProperty(MemberAuthStateModel.Instance.MemberId, MemberAuthStateModel.Instance.Line);
@@ -266,7 +266,7 @@ public partial class LoginPage : BasePage
             "login",
             subject_cd,
             referer: AppLauncherModel.Instance.Referer,
-            otherDictionary: dictionary
+            tags: dictionary
         );
     }
 

@@ -75,13 +75,13 @@ public partial class SplashPage : BasePage
             await Task.Delay(100);
 
             // データモデルベース：ネットワーク接続状態を確認する
-            BaseModel.CheckNetwork(isShowAlert: true);
+            BaseModel.CheckNetwork(retryOnly: true);
 
             // アプリケーション状態モデル：アプリケーション設定更新
             await AppStateModel.Instance.UpdateAppConfigAsync(true);
 
             // ユーザー設定モデル：ユーザー設定を読み込み準備
-            await UserSettingModel.Instance.LoadConfigAsync(isNeedConnection: false);
+            await UserSettingModel.Instance.LoadConfigAsync(withUserSetting: false);
 
             // クラウドメッセージユーティリティ：FireBase Token 取得
             await CloudMessagingUtil.GetFireBaseTokenAsync();
@@ -90,7 +90,7 @@ public partial class SplashPage : BasePage
             AppLauncherModel.Instance.SetLaunchState(AppLauncherModel.LaunchState.Splash);
 
             // 会員認証状態モデル：認証状態を更新する。
-            if (!await MemberAuthStateModel.Instance.UpdateAuthSessionAsync())
+            if (!await MemberAuthStateModel.Instance.UpdateAuthSessionAsync(false))
             {
                 // ログイン画面に遷移
                 await Navigation.PushAsync(new LoginPage());
@@ -106,7 +106,7 @@ public partial class SplashPage : BasePage
             }
 
             // ログモデル：トグル：自動ログ機能
-            await LogModel.Instance.ToggleAutoLoggingEnabledAsync();
+            await LogModel.Instance.ToggleAutoLoggingEnabledAsync(true);
 
             // GA カスタムユーザープロパティ設定
             GoogleAnalyticsUtil.SetUserProperty(MemberAuthStateModel.Instance.MemberId, MemberAuthStateModel.Instance.Line);
@@ -183,9 +183,9 @@ public partial class SplashPage : BasePage
             ScreenId,
             "DISP",
             "autoLogin",
-            subject_cd: subject_cd,
+            subject: subject_cd,
             referer: AppLauncherModel.Instance.Referer,
-            otherDictionary: dictionary
+            tags: dictionary
         );
     }
 

@@ -101,7 +101,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Common
         {
             this.TryInvoke(
                 option: new TryInvokeOption(true, true, false, true, null, null, null, null),
-                method: async () =>
+                action: async () =>
                 {
                     // データ更新
                     await UserSettingModel.Instance.UpdateTermsOfUseReadVersion();
@@ -131,13 +131,13 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Common
                             bunriCd: UserSettingModel.Instance.BunriCd,
                             univCourseCd: UserSettingModel.Instance.UnivCourseCd,
                             univCd: UserSettingModel.Instance.UnivCd,
-                            univName: UserSettingModel.Instance.UnivName,
+                            univShortName: UserSettingModel.Instance.UnivName,
                             gakubuCd: UserSettingModel.Instance.GakubuCd,
-                            gakubuName: UserSettingModel.Instance.GakubuName);
+                            gakubuShortName: UserSettingModel.Instance.GakubuName);
 
                         // The analytics user properties are set only on the path to the main tabs.
                         // The first-time setup path leaves them unset here.
-                        GoogleAnalyticsUtil.SetStudyCastConnectProperty(isConnected: StudyCastModel.Instance.IsConnecting);
+                        GoogleAnalyticsUtil.SetStudyCastConnectProperty(studyCastConnect: StudyCastModel.Instance.IsConnecting);
 
                         // メイン画面
                         await this.Navigation.PushAsync(new MainTabbedPage());
@@ -151,7 +151,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Common
         private void SendGA_DispPage()
         {
             // 表示ページ
-            var parameters = GoogleAnalyticsUtil.AppendFirstTrialParams(GoogleAnalyticsUtil.CreateParams(this.ScreenId));
+            var parameters = GoogleAnalyticsUtil.AppendFirstTrialParams(GoogleAnalyticsUtil.CreateParams(this.ScreenId), !UserSettingModel.Instance.IsAlreadyReadTermsOfUse());
             // This is sent on every resume, not only the first, so returning to this page counts
             // as another display.
             GoogleAnalyticsUtil.TrackEvent("display_page", parameters);

@@ -192,9 +192,9 @@ public partial class WebViewPage : BasePage
             // JK003は「初回トライアル判定」
             if (string.Equals(this.ScreenId, nameof(Screens.JK003)))
             {
-                // Only the JK003 screen gets first-trial parameters, and here they are added
-                // without the authenticated id.
-                GoogleAnalyticsUtil.AppendFirstTrialParams(parameters, isSendAuthedId: false);
+                // Only the JK003 screen gets first-trial parameters; terms opened from the
+                // settings have already been agreed to, so this is never a first trial.
+                GoogleAnalyticsUtil.AppendFirstTrialParams(parameters, firstTrial: false);
             }
 
             GoogleAnalyticsUtil.TrackEvent("display_page", parameters);

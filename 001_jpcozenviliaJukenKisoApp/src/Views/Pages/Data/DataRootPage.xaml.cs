@@ -240,7 +240,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Data
 
             // The screen id here is a literal rather than ScreenId, so both must be changed
             // together if the id ever changes.
-            LogModel.Instance.Pool(screenId: "JK301", kind: "DISP", values: keyValues);
+            LogModel.Instance.Pool(screenId: "JK301", action: "DISP", tags: keyValues);
         }
 
         /// <summary>

@@ -21,7 +21,6 @@ using System.Threading.Tasks;
 
 namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
 {
-    [XamlFilePath("Views/Pages/Units/SubunitSelectPage.xaml")]
     public partial class SubunitSelectPage : BasePage
     {
         public static readonly BindableProperty SelectedCourseProperty = ExBindableProperty.Create<SubunitSelectPage, CoursesMasterCourseInfo>(nameof(SelectedCourse), null);

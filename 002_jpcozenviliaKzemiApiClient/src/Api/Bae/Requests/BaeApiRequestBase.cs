@@ -17,6 +17,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Requests
         /// <summary>
         /// 呼び出すAPI名
         /// </summary>
+        [JsonPropertyName("method")]
         public abstract string Method { get; }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Requests
         /// The method name sent with this request; the receiver dispatches on it.
         /// </summary>
         [JsonPropertyName("method")]
-        public override string Method { get; set; } = "question.next";
+        public override string Method { get; set; } = "question.submitAnswer";
     }
     /// <summary>
     /// 動作確認ツールからのリクエストでアプリ側にリクエストする

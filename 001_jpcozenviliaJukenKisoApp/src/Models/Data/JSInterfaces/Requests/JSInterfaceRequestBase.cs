@@ -1,0 +1,13 @@
+namespace jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Requests
+{
+    /// <summary>
+    /// JSインターフェースリクエストを表すクラスの基底クラス
+    /// </summary>
+    public abstract class JSInterfaceRequestBase
+    {
+        /// <summary>
+        /// 手続き名（派生クラスで JSON 名 "method" として既定値を持つ）
+        /// </summary>
+        public abstract string Method { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Text.Json.Serialization;
+
+namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Requests
+{
+    /// <summary>
+    /// ニックネーム登録のリクエストパラメータを保持するクラス
+    /// </summary>
+    public class NicknameCreateRequestParam
+    {
+        /// <summary>
+        /// 会員ID
+        /// </summary>
+        [JsonPropertyName("memberID")]
+        public string MemberID { get; set; }
+
+        /// <summary>
+        /// LINE
+        /// </summary>
+        [JsonPropertyName("line")]
+        public string Line { get; set; }
+
+        /// <summary>
+        /// 学年コード
+        /// </summary>
+        [JsonPropertyName("schoolYearCode")]
+        public string SchoolYearCode { get; set; }
+
+        /// <summary>
+        /// ニックネーム
+        /// </summary>
+        [JsonPropertyName("nickname")]
+        public string Nickname { get; set; }
+    }
+}

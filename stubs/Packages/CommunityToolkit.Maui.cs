@@ -1,0 +1,83 @@
+// 代替 (stand-in): NuGet パッケージ CommunityToolkit.Maui の代わり。
+// このレジストリでは配布されていないため、アプリが呼ぶ型とメンバーだけを呼び出し元から書いたもの。
+// ポップアップは画面を持たないホスト向けに、表示中の一覧 (Popup.OpenPopups) に置くだけで表示とする。
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Hosting;
+
+namespace CommunityToolkit.Maui
+{
+    /// <summary>
+    /// アプリビルダー拡張
+    /// </summary>
+    public static class AppBuilderExtensions
+    {
+        /// <summary>
+        /// Community Toolkit を使用する (登録するものはないので、ビルダーをそのまま返す)
+        /// </summary>
+        public static MauiAppBuilder UseMauiCommunityToolkit(this MauiAppBuilder builder)
+        {
+            return builder;
+        }
+    }
+}
+
+namespace CommunityToolkit.Maui.Views
+{
+    /// <summary>
+    /// ポップアップ
+    /// </summary>
+    /// <remarks>XAML のルートにでき、Content を一つ持つ。表示中は OpenPopups に入る。</remarks>
+    public class Popup : ContentView
+    {
+        private static readonly List<Popup> openPopups = new();
+
+        /// <summary>
+        /// 表示中のポップアップ (表示した順。ホストはこれを画面として表示する)
+        /// </summary>
+        public static IReadOnlyList<Popup> OpenPopups => openPopups;
+
+        /// <summary>
+        /// ポップアップの外をタップして閉じられるか
+        /// </summary>
+        public bool CanBeDismissedByTappingOutsideOfPopup { get; set; } = true;
+
+        /// <summary>
+        /// 表示する (ページを親にして、リソースとバインディングを引き継ぐ)
+        /// </summary>
+        internal void Open(Page page)
+        {
+            if (openPopups.Contains(this))
+            {
+                return;
+            }
+            Parent = page;
+            openPopups.Add(this);
+        }
+
+        /// <summary>
+        /// 閉じる (表示していなければ何もしない)
+        /// </summary>
+        /// <param name="result">結果 (使われない)</param>
+        public void Close(object? result = null)
+        {
+            if (openPopups.Remove(this))
+            {
+                Parent = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// ポップアップ表示拡張
+    /// </summary>
+    public static class PopupExtensions
+    {
+        /// <summary>
+        /// ページの上にポップアップを表示する
+        /// </summary>
+        public static void ShowPopup<TPopup>(this Page page, TPopup popup) where TPopup : Popup
+        {
+            popup.Open(page);
+        }
+    }
+}
