@@ -3,14 +3,11 @@ using System.Net.Http.Json;
 using Microsoft.Maui.Platform;
 
 using jp.co.zenvilia.JukenKisoApp.Models;
-using jp.co.zenvilia.JukenKisoApp.Services.ApiClients.Responses;
 using jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Base;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Common;
-using jp.co.zenvilia.JukenKisoApp.Views.Pages.Internal;
 
 using jp.co.zenvilia.KzemiApiClient.Debugs;
-using jp.co.zenvilia.KzemiApiClient.Debugs.Models;
 using jp.co.zenvilia.KzemiApiClient.Utils;
 
 namespace jp.co.zenvilia.JukenKisoApp;

@@ -7,6 +7,7 @@ using System.Collections;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 
 using Microsoft.Maui.Controls.Internals;
 
@@ -35,6 +36,11 @@ public sealed class HostScreen
     private string lastScreen = string.Empty;
 
     /// <summary>
+    /// 表示中の InputTransparent の入れ子の深さ
+    /// </summary>
+    private int inputTransparentDepth;
+
+    /// <summary>
     /// 項目ビューごとの実体化した項目
     /// </summary>
     private readonly ConditionalWeakTable<object, Dictionary<object, Element>> realized = new();
@@ -42,7 +48,7 @@ public sealed class HostScreen
     /// <summary>
     /// 落ち着いたとみなす無動作時間
     /// </summary>
-    public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
+    public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(600);
 
     /// <summary>
     /// 1 ステップを待つ最長時間
@@ -240,8 +246,8 @@ public sealed class HostScreen
     /// </summary>
     public int NumberOf(string text)
     {
-        var line = lastScreen.Split('\n').FirstOrDefault(l => l.Contains(text) && l.TrimStart().StartsWith('['));
-        return line == null ? 0 : int.Parse(line.TrimStart()[1..line.TrimStart().IndexOf(']')]);
+        var match = lastScreen.Split('\n').Select(l => Regex.Match(l, @"^\s*\[(\d+)\].*" + Regex.Escape(text))).FirstOrDefault(m => m.Success);
+        return match == null ? 0 : int.Parse(match.Groups[1].Value);
     }
 
     /// <summary>
@@ -305,6 +311,7 @@ public sealed class HostScreen
 
     private string Number(object target)
     {
+        if (inputTransparentDepth > 0) return "[-]";
         targets.Add(target);
         return $"[{targets.Count}]";
     }
@@ -312,6 +319,21 @@ public sealed class HostScreen
     private void RenderView(Element element, StringBuilder sb, int depth)
     {
         if (element == null || element is VisualElement { IsVisible: false }) return;
+        // 入力を素通しするもの (InputTransparent) は押せないので番号を付けない
+        bool transparent = element is VisualElement { InputTransparent: true };
+        if (transparent) inputTransparentDepth++;
+        try
+        {
+            RenderOne(element, sb, depth);
+        }
+        finally
+        {
+            if (transparent) inputTransparentDepth--;
+        }
+    }
+
+    private void RenderOne(Element element, StringBuilder sb, int depth)
+    {
         string pad = new string(' ', depth * 2);
         bool tappable = element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
         string tap = tappable ? Number(element) + " " : "";
@@ -424,6 +446,7 @@ public sealed class HostScreen
 
     private static void Tap(object target)
     {
+        if (target is VisualElement { IsEnabled: false }) throw new InvalidOperationException("無効になっています");
         switch (target)
         {
             case IButtonController button:
@@ -471,13 +494,14 @@ public sealed class HostScreen
     }
 
     /// <summary>
-    /// ハードウェアの戻る (処理されなければ Android ではアプリが閉じる)
+    /// ハードウェアの戻る (ページが処理しなければ、Android 12 以降と同じくアプリはバックグラウンドへ)
     /// </summary>
     private void Back()
     {
         if (!((IWindow)platform.Window).BackButtonClicked())
         {
-            Note("[back] 処理されず (Android ならアプリが閉じる)");
+            Note("[back] ページは処理せず: アプリはバックグラウンドへ (resume で戻る)");
+            platform.Sleep();
         }
     }
 

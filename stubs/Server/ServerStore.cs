@@ -164,10 +164,9 @@ public class ServerStore
     {
         lock (gate)
         {
-            var path = Path.Combine(StateDir, name + ".json");
-            var state = File.Exists(path) ? JsonSerializer.Deserialize<TState>(File.ReadAllText(path), Json)! : new TState();
+            var state = Load<TState>(name);
             var result = change(state);
-            File.WriteAllText(path, JsonSerializer.Serialize(state, Json));
+            File.WriteAllText(StatePath(name), JsonSerializer.Serialize(state, Json));
             return result;
         }
     }
@@ -176,8 +175,19 @@ public class ServerStore
     public TResult UpdateMember<TResult>(Member member, Func<MemberState, TResult> change) =>
         Update("member-" + member.UserId, change);
 
-    /// <summary>全会員の状態（正答率の集計用）</summary>
-    public List<MemberState> AllMemberStates() => Members.Select(m => UpdateMember(m, s => s)).ToList();
+    /// <summary>会員の状態を読む</summary>
+    public MemberState ReadMember(Member member)
+    {
+        lock (gate)
+        {
+            return Load<MemberState>("member-" + member.UserId);
+        }
+    }
+
+    private TState Load<TState>(string name) where TState : new() =>
+        File.Exists(StatePath(name)) ? JsonSerializer.Deserialize<TState>(File.ReadAllText(StatePath(name)), Json)! : new TState();
+
+    private string StatePath(string name) => Path.Combine(StateDir, name + ".json");
 
     private T ReadSeed<T>(string file) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(DataDir, file)), Json)!;
 

@@ -62,15 +62,15 @@ public class StudyApi(ServerStore store)
     //==============================================================================
     #region user info
 
-    private object GetUserInfo(Member member) => store.UpdateMember(member, state =>
+    private object GetUserInfo(Member member)
     {
-        var settings = state.Settings?.DeepClone();
-        if (settings is JsonObject obj)
+        var state = store.ReadMember(member);
+        if (state.Settings is JsonObject settings)
         {
-            obj["studyCastInfo"] = new JsonObject { ["userKey"] = state.StudyCastKey };
+            settings["studyCastInfo"] = new JsonObject { ["userKey"] = state.StudyCastKey };
         }
-        return new { settings };
-    });
+        return new { settings = state.Settings };
+    }
 
     private object SetUserInfo(Member member, JsonNode body) => store.UpdateMember(member, state =>
     {
@@ -100,7 +100,7 @@ public class StudyApi(ServerStore store)
             ? []
             : store.Universities["univList"]!.AsArray()
                 .Where(u => exact ? Program.Str(u, "univShortName") == name : Program.Str(u, "univShortName")!.Contains(name))
-                .Select(u => u!.DeepClone()).ToList();
+                .Select(u => u?.DeepClone()).ToList();
         return new { univList = list };
     }
 
@@ -129,7 +129,7 @@ public class StudyApi(ServerStore store)
         {
             return Error("E0002", "講座が見つかりません。");
         }
-        var results = store.UpdateMember(member, s => s.SubunitResults);
+        var results = store.ReadMember(member).SubunitResults;
         return new
         {
             subject!.SubjectCd, subject.SubjectName, course.CourseCd, course.CourseName,
@@ -151,7 +151,7 @@ public class StudyApi(ServerStore store)
             return new { subunitInfo = (object?)null };
         }
         var (subject, course, unit, subunit) = place.Value;
-        var progress = Progress.Of(store.UpdateMember(member, s => s.SubunitResults), subunit);
+        var progress = Progress.Of(store.ReadMember(member).SubunitResults, subunit);
         return new
         {
             subunitInfo = new
@@ -173,7 +173,7 @@ public class StudyApi(ServerStore store)
                         clearFlg = latest?.Result.ClearFlg,
                         lastDoneDate = Day(latest?.Date),
                         clearExpFlg = latest == null ? (int?)null : progress.FirstClear.ContainsKey(q) ? 1 : 0,
-                        clearDate = Day(progress.FirstClear.GetValueOrDefault(q)),
+                        clearDate = progress.FirstClear.TryGetValue(q, out var cleared) ? Day(cleared) : null,
                     };
                 }),
             },
@@ -212,7 +212,7 @@ public class StudyApi(ServerStore store)
 
     private object GetHomeInfo(Member member, JsonNode body)
     {
-        var state = store.UpdateMember(member, s => s);
+        var state = store.ReadMember(member);
         var results = state.SubunitResults;
         var days = DailyTotals(state);
         // 次の小単元: 最後に学習した小単元の講座内の次。無ければ最初の未完了の小単元
@@ -238,7 +238,7 @@ public class StudyApi(ServerStore store)
 
     private object GetHistoryData(Member member)
     {
-        var days = DailyTotals(store.UpdateMember(member, s => s));
+        var days = DailyTotals(store.ReadMember(member));
         var today = store.Now.Date;
         // 連続日数: 今日（今日が未学習なら昨日）からさかのぼって学習した日が続く日数
         var streakEnd = days.ContainsKey(today) ? today : today.AddDays(-1);
@@ -291,7 +291,7 @@ public class StudyApi(ServerStore store)
 
     private object GetExams(Member member)
     {
-        var results = store.UpdateMember(member, s => s.ExamResults);
+        var results = store.ReadMember(member).ExamResults;
         return new
         {
             subjects = store.Subjects
@@ -326,9 +326,9 @@ public class StudyApi(ServerStore store)
             return Error("E0002", "テストが見つかりません。");
         }
         var subject = store.Subjects.Find(s => s.SubjectCd == exam.SubjectCd)!;
-        var latest = LatestExam(store.UpdateMember(member, s => s.ExamResults), exam);
+        var latest = LatestExam(store.ReadMember(member).ExamResults, exam);
         // 全会員の解答から問題ごとの正答率（%）
-        var answers = store.AllMemberStates().SelectMany(s => s.ExamResults)
+        var answers = store.Members.Select(store.ReadMember).SelectMany(s => s.ExamResults)
             .Where(r => r.ExamCd == exam.ExamCd).SelectMany(r => r.Questions).ToList();
         return new
         {
@@ -397,7 +397,9 @@ public class StudyApi(ServerStore store)
     /// <summary>
     /// 小単元の進捗: 問題ごとの最新の結果、初めてクリアした日、全問クリアになった日
     /// </summary>
-    private record Progress(Dictionary<string, (QuestionResult Result, DateTime Date)> Latest, Dictionary<string, DateTime> FirstClear, DateTime? CompleteDate)
+    private record Attempt(QuestionResult Result, DateTime Date);
+
+    private record Progress(Dictionary<string, Attempt> Latest, Dictionary<string, DateTime> FirstClear, DateTime? CompleteDate)
     {
         public int CorrectCount => Latest.Values.Count(l => l.Result.Result == 1);
         public int TimeUpCount => Latest.Values.Count(l => l.Result.TimeUpFlg == 1);
@@ -408,20 +410,20 @@ public class StudyApi(ServerStore store)
 
         public static Progress Of(List<SubunitResult> results, Subunit subunit)
         {
-            var latest = new Dictionary<string, (QuestionResult, DateTime)>();
+            var latest = new Dictionary<string, Attempt>();
             var firstClear = new Dictionary<string, DateTime>();
             DateTime? complete = null;
             foreach (var result in results.Where(r => r.SubunitCd == subunit.SubunitCd).OrderBy(r => r.Date))
             {
                 foreach (var q in result.Questions)
                 {
-                    latest[q.QuestionCd] = (q, result.Date);
+                    latest[q.QuestionCd] = new Attempt(q, result.Date);
                     if (q.ClearFlg == 1)
                     {
                         firstClear.TryAdd(q.QuestionCd, result.Date);
                     }
                 }
-                if (complete == null && subunit.Questions.All(q => latest.TryGetValue(q, out var l) && l.Item1.ClearFlg == 1))
+                if (complete == null && subunit.Questions.All(q => latest.TryGetValue(q, out var l) && l.Result.ClearFlg == 1))
                 {
                     complete = result.Date;
                 }

@@ -1,4 +1,3 @@
-using jp.co.zenvilia.JukenKisoApp.Definitions;
 using jp.co.zenvilia.JukenKisoApp.Models.Base;
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
 using jp.co.zenvilia.JukenKisoApp.Models.Data.Extensions;

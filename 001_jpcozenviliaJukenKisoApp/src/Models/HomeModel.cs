@@ -6,8 +6,6 @@ using jp.co.zenvilia.JukenKisoApp.Models.Data.Extensions;
 using jp.co.zenvilia.JukenKisoApp.Models.DataManagers;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Data;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
-using jp.co.zenvilia.KzemiApiClient.Models.ModelResults;
-using static jp.co.zenvilia.KzemiApiClient.Constants.ApiConstants;
 
 namespace jp.co.zenvilia.JukenKisoApp.Models
 {

@@ -1,7 +1,6 @@
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
 using jp.co.zenvilia.KzemiApiClient.Api;
 using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
-using jp.co.zenvilia.KzemiApiClient.Common.Extensions;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;

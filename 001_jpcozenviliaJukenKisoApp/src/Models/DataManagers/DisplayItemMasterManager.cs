@@ -2,7 +2,6 @@ using jp.co.zenvilia.JukenKisoApp.Models.Base;
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
 using jp.co.zenvilia.KzemiApiClient.Api;
 using static jp.co.zenvilia.KzemiApiClient.Api.KzemiApi;
-using jp.co.zenvilia.KzemiApiClient.Common.Extensions;
 using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
 using System;
 using System.Collections.Generic;

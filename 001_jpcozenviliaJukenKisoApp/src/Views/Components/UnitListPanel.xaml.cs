@@ -1,6 +1,5 @@
 using jp.co.zenvilia.JukenKisoApp.Definitions;
 using jp.co.zenvilia.JukenKisoApp.Models.Data;
-using jp.co.zenvilia.JukenKisoApp.Models.Enums;
 using jp.co.zenvilia.JukenKisoApp.Views.Components.Base;
 using System.Linq;
 using System.Runtime.CompilerServices;

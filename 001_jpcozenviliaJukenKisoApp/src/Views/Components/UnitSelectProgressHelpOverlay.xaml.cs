@@ -7,10 +7,10 @@ public partial class UnitSelectProgressHelpOverlay : BaseComponent
 {
     #region "DependencyProperty"
     /// <summary>
-    /// Registered with UnitProgressArea as the declaring type, not this overlay.
+    /// Registered with this overlay as the declaring type.
     /// </summary>
     public static readonly BindableProperty UnitsInfoProperty =
-        Extensions.ExBindableProperty.Create<UnitProgressArea, GetUnitsApiResponse>(
+        Extensions.ExBindableProperty.Create<UnitSelectProgressHelpOverlay, GetUnitsApiResponse>(
             nameof(UnitsInfo));
     #endregion
 

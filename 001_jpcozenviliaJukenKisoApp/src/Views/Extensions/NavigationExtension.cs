@@ -6,6 +6,25 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 public static class NavigationExtension
 {
     /// <summary>
+    /// 最前面に表示中のコンテンツページを取得する
+    /// </summary>
+    /// <param name="navigation">ナビゲーション</param>
+    /// <param name="currentPage">表示中のページ</param>
+    /// <returns>取得できた場合は true</returns>
+    public static bool TryGetCurrentPage(this INavigation navigation, out ContentPage currentPage)
+    {
+        // The top modal covers everything else; without one, the top of the navigation stack is
+        // shown. Navigation and tabbed pages are unwrapped down to the page they show.
+        var page = navigation?.ModalStack?.LastOrDefault() ?? navigation?.NavigationStack?.LastOrDefault();
+        while (page is NavigationPage || page is TabbedPage)
+        {
+            page = page is NavigationPage navigationPage ? navigationPage.CurrentPage : ((TabbedPage)page).CurrentPage;
+        }
+        currentPage = page as ContentPage;
+        return currentPage != null;
+    }
+
+    /// <summary>
     /// 最前面のページを指定のページに置き換える（戻るで置き換え前のページに戻らない）
     /// </summary>
     /// <param name="navigation">ナビゲーション</param>

@@ -81,10 +81,8 @@ public partial class ExamExplanationPage : BaseQuestionPage
                 },
                 new TryInvokeOption()
                 {
-                    IsOpenBusyScreen = false,
-                    IsWaitForBusyScreenClose = false,
-                    IsWaitForCompletion = true,
-                    IsAccessDenyState = false
+                    ShowLoading = false,
+                    PreventOtherInvoke = false
                 }
             );
         }
@@ -97,8 +95,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
     protected override void OnSleep()
     {
         base.OnSleep();
-        // Waits for the script to handle the sleep event but shows no busy screen, so going into
-        // the background is not blocked by an overlay.
+        // Shows no busy screen, so going into the background is not blocked by an overlay.
         this.TryInvoke(
              async () =>
              {
@@ -107,10 +104,8 @@ public partial class ExamExplanationPage : BaseQuestionPage
              },
              new TryInvokeOption()
              {
-                 IsOpenBusyScreen = false,
-                 IsWaitForBusyScreenClose = false,
-                 IsWaitForCompletion = true,
-                 IsAccessDenyState = false
+                 ShowLoading = false,
+                 PreventOtherInvoke = false
              }
          );
     }
@@ -176,9 +171,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
+                ShowLoading = true,
                 OnError = async (exception) =>
                 {
                     if (exception is AppException apex)
@@ -239,9 +232,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
+                ShowLoading = true,
                 OnError = async (exception) =>
                 {
                     if (exception is AppException apex)
@@ -279,9 +270,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
+                ShowLoading = true,
                 OnError = async (exception) =>
                 {
                     if (exception is AppException apex)
@@ -316,7 +305,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
                 { "highlight", question.IsHighLight? "1":"0" },
                 { "univ_course_cd", UserSettingModel.Instance.UnivCourseCd },
             };
-            LogModel.Instance.Pool(ScreenId, "DISP", "question", ViewModel.SubjectCd, detailLog: detailLogParam);
+            LogModel.Instance.Pool(ScreenId, "DISP", "question", ViewModel.SubjectCd, tags: detailLogParam);
         }
     }
 
@@ -334,7 +323,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
                 { "exam_name", ViewModel.ExamName },
                 { "univ_course_cd", UserSettingModel.Instance.UnivCourseCd },
             };
-            LogModel.Instance.Pool(ScreenId, "BTDW", "close", ViewModel.SubjectCd, detailLog: detailLogParam);
+            LogModel.Instance.Pool(ScreenId, "BTDW", "close", ViewModel.SubjectCd, tags: detailLogParam);
         }
     }
 

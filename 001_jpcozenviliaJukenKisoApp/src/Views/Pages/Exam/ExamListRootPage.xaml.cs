@@ -65,10 +65,8 @@ public partial class ExamListRootPage : BasePage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
-                IsAccessDenyState = true
+                ShowLoading = true,
+                PreventOtherInvoke = true
             }
         );
     }
@@ -162,10 +160,8 @@ public partial class ExamListRootPage : BasePage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
-                IsAccessDenyState = true,
+                ShowLoading = true,
+                PreventOtherInvoke = true,
             }
         );
     }
@@ -202,10 +198,8 @@ public partial class ExamListRootPage : BasePage
             },
             new TryInvokeOption()
             {
-                IsOpenBusyScreen = true,
-                IsWaitForBusyScreenClose = true,
-                IsWaitForCompletion = false,
-                IsAccessDenyState = true,
+                ShowLoading = true,
+                PreventOtherInvoke = true,
             }
         );
     }
@@ -220,7 +214,7 @@ public partial class ExamListRootPage : BasePage
         {
             { "univ_course_cd", UserSettingModel.Instance.UnivCourseCd },
         };
-        LogModel.Instance.Pool(ScreenId, "DISP", detailLog: detailLogParam);
+        LogModel.Instance.Pool(ScreenId, "DISP", tags: detailLogParam);
     }
 
     /// <summary>
@@ -235,7 +229,7 @@ public partial class ExamListRootPage : BasePage
             { "univ_course_cd", UserSettingModel.Instance.UnivCourseCd },
         };
         // The first-trial flag is passed only on start and is not passed for the result log.
-        LogModel.Instance.Pool(ScreenId, "BTDW", "start", vm.SubjectCd, vm.IsFirstTrial, detailLog: detailLogParam);
+        LogModel.Instance.Pool(ScreenId, "BTDW", "start", vm.SubjectCd, vm.IsFirstTrial, tags: detailLogParam);
     }
 
     /// <summary>
@@ -249,7 +243,7 @@ public partial class ExamListRootPage : BasePage
             { "exam_name", vm.ExamName },
             { "univ_course_cd", UserSettingModel.Instance.UnivCourseCd },
         };
-        LogModel.Instance.Pool(ScreenId, "BTDW", "result", vm.SubjectCd, detailLog: detailLogParam);
+        LogModel.Instance.Pool(ScreenId, "BTDW", "result", vm.SubjectCd, tags: detailLogParam);
     }
 
 

@@ -4,7 +4,6 @@ using jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Responses;
 using jp.co.zenvilia.JukenKisoApp.Utils;
 using jp.co.zenvilia.JukenKisoApp.ViewModels;
 using jp.co.zenvilia.JukenKisoApp.ViewModels.Data;
-using jp.co.zenvilia.JukenKisoApp.ViewModels.Messages;
 using jp.co.zenvilia.JukenKisoApp.Views.Components;
 using jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Base;
@@ -71,9 +70,8 @@ public partial class ExamPage : BaseQuestionPage
                     await ExecJsAppResume();
                 }, new TryInvokeOption
                 {
-                    RetryOnError = false,
-                    ShowConfirmOnError = false,
-                    UseLoadingIndicator = true,
+                    IgnoreError = true,
+                    ShowLoading = true,
                 });
             }
         }
@@ -95,9 +93,8 @@ public partial class ExamPage : BaseQuestionPage
                 await ExecJsAppSleep();
             }, new TryInvokeOption
             {
-                RetryOnError = false,
-                ShowConfirmOnError = false,
-                UseLoadingIndicator = true,
+                IgnoreError = true,
+                ShowLoading = true,
             });
         }
     }
@@ -237,7 +234,6 @@ public partial class ExamPage : BaseQuestionPage
             ChangeState(LessonState.Excercise);
         }, new TryInvokeOption
         {
-            ShowConfirmOnError = false,
             OnError = async (exception) =>
             {
                 if (exception is AppException appException && appException.NextOperation != Constants.AppErrorOperations.Retry)
@@ -270,7 +266,6 @@ public partial class ExamPage : BaseQuestionPage
             ChangeState(LessonState.Excercise);
         }, new TryInvokeOption
         {
-            ShowConfirmOnError = false,
             OnError = async (exception) =>
             {
                 if (exception is AppException appException && appException.NextOperation != Constants.AppErrorOperations.Retry)
@@ -449,7 +444,6 @@ public partial class ExamPage : BaseQuestionPage
             }
         }, new TryInvokeOption
         {
-            ShowConfirmOnError = false,
             OnError = async (exception) =>
             {
                 if (exception is AppException appException && appException.NextOperation != Constants.AppErrorOperations.Retry)
@@ -488,7 +482,7 @@ public partial class ExamPage : BaseQuestionPage
                     ViewModel?.SubjectCd,
                     ViewModel?.IsFirstTrial,
                     question.IsCorrect ? "1" : "0",
-                    options: options
+                    tags: options
                 );
             }
         }

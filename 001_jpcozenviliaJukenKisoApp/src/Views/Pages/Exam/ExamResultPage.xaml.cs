@@ -214,16 +214,16 @@ public partial class ExamResultPage : Page
                 { "time_evaluation", ViewModel.GetTimeEvaluation().ToString() },
             };
             LogModel.Instance.Pool(
-                screen_id: "JK412",
-                eventId: "DISP",
-                subject_cd: ViewModel.SubjectCd,
-                is_first_time: ViewModel.IsFirstTrial,
-                trial_value: null,
-                correct_count: ViewModel.CorrectCount,
-                question_count: ViewModel.QuestionCount,
-                trial_time: ViewModel.TrialTime,
+                screenId: "JK412",
+                action: "DISP",
+                subject: ViewModel.SubjectCd,
+                firstTrial: ViewModel.IsFirstTrial,
+                result: null,
+                correctCount: ViewModel.CorrectCount,
+                questionCount: ViewModel.QuestionCount,
+                trialTime: ViewModel.TrialTime,
                 referer: IsInit ? Referer : null,
-                extra: extra
+                tags: extra
             );
         }
     }
@@ -246,11 +246,11 @@ public partial class ExamResultPage : Page
             };
             // Log
             LogModel.Instance.Pool(
-                screen_id: "JK412",
-                eventId: "BTDW",
-                req_window: "explanation",
-                subject_cd: ViewModel.SubjectCd,
-                extra: extra
+                screenId: "JK412",
+                action: "BTDW",
+                @object: "explanation",
+                subject: ViewModel.SubjectCd,
+                tags: extra
             );
         }
     }
@@ -270,13 +270,13 @@ public partial class ExamResultPage : Page
             };
             // Log
             LogModel.Instance.Pool(
-                screen_id: "JK412",
-                eventId: "BTDW",
-                req_window: "review",
-                subject_cd: ViewModel.SubjectCd,
-                correct_count: ViewModel.CorrectCount,
-                question_count: ViewModel.QuestionCount,
-                extra: extra
+                screenId: "JK412",
+                action: "BTDW",
+                @object: "review",
+                subject: ViewModel.SubjectCd,
+                correctCount: ViewModel.CorrectCount,
+                questionCount: ViewModel.QuestionCount,
+                tags: extra
             );
         }
     }

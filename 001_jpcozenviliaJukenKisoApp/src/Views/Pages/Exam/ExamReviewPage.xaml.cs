@@ -295,12 +295,12 @@ public partial class ExamReviewPage : QuestionPage
                 { "senior_correct_rate", ViewModel.CurrentQuestion.CorrectRate.ToString("F1") },
             };
             LogModel.Instance.Pool(
-                screen_id: "JK414",
-                eventId: "BTDW",
-                req_window: "next",
-                subject_cd: ViewModel.SubjectCd,
-                trial_value: ViewModel.CurrentQuestion.IsCorrect ? "1" : "0",
-                extra: extra
+                screenId: "JK414",
+                action: "BTDW",
+                @object: "next",
+                subject: ViewModel.SubjectCd,
+                result: ViewModel.CurrentQuestion.IsCorrect ? "1" : "0",
+                tags: extra
             );
         }
     }
@@ -320,13 +320,13 @@ public partial class ExamReviewPage : QuestionPage
             };
             // Log
             LogModel.Instance.Pool(
-                screen_id: "JK414",
-                eventId: "BTDW",
-                req_window: "finish",
-                subject_cd: ViewModel.SubjectCd,
-                correct_count: ViewModel.TotalCorrectCount,
-                question_count: ViewModel.QuestionCount,
-                extra: extra
+                screenId: "JK414",
+                action: "BTDW",
+                @object: "finish",
+                subject: ViewModel.SubjectCd,
+                correctCount: ViewModel.TotalCorrectCount,
+                questionCount: ViewModel.QuestionCount,
+                tags: extra
             );
         }
     }

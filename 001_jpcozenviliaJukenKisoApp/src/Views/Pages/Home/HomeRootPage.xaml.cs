@@ -129,7 +129,7 @@ public partial class HomeRootPage : BasePage
             await AppStateModel.Instance.UpdateAppConfigAsync();
 
             // ユーザー設定情報を読み込む
-            await UserSettingModel.Instance.LoadConfigAsync(isForce:true);
+            await UserSettingModel.Instance.LoadConfigAsync(withUserSetting:true);
             await UserSettingModel.Instance.LoadUserInfoAsync();
 
             // ホーム情報を読み込む
@@ -156,13 +156,13 @@ public partial class HomeRootPage : BasePage
 
             await UpdateDisplay();
 
-        }, finishFunc:async () => { 
+        }, new TryInvokeOption(onFinish: async () => { 
 
             // 中断単元を確認済みとする
             HomeModel.Instance.IsCheckedBreakSubunit = true;
             await Task.FromResult(true);
 
-        });
+        }));
     }
 
     /// <summary>
@@ -470,10 +470,10 @@ public partial class HomeRootPage : BasePage
         LogModel.Instance.Pool(
             ScreenId,
             "BTDW",
-            action:   onlyNotClear ? "review" : "next",   // reviewまたはnext
-            id:       subunitInfo.SubjectCd,
-            is1stroke: is1stroke,
-            additional: additional);
+            @object:  onlyNotClear ? "review" : "next",   // reviewまたはnext
+            subject:  subunitInfo.SubjectCd,
+            firstTrial: is1stroke,
+            tags:     additional);
     }
 
     /// <summary>
@@ -514,7 +514,7 @@ public partial class HomeRootPage : BasePage
         var is1stroke = string.IsNullOrEmpty(subunitInfo.LastDoneDate);
         var parameters = GoogleAnalyticsUtil.CreateParams(
             ScreenId,
-            tryCount:   1);
+            value:   1);
         parameters = GoogleAnalyticsUtil.AppendFirstTrialParams(
             parameters,
             is1stroke);
@@ -544,7 +544,7 @@ public partial class HomeRootPage : BasePage
     {
         var parameters = GoogleAnalyticsUtil.CreateParams(
             ScreenId,
-            tryCount: 1
+            value: 1
             );
         parameters = GoogleAnalyticsUtil.AppendFirstTrialParams(
             parameters,

@@ -94,15 +94,14 @@ public partial class LessonResultPage : BasePage
             { "answer_time", totalAnswerTime.ToString() },
         };
 
-        // The flag argument receives !isFirstTrial, the already-answered state, whereas
-        // PoolLog_NextSubunitBtnTapped passes isFirstTrial directly; the two calls to Pool
-        // therefore carry opposite meanings in that slot.
+        // The flag argument receives isFirstTrial, as in PoolLog_NextSubunitBtnTapped and the
+        // display_page event.
         LogModel.Instance.Pool(
             "JK212",
             "DISP",
             null,
             ViewModel.SubjectCd,
-            !isFirstTrial,
+            isFirstTrial,
             null,
             ViewModel.TotalCorrectCount,
             ViewModel.QuestionCount,
@@ -191,7 +190,7 @@ public partial class LessonResultPage : BasePage
 
     private void ShowToast()
     {
-        LoadingUtil.ShowToast(ViewModel.ToastText, Controls.UserDialogs.Maui.ToastPosition.Bottom, duration: 3000);
+        LoadingUtil.ShowToast(ViewModel.ToastText, Controls.UserDialogs.Maui.ToastPosition.Bottom, durationMillisec: 3000);
     }
 
     private void CloseButton_Clicked(object sender, EventArgs e)

@@ -75,11 +75,14 @@ public partial class DebugPage : BasePage
                 }
             });
 
-        // The handler is attached on every resume.
-        BizDate.Tapped += TextCellBizDate_Clicked;
+        // The handler is attached once, on the first resume.
+        if (IsInit)
+        {
+            BizDate.Tapped += TextCellBizDate_Clicked;
+        }
         MemberId.Detail = KzemiApi.Auth.UserId ?? "(none)";
-        SessionId.Detail = KzemiApi.Auth.AuthId ?? "(none)";
-        AuthId.Detail = KzemiApi.Auth.SessionId ?? "(none)";
+        SessionId.Detail = KzemiApi.Auth.SessionId ?? "(none)";
+        AuthId.Detail = KzemiApi.Auth.AuthId ?? "(none)";
         BemorizeId.Detail = KzemiApi.Aws.EncryptedMemberId ?? "(none)";
         LearnSessionId.Detail = LogModel.Instance.LearnSessionId ?? "(none)";
         LogDeviceInfo.Detail =
@@ -155,7 +158,7 @@ public partial class DebugPage : BasePage
             // on BizDate and the automatic update on resume.
             await jp.co.zenvilia.JukenKisoApp.Models.AppStateModel.Instance.UpdateBizDateAsync(true);
             BizDate.Detail = jp.co.zenvilia.JukenKisoApp.Models.AppStateModel.Instance.BizDate.ToString("s");
-        }, new TryInvokeOption(errorProc: false, hideLoading: true));
+        }, new TryInvokeOption(ignoreError: true, showLoading: false));
     }
 
     private void TestLessonButton_Clicked(object sender, EventArgs e)
@@ -206,7 +209,7 @@ public partial class DebugPage : BasePage
                 SwitchFlg = "0",
                 OpenType = "0",
             });
-        }, new TryInvokeOption(errorProc: false, hideLoading: true));
+        }, new TryInvokeOption(ignoreError: true, showLoading: false));
     }
 
     private void DeleteNotice_Clicked(object sender, EventArgs e)
@@ -237,9 +240,9 @@ public partial class DebugPage : BasePage
     {
         TryInvoke(async () =>
         {
-            // This runs without requiring a network connection and is marked as a page transition.
+            // This runs without requiring a network connection and blocks other taps while it runs.
             await PopToSplashPageAsync(false);
-        }, new TryInvokeOption(requiredNetwork: false, hideLoading: true, isTransitonPage: true));
+        }, new TryInvokeOption(preventOtherInvoke: true, checkNetwork: false, showLoading: false));
     }
 
     private void SetSubunitResultDummy_Clicked(object sender, EventArgs e)

@@ -42,13 +42,13 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
             // The refresh is fire-and-forget, so the page can show before the server config and
             // user settings arrive; the notice and study-guide URLs read later come from whatever
             // has loaded by then.
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     await AppStateModel.Instance.UpdateAppConfigAsync();
-                    // Loads user settings after the app config refresh, with hasApiCommunication
-                    // set so the values come from the server rather than only local state.
-                    await UserSettingModel.Instance.LoadConfigAsync(hasApiCommunication: true);
+                    // Loads the configs after the app config refresh, with withUserSetting set so
+                    // the user settings are read again along with them.
+                    await UserSettingModel.Instance.LoadConfigAsync(withUserSetting: true);
                 },
                 option: new TryInvokeOption(showLoading: true));
         }
@@ -59,7 +59,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         {
             LogModel.Instance.Pool(
                 screenId: ScreenId,
-                actionId: "DISP");
+                action: "DISP");
         }
         #endregion
 
@@ -134,7 +134,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void UserSettingButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // サーバーから設定値の取得
@@ -161,7 +161,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void NoticeButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // GA 送信
@@ -189,7 +189,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void StudyMethodButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // GA 送信
@@ -220,7 +220,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void StudyCastButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // サーバーから設定値の取得
@@ -240,7 +240,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void FaqButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // GA 送信
@@ -261,7 +261,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
 
         private void ElectricLawButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // 電気通信事業ガイドライン ページへ遷移
@@ -284,7 +284,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void TermsOfUseButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // 利用規約 ページへ遷移
@@ -308,7 +308,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
 
         private void CreditButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // クレジット ページへ遷移
@@ -329,7 +329,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void FeedbackButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // GA 送信
@@ -356,7 +356,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         /// </summary>
         private void LogoutButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // Returning on cancel leaves no loading shown, yet onFinish still calls
@@ -385,7 +385,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
 
         private void DebugButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // デバッグ機能 ページへ遷移

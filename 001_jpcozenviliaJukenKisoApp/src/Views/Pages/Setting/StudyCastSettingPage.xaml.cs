@@ -87,12 +87,12 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         #region EventMethod
         private void CloseButton_Clicked(object sender, EventArgs e)
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     await Navigation.PopModalAsync();
                 },
-                option: new TryInvokeOption(shouldCancel: false, checkNetwork: false));
+                option: new TryInvokeOption(checkNetwork: false));
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
 
         private void OpenStudyCastDinamicLink()
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // StudyCast のディープリンクにて SSO 動作
@@ -134,15 +134,13 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
                 },
                 option: new TryInvokeOption(
                     showLoading: true,
-                    onStart: null,
-                    onSuccess: null,
                     onError: null,
                     onFinish: SetStudyCastSynchronized));
         }
 
         private void SynchronizeStudyCast()
         {
-            _ = TryInvoke(
+            TryInvoke(
                 async () =>
                 {
                     // If the user cancels, onFinish still runs SetStudyCastSynchronized, which
@@ -179,8 +177,6 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
                 },
                 option: new TryInvokeOption(
                     showLoading: true,
-                    onStart: null,
-                    onSuccess: null,
                     onError: null,
                     onFinish: SetStudyCastSynchronized));
         }
@@ -220,12 +216,10 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         public override void SetUserKeyToAws()
         {
 
-            _ = TryInvoke(
+            TryInvoke(
                 SetUserKeyToAwsAsync,
                 option: new TryInvokeOption(
                     showLoading: true,
-                    onStart: null,
-                    onSuccess: null,
                     onError: null,
                     onFinish: SetStudyCastSynchronized));
         }
@@ -236,16 +230,16 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting
         {
             LogModel.Instance.Pool(
                 screenId: "JK905",
-                actionId: "BTDW",
-                eventId: "connect");
+                action: "BTDW",
+                @object: "connect");
         }
 
         private void PoolLog_Disconnect()
         {
             LogModel.Instance.Pool(
                 screenId: "JK905",
-                actionId: "BTDW",
-                eventId: "disconnect");
+                action: "BTDW",
+                @object: "disconnect");
         }
         #endregion
 

@@ -5,7 +5,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 using jp.co.zenvilia.KzemiApiClient.Utils;
-using jp.co.zenvilia.KzemiApiClient.Utils.HasData;
 using jp.co.zenvilia.JukenKisoApp.Models;
 using jp.co.zenvilia.JukenKisoApp.Utils;
 using jp.co.zenvilia.JukenKisoApp.ViewModels;

@@ -93,10 +93,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     }
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: false
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
 
@@ -165,10 +163,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     }
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: true,
-                    showErrorAlert: false,
-                    execOnFinished: false
+                    preventOtherInvoke: true,
+                    showLoading: true
                 )
             );
         }
@@ -314,10 +310,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     await SaveNigateFilterSettingAsync();
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: true
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }
@@ -326,10 +320,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
         {
             TryInvoke(ResetUnitsGroupTask,
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: true
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }
@@ -410,11 +402,11 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                         };
 
             LogModel.Instance.Pool(
-                logDispScreenId: "JK202",
-                logActCd: "DISP",
-                logSubjectCd: SubjectInfo.SubjectCd,
-                logSubjectTrialCount: unitsInfo.GetTotalQuestionCount(),
-                logAddParams: param
+                screenId: "JK202",
+                action: "DISP",
+                subject: SubjectInfo.SubjectCd,
+                questionCount: unitsInfo.GetTotalQuestionCount(),
+                tags: param
             );
         }
 
@@ -514,10 +506,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     await Navigation.PopAsync();
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: false
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }
@@ -538,10 +528,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     await Navigation.PushAsync(new SubunitSelectPage(SubjectInfo, SelectedCourse, unitGroup));
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: true
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }
@@ -558,10 +546,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     TargetOverlay.IsVisible = true;
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: false
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }
@@ -574,10 +560,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Pages.Units
                     TargetOverlay.IsVisible = false;
                 },
                 new TryInvokeOption(
-                    enableLoading: true,
-                    enableGestureLock: false,
-                    showErrorAlert: false,
-                    execOnFinished: false
+                    preventOtherInvoke: false,
+                    showLoading: true
                 )
             );
         }

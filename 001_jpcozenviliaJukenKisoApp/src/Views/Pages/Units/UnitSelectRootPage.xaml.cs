@@ -111,7 +111,7 @@ public partial class UnitSelectRootPage : BasePage
                 }
             }
         }, new TryInvokeOption(
-             stopPull: true, stopAsync: true));
+             preventOtherInvoke: true));
     }
     #endregion
 
@@ -181,7 +181,7 @@ public partial class UnitSelectRootPage : BasePage
             , "BTDW"
             , "course"
             , SelectedSubject.SubjectCd
-            , customParam: customParam
+            , tags: customParam
         );
     }
     #endregion
@@ -239,7 +239,7 @@ public partial class UnitSelectRootPage : BasePage
             await AppStateModel.Instance.UpdateAppConfigAsync(false);
 
             await Navigation.PushAsync(new UnitSelectPage(subject, courseInfo));
-        }, new TryInvokeOption(stopPull: true, stopAsync: true, onError: true));
+        }, new TryInvokeOption(preventOtherInvoke: true));
     }
     #endregion
 }
