@@ -24,6 +24,7 @@ public sealed class HostEssentials : IAppInfo, IDeviceInfo, IFileSystem, ISecure
 
     private readonly string dataDirectory;
     private readonly Action<string> note;
+    private readonly Action browserOpened;
     private readonly object secureLock = new();
     private string clipboardText;
 
@@ -34,10 +35,12 @@ public sealed class HostEssentials : IAppInfo, IDeviceInfo, IFileSystem, ISecure
     /// </summary>
     /// <param name="dataDirectory">データフォルダー</param>
     /// <param name="note">画面に出す通知 (ブラウザーで開いた URL など)</param>
-    public HostEssentials(string dataDirectory, Action<string> note)
+    /// <param name="browserOpened">ブラウザーが前面に出たとき (アプリはバックグラウンドへ)</param>
+    public HostEssentials(string dataDirectory, Action<string> note, Action browserOpened)
     {
         this.dataDirectory = dataDirectory;
         this.note = note;
+        this.browserOpened = browserOpened;
         Directory.CreateDirectory(AppDataDirectory);
         Directory.CreateDirectory(CacheDirectory);
     }
@@ -170,7 +173,9 @@ public sealed class HostEssentials : IAppInfo, IDeviceInfo, IFileSystem, ISecure
 
     public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options)
     {
-        note($"[browser] {options?.LaunchMode} {uri}");
+        // 電話ではブラウザー (Custom Tabs を含む) が前面に出て、アプリはバックグラウンドになる
+        note($"[browser] {options?.LaunchMode} {uri} (アプリはバックグラウンドへ、resume で戻る)");
+        browserOpened();
         return Task.FromResult(true);
     }
 

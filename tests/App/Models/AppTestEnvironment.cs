@@ -24,7 +24,8 @@ public sealed class AppTestEnvironment : IDisposable
             ["get_Platform"] = DevicePlatform.Android, ["get_Model"] = "test", ["get_Manufacturer"] = "test",
         };
 
-        protected override object Invoke(MethodInfo targetMethod, object[] args) => Values.GetValueOrDefault(targetMethod.Name);
+        protected override object Invoke(MethodInfo targetMethod, object[] args) => Values.GetValueOrDefault(targetMethod.Name)
+            ?? (targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null);
     }
 
     /// <summary>その場で実行するディスパッチャー（BindableObject とタイマーの通知に必要）</summary>
@@ -53,6 +54,10 @@ public sealed class AppTestEnvironment : IDisposable
     public string BaseUrl { get; }
 
     private readonly HttpListener listener = new();
+
+    private readonly IAppInfo previousAppInfo = AppInfo.Current;
+
+    private readonly IDeviceInfo previousDeviceInfo = DeviceInfo.Current;
 
     public AppTestEnvironment()
     {
@@ -109,5 +114,7 @@ public sealed class AppTestEnvironment : IDisposable
     {
         listener.Stop();
         AppStateModel.Instance.Clear();
+        SetCurrent(typeof(AppInfo), previousAppInfo);
+        SetCurrent(typeof(DeviceInfo), previousDeviceInfo);
     }
 }

@@ -7,29 +7,20 @@ using jp.co.zenvilia.JukenKisoApp.Views.Pages.Home;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Lesson;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Units;
-using Microsoft.Maui.Dispatching;
 using Xunit;
 
-namespace jp.co.zenvilia.Tests.App.Views;
+namespace jp.co.zenvilia.Tests.App;
 
+/// <summary>
+/// XAML を持つ画面・コンポーネント: 生成時に XAML が読み込め、名前・ハンドラー・型が分離コードと合う
+/// </summary>
+[Collection(ViewTestPlatform.Name)]
 public class PageCreationTests
 {
-    /// <summary>
-    /// 生成したスレッドでそのまま実行するディスパッチャー（BindableObject の生成に必要）
-    /// </summary>
-    private sealed class InlineDispatcher : IDispatcher, IDispatcherProvider
-    {
-        public bool IsDispatchRequired => false;
-        public bool Dispatch(Action action) { action(); return true; }
-        public bool DispatchDelayed(TimeSpan delay, Action action) => Dispatch(action);
-        public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
-        public IDispatcher GetForCurrentThread() => this;
-    }
-
     [Fact]
     public void EveryXamlView_InitializesFromItsXaml()
     {
-        DispatcherProvider.SetCurrent(new InlineDispatcher());
+        ViewTestPlatform.Init();
 
         // 画面とコンポーネントの生成（InitializeComponent で XAML を読み込む）
         var views = new Func<object>[]
