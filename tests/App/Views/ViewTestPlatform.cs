@@ -49,25 +49,26 @@ public static class ViewTestPlatform
 
     private static IMauiContext context;
 
+    private static readonly Essentials essentials = new();
+
     /// <summary>
-    /// 準備（記録を消す。初回はプラットフォームの実装を入れる）
+    /// 準備（記録を消し、プラットフォームの実装を入れ直す。他のテストが入れ替えていることがあるため毎回）
     /// </summary>
     public static void Init()
     {
         Alerts.Clear();
         Scripts.Clear();
         AlertAnswer = true;
+        DispatcherProvider.SetCurrent(new InlineDispatcher());
+        Set(typeof(MainThread), "SetCustomImplementation", new Func<bool>(() => true), new Action<Action>(action => action()));
+        Set(typeof(AppInfo), "SetCurrent", essentials);
+        Set(typeof(Connectivity), "SetCurrent", essentials);
+        Set(typeof(DeviceInfo), "SetCurrent", essentials);
+        Set(typeof(SecureStorage), "SetDefault", essentials);
         if (context != null)
         {
             return;
         }
-        var dispatcher = new InlineDispatcher();
-        DispatcherProvider.SetCurrent(dispatcher);
-        var essentials = new Essentials();
-        Set(typeof(MainThread), "SetCustomImplementation", new Func<bool>(() => true), new Action<Action>(action => action()));
-        Set(typeof(Connectivity), "SetCurrent", essentials);
-        Set(typeof(DeviceInfo), "SetCurrent", essentials);
-        Set(typeof(SecureStorage), "SetDefault", essentials);
         var services = new ServiceCollection();
         services.AddKeyedSingleton<Func<Page, AlertArguments, Task<bool>>>("Microsoft.Maui.Controls.DisplayAlert",
             (_, _) => (page, args) =>
@@ -175,11 +176,21 @@ public static class ViewTestPlatform
     }
 
     /// <summary>
-    /// Essentials: 常に接続、Android 端末、メモリ上のセキュアストレージ
+    /// Essentials: アプリ 1.0.0、常に接続、Android 端末、メモリ上のセキュアストレージ
     /// </summary>
-    private sealed class Essentials : IConnectivity, IDeviceInfo, ISecureStorage
+    private sealed class Essentials : IAppInfo, IConnectivity, IDeviceInfo, ISecureStorage
     {
         private readonly Dictionary<string, string> secure = new();
+
+        public string PackageName => "jp.co.zenvilia.jukenkisoapp";
+        string IAppInfo.Name => "JukenKisoApp";
+        string IAppInfo.VersionString => "1.0.0";
+        Version IAppInfo.Version => new(1, 0, 0);
+        public string BuildString => "1";
+        public void ShowSettingsUI() { }
+        public AppTheme RequestedTheme => AppTheme.Light;
+        public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
+        public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
 
         public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
         public NetworkAccess NetworkAccess => NetworkAccess.Internet;
