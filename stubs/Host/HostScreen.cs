@@ -229,7 +229,7 @@ public sealed class HostScreen
             var modals = root?.Navigation.ModalStack ?? (IReadOnlyList<Page>)Array.Empty<Page>();
             if (modals.Count > 0)
             {
-                sb.AppendLine($"(モーダル {modals.Count} 枚: {string.Join(" > ", modals.Select(Name))}、下に {Name(root)})");
+                sb.AppendLine($"(モーダル {modals.Count} 枚: {string.Join(" > ", modals.Select(m => Name(Current(m))))}、下に {Name(Current(root))})");
             }
             RenderPage(modals.Count > 0 ? modals[^1] : root, sb);
             return true;

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace jp.co.zenvilia.Tests.App.Models;
 
+[Collection("KzemiApi")]
 public class AppLauncherModelTests
 {
     [Theory]

@@ -20,8 +20,7 @@ public sealed class AppTestEnvironment : IDisposable
     {
         internal static readonly Dictionary<string, object> Values = new()
         {
-            ["get_VersionString"] = "1.0.0", ["get_BuildString"] = "1", ["get_Name"] = "JukenKisoApp",
-            ["get_Platform"] = DevicePlatform.Android, ["get_Model"] = "test", ["get_Manufacturer"] = "test",
+            ["get_VersionString"] = "1.0.0", ["get_Name"] = "JukenKisoApp", ["get_Platform"] = DevicePlatform.Android,
         };
 
         protected override object Invoke(MethodInfo targetMethod, object[] args) => Values.GetValueOrDefault(targetMethod.Name)
@@ -59,6 +58,8 @@ public sealed class AppTestEnvironment : IDisposable
 
     private readonly IDeviceInfo previousDeviceInfo = DeviceInfo.Current;
 
+    private readonly IDispatcherProvider previousDispatcherProvider = DispatcherProvider.Current;
+
     public AppTestEnvironment()
     {
         DispatcherProvider.SetCurrent(new InlineDispatcher());
@@ -86,7 +87,15 @@ public sealed class AppTestEnvironment : IDisposable
     {
         while (listener.IsListening)
         {
-            var context = await listener.GetContextAsync();
+            HttpListenerContext context;
+            try
+            {
+                context = await listener.GetContextAsync();
+            }
+            catch (Exception) when (!listener.IsListening)
+            {
+                return;
+            }
             var body = Routes.TryGetValue(context.Request.Url.AbsolutePath, out var route) ? route(context.Request) : null;
             context.Response.StatusCode = body == null ? 403 : 200;
             var bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
@@ -116,5 +125,6 @@ public sealed class AppTestEnvironment : IDisposable
         AppStateModel.Instance.Clear();
         SetCurrent(typeof(AppInfo), previousAppInfo);
         SetCurrent(typeof(DeviceInfo), previousDeviceInfo);
+        DispatcherProvider.SetCurrent(previousDispatcherProvider);
     }
 }

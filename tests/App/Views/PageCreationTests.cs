@@ -1,3 +1,5 @@
+using System.Reflection;
+using jp.co.zenvilia.JukenKisoApp.ViewModels;
 using jp.co.zenvilia.JukenKisoApp.Views.Components;
 using jp.co.zenvilia.JukenKisoApp.Views.Layouts;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Common;
@@ -7,6 +9,7 @@ using jp.co.zenvilia.JukenKisoApp.Views.Pages.Home;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Lesson;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Units;
+using Microsoft.Maui.ApplicationModel;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.App;
@@ -21,6 +24,9 @@ public class PageCreationTests
     public void EveryXamlView_InitializesFromItsXaml()
     {
         ViewTestPlatform.Init();
+        // LessonResultPage は生成時にログを溜める（アプリのバージョンを読む）
+        typeof(AppInfo).GetMethod("SetCurrent", BindingFlags.NonPublic | BindingFlags.Static)
+            .Invoke(null, [DispatchProxy.Create<IAppInfo, Models.AppTestEnvironment.EssentialsProxy>()]);
 
         // 画面とコンポーネントの生成（InitializeComponent で XAML を読み込む）
         var views = new Func<object>[]
@@ -29,7 +35,8 @@ public class PageCreationTests
             () => new SplashPage(), () => new LoginPage(),
             () => new TermsOfUseAgreePage(), () => new WebViewPage(),
             () => new ExamPage(), () => new ExamExplanationPage(), () => new ExamResultPage(), () => new ExamReviewPage(),
-            () => new LessonPage(), () => new DebugPage(), () => new StudyCastSettingPage(), () => new UserSettingPage(),
+            () => new LessonPage(), () => new LessonResultPage(LessonDataViewModel.CreateForDebug(new(), false), true, null),
+            () => new DebugPage(), () => new StudyCastSettingPage(), () => new UserSettingPage(),
             () => new UnitSelectPage(null, null), () => new SubunitSelectPage(null, null, null),
             () => new ClearCountPanel(), () => new DoneCountPanel(), () => new StudyTimePanel(), () => new EntryView(),
             () => new ExamInfoPanel(), () => new ExamProgressOverlay(), () => new GoalPanel(), () => new IconLabel(),
