@@ -123,7 +123,7 @@ public static class Program
     }
 
     /// <summary>
-    /// data 配下のファイルを返す。テキストの {server} はこのサーバーのアドレスに置き換える
+    /// data 配下のファイルを返す。テキストの {server} はこのサーバーのアドレス、{port} はそのポートに置き換える
     /// </summary>
     private static IResult ServeFile(HttpContext context, string folder, string path)
     {
@@ -141,7 +141,9 @@ public static class Program
         {
             return Results.File(full, contentType);
         }
-        return Results.Text(File.ReadAllText(full).Replace("{server}", Self(context)), contentType, Encoding.UTF8);
+        // {port}: 承認 URL は別ホスト名 (localhost) で名指す (アプリは承認 URL のホストの HttpClient を作り直すため)
+        return Results.Text(File.ReadAllText(full).Replace("{server}", Self(context))
+            .Replace("{port}", context.Connection.LocalPort.ToString()), contentType, Encoding.UTF8);
     }
 
     /// <summary>

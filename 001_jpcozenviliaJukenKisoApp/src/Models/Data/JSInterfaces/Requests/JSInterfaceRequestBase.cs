@@ -1,3 +1,5 @@
+using System.Text.Json.Serialization;
+
 namespace jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Requests
 {
     /// <summary>
@@ -8,6 +10,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Requests
         /// <summary>
         /// 手続き名（派生クラスで JSON 名 "method" として既定値を持つ）
         /// </summary>
+        [JsonPropertyName("method")]
         public abstract string Method { get; set; }
     }
 }
