@@ -374,11 +374,17 @@ public sealed class HostScreen
             case ActivityIndicator { IsRunning: true }:
                 sb.AppendLine(pad + "(読み込み中)");
                 return;
+            case Image image:
+                if (image.Source != null) sb.AppendLine($"{pad}画像 {image.Source}");
+                return;
             case ItemsView items:
                 RenderItems(items, items.ItemsSource, items.ItemTemplate, sb, depth);
                 return;
             case ListView list:
                 RenderItems(list, list.ItemsSource, list.ItemTemplate, sb, depth);
+                return;
+            case TableView table:
+                RenderTable(table, sb, depth);
                 return;
         }
         if (tappable) sb.AppendLine(pad + tap + "(押せる領域)");
@@ -396,6 +402,7 @@ public sealed class HostScreen
         string pad = new string(' ', depth * 2);
         var cache = realized.GetValue(owner, _ => new Dictionary<object, Element>());
         var list = source?.Cast<object>().ToList() ?? new List<object>();
+        if (owner is StructuredItemsView { Header: View header }) RenderView(header, sb, depth);
         if (list.Count == 0 && owner is ItemsView { EmptyView: string empty }) sb.AppendLine(pad + empty);
         bool selectable = owner is ListView || owner is SelectableItemsView { SelectionMode: not SelectionMode.None };
         for (int i = 0; i < list.Count; i++)
@@ -421,6 +428,23 @@ public sealed class HostScreen
                 default:
                     RenderView(element, sb, depth + 1);
                     break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 表の節とテキストセルを出す (セルは番号で押せる: プラットフォームと同じく表のモデルの行選択で Tapped が起きる)
+    /// </summary>
+    private void RenderTable(TableView table, StringBuilder sb, int depth)
+    {
+        string pad = new string(' ', depth * 2);
+        var model = ((ITableViewController)table).Model;
+        for (int section = 0; section < model.GetSectionCount(); section++)
+        {
+            if (!string.IsNullOrEmpty(model.GetSectionTitle(section))) sb.AppendLine(pad + model.GetSectionTitle(section));
+            for (int row = 0; row < model.GetRowCount(section); row++)
+            {
+                if (model.GetCell(section, row) is TextCell cell) sb.AppendLine($"{pad}{Number((table, section, row))} {cell.Text} {cell.Detail}");
             }
         }
     }
@@ -463,6 +487,9 @@ public sealed class HostScreen
             case (ListView list, int index, object item):
                 var cell = list.TemplatedItems.Count > index ? list.TemplatedItems[index] : null;
                 list.NotifyRowTapped(index, cell);
+                break;
+            case (TableView table, int section, int row):
+                ((ITableViewController)table).Model.RowSelected(section, row);
                 break;
             case (SelectableItemsView items, int _, object item):
                 if (items.SelectionMode == SelectionMode.Multiple) items.SelectedItems.Add(item);

@@ -2,6 +2,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using jp.co.zenvilia.JukenKisoApp.Host;
 using jp.co.zenvilia.JukenKisoApp.Models;
+using jp.co.zenvilia.KzemiApiClient.Http;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 using Xunit.Abstractions;
@@ -37,10 +38,15 @@ public sealed class JobApp : IDisposable
         server = jp.co.zenvilia.JukenKisoApp.Stubs.Server.Program.Create(["--urls", "http://127.0.0.1:0", "--state", StateDir]);
         server.StartAsync().GetAwaiter().GetResult();
         ServerUrl = server.Urls.First();
+        // 前のテスト (のアプリ) が残した会員の状態はアプリ自身のログアウトで消し、127.0.0.1 の共有 HttpClient も戻す
+        HttpClientFactory.GetHttpClient(new Uri(ServerUrl), forceOverwrite: true);
         if (HostPlatform.Instance != null)
         {
-            // 前のテストのアプリ: アプリ自身のログアウトで会員の状態を消す
             HostPlatform.Instance.Loop.Invoke(() => MemberAuthStateModel.Instance.LogoutAsync()).GetAwaiter().GetResult();
+        }
+        else
+        {
+            MemberAuthStateModel.Instance.LogoutAsync().GetAwaiter().GetResult();
         }
         Host = JukenKisoApp.Host.Program.Start(Directory.CreateTempSubdirectory("jobs-data").FullName, new Uri(ServerUrl));
         Screen = Host.Screen.Render();

@@ -1,0 +1,110 @@
+using Xunit;
+
+namespace jp.co.zenvilia.Tests.Jobs;
+
+/// <summary>
+/// テスト一覧・テストの受験と採点・結果と評価・解説・まちがえた問題の復習
+/// </summary>
+public class ExamTests : IClassFixture<JobApp>
+{
+    private readonly JobApp app;
+
+    public ExamTests(JobApp app) => this.app = app;
+
+    /// <summary>ページが app.answer.get に返す解答 (userAnswer "0" は未解答)</summary>
+    private string AnswerGet(string questionCd, string answer, string correct)
+    {
+        Assert.Contains("[js] receiveMessage('{\"method\":\"app.answer.get\"", app.Screen);
+        return app.Do($"{{\"result\":{{\"questionCd\":\"{questionCd}\",\"questionPattern\":\"select\",\"shuffle\":0,\"result\":{(answer == correct ? 1 : 0)},"
+            + $"\"userAnswer\":[\"{answer}\"],\"correctAnswer\":[\"{correct}\"]}}}}");
+    }
+
+    [Fact]
+    public void J1_ExamListShowsOnlyExamsInTerm()
+    {
+        app.LoginToHome();
+        app.Do("tab 3");
+        Assert.Contains("== ExamListRootPage", app.Screen);
+        Assert.Contains("配信終了したテストは表示されません。", app.Screen);
+        Assert.Contains("英語 確認テスト 1", app.Screen);
+        Assert.DoesNotContain("確認テスト 0", app.Screen);
+        Assert.Contains("数学 確認テスト 1", app.Tap("数学"));
+        Assert.Contains("英語 確認テスト 1", app.Tap("英語"));
+    }
+
+    [Fact]
+    public void J2_TakeExamAnswerAndScoreIsSaved()
+    {
+        app.Tap("[テストを受ける]");
+        Assert.Contains("E100100101.html?mode=exam&userAnswer=0", app.Screen);
+        app.Tap("[次へ]");
+        AnswerGet("E100100101", "1", "1");
+        app.Tap("[次へ]");
+        AnswerGet("E100100201", "0", "2");
+        app.Tap("[次へ]");
+        AnswerGet("E100200101", "2", "2");
+        Assert.Contains("E100200201.html?mode=exam", app.Screen);
+        app.Tap("[問題一覧]");
+        AnswerGet("E100200201", "3", "3");
+        Assert.Equal(3, app.Screen.Split("回答済").Length - 1);
+
+        app.Tap("[採点する]");
+        Assert.Contains("採点しますか？", app.Screen);
+        app.Do("採点する");
+        File.AppendAllText("/tmp/jobsc-screens.txt", app.Screen + "\n----\n");
+        while (app.Screen.Contains("[js]"))
+        {
+            if (app.Screen.Contains("app.answer.get")) AnswerGet("E100200201", "3", "3");
+            else app.Do("");
+            File.AppendAllText("/tmp/jobsc-screens.txt", app.Screen + "\n----\n");
+        }
+        Assert.Contains("== ExamResultPage", app.Screen);
+        var saved = app.Stored()["examResults"].AsArray().Single();
+        Assert.Equal("EX0001", (string)saved["examCd"]);
+        Assert.Equal("1,0,1,1", string.Join(",", saved["questions"].AsArray().Select(q => (int)q["result"])));
+        Assert.Equal("1,0,2,3", string.Join(",", saved["questions"].AsArray().Select(q => (string)q["userAnswer"])));
+    }
+
+    [Fact]
+    public void J3_StoredResultIsEvaluatedByCourseCriteria()
+    {
+        app.Tap("[×]");
+        app.Tap("[結果を見る]");
+        // 3/4 = 75%: 国公立大コース (high 80, middle 60) で星 2、時間内なので総合 A
+        Assert.Contains("== ExamResultPage", app.Screen);
+        Assert.Contains("正答数 3", app.Screen);
+        Assert.Contains("illust_exam_total_evaluation_a", app.Screen);
+        Assert.Contains("icon_exam_star_2", app.Screen);
+        Assert.Contains("間違えた問題を解き直して", app.Screen);
+        Assert.Contains("/cdn/images/evaluation_criteria.png", app.Tap("[評価基準]"));
+        app.Tap("[閉じる]");
+    }
+
+    [Fact]
+    public void J4_ExplanationOfAQuestion()
+    {
+        app.Tap("一般動詞 (1)");
+        Assert.Contains("== ExamExplanationPage", app.Screen);
+        Assert.Contains("E100100201.html?mode=explanation&userAnswer=0", app.Screen);
+        Assert.Contains("icon_incorrect_24", app.Screen);
+        Assert.Contains("E100200101.html?mode=explanation&userAnswer=2", app.Tap("[次へ]"));
+        app.Tap("[×]");
+        Assert.Contains("== ExamResultPage", app.Screen);
+    }
+
+    [Fact]
+    public void J5_ReviewRedoesOnlyTheWrongQuestion()
+    {
+        app.Tap("[まちがえた問題を復習する]");
+        Assert.Contains("== ExamReviewPage", app.Screen);
+        Assert.Contains("E100100201.html?mode=review", app.Screen);
+        app.Do("js {\"id\":\"E100100201-1\",\"method\":\"question.submitAnswer\",\"params\":{\"questionCd\":\"E100100201\",\"questionPattern\":\"select\","
+            + "\"shuffle\":0,\"result\":1,\"userAnswer\":[\"2\"],\"correctAnswer\":[\"2\"]}}");
+        Assert.Contains("execResult", app.Screen);
+        app.Do("");
+        app.Do("js {\"id\":\"E100100201-2\",\"method\":\"question.next\",\"params\":{\"questionCd\":\"E100100201\",\"anxietyFlg\":0}}");
+        while (app.Screen.Contains("[js]")) app.Do("");
+        Assert.Contains("== ExamResultPage", app.Screen);
+        Assert.Single(app.Stored()["examResults"].AsArray());
+    }
+}

@@ -1,0 +1,183 @@
+using System.Text.Json.Nodes;
+using jp.co.zenvilia.JukenKisoApp.Host;
+using jp.co.zenvilia.JukenKisoApp.Models;
+using Xunit;
+
+namespace jp.co.zenvilia.Tests.Jobs;
+
+/// <summary>
+/// 科目・講座・単元・小単元の選択、学習 (WebView)、学習結果、ホーム、中断した学習の再開・破棄
+/// </summary>
+public class StudyTests : IClassFixture<JobApp>
+{
+    private readonly JobApp app;
+
+    public StudyTests(JobApp app) => this.app = app;
+
+    [Fact]
+    public void J1_BrowseSubjectsAndCourses()
+    {
+        app.LoginToHome();
+        app.Do("tab 1");
+        Assert.Contains("== UnitSelectRootPage", app.Screen);
+        Assert.Contains("英語 基礎", app.Screen);
+        app.Tap("数学");
+        Assert.Contains("数学 基礎", app.Screen);
+        Assert.DoesNotContain("英語 基礎", app.Screen);
+        app.Tap("英語");
+        app.Tap("英語 基礎");
+        Assert.Contains("== UnitSelectPage", app.Screen);
+        Assert.Contains("文の基本", app.Screen);
+        Assert.Contains("時制", app.Screen);
+    }
+
+    [Fact]
+    public void J2_BrowseSubunitsAndStartOne()
+    {
+        app.Tap("文の基本");
+        Assert.Contains("== SubunitSelectPage", app.Screen);
+        Assert.Contains("一般動詞", app.Screen);
+        app.Tap("be動詞");
+        Assert.Contains("== LessonPage", app.Screen);
+        Assert.Contains("/cdn/questions/E100100101.html", app.Screen);
+    }
+
+    [Fact]
+    public void J3_DoLessonAndSaveResult()
+    {
+        Answer("E100100101", "1", "1");
+        Assert.Contains("/cdn/questions/E100100102.html", app.Screen);
+        Assert.Equal("E100100102", (string)UserSetting()["break_subunit"]["current_question_cd"]);
+        Answer("E100100102", "2", "3");
+        Assert.Contains("== LessonResultPage", app.Screen);
+        Assert.Null(UserSetting()["break_subunit"]);
+        var result = app.Stored()["subunitResults"].AsArray().Single();
+        Assert.Equal("E1001001", (string)result["subunitCd"]);
+        Assert.Equal([1, 0], result["questions"].AsArray().Select(q => (int)q["clearFlg"]));
+    }
+
+    [Fact]
+    public void J4_LessonResultAndNextSubunit()
+    {
+        Assert.Contains("正解 1\n/2問", app.Screen);
+        Assert.Contains("次の単元", app.Screen);
+        app.Tap("一般動詞");
+        Assert.Contains("== LessonPage", app.Screen);
+        Assert.Contains("/cdn/questions/E100100201.html", app.Screen);
+        Answer("E100100201", "2", "2");
+        app.Tap("[×]");
+        Do("学習をやめる");
+        Assert.Contains("== SubunitSelectPage", app.Screen);
+        Assert.Null(UserSetting()["break_subunit"]);
+        Assert.Single(app.Stored()["subunitResults"].AsArray());
+    }
+
+    [Fact]
+    public void J5_UnitsWithNigateFilter()
+    {
+        app.Do("back");
+        Assert.Contains("時制", app.Screen);
+        AppDomain.CurrentDomain.FirstChanceException += (_, e) => { if (e.Exception is NullReferenceException) File.AppendAllText("/tmp/jobsb/fce.txt", e.Exception + "\n\n"); };
+        app.Do("toggle", "スイッチ");
+        Assert.Contains("文の基本", app.Screen);
+        Assert.DoesNotContain("時制", app.Screen);
+        Assert.Equal("1", (string)UserSetting()["course_nigate_config"].AsArray().Single(c => (string)c["course_cd"] == "E1")["nigate_filter_flg"]);
+        app.Tap("文の基本");
+        Assert.Contains("be動詞", app.Screen);
+        Assert.DoesNotContain("一般動詞", app.Screen);
+        app.Do("back");
+        app.Do("back");
+    }
+
+    [Fact]
+    public void J6_HomeNextAndReviewUnitsAndStudyMethod()
+    {
+        app.Do("tab 0");
+        Assert.Equal("2", (string)UserSetting()["notice"]["read_version"]);
+        Assert.Contains("総学習問題数 2問", app.Screen);
+        var next = app.Screen[app.Screen.IndexOf("次につづける単元")..app.Screen.IndexOf("復習に最適")];
+        Assert.Contains("一般動詞", next);
+        var review = app.Screen[app.Screen.IndexOf("復習に最適")..];
+        Assert.Contains("be動詞", review);
+        app.Tap("[学習法]");
+        Assert.Contains("[browser]", app.Screen);
+        app.Do("resume");
+        Assert.Contains("== HomeRootPage", app.Screen);
+        Assert.DoesNotContain("NEW", app.Screen);
+    }
+
+    /// <summary>
+    /// 学習の途中でアプリが終わり、次の起動のホームで再開するか尋ねられる (最後に置く: アプリを起動し直す)
+    /// </summary>
+    [Fact]
+    public void J7_ResumeOrDiscardInterruptedLesson()
+    {
+        app.Tap("一般動詞");
+        Answer("E100100201", "2", "2");
+        var screen = Relaunch();
+        Assert.Contains("一般動詞", screen);
+        Assert.Contains("再開しますか", screen);
+        screen = Execute("再開する");
+        Assert.Contains("== LessonPage", screen);
+        Assert.Contains("/cdn/questions/E100100202.html", screen);
+
+        Relaunch();
+        screen = Execute("再開しない");
+        Assert.Contains("== HomeRootPage", screen);
+        Assert.Null(UserSetting()["break_subunit"]);
+    }
+
+    //==============================================================================
+    #region 補助
+
+    /// <summary>
+    /// 問題ページのスクリプトがすること: 解答を送り、解説の後に「次へ」を送る
+    /// </summary>
+    private void Answer(string questionCd, string answer, string correct)
+    {
+        int result = answer == correct ? 1 : 0;
+        Do("js " + $$$"""{"id":"{{{questionCd}}}-1","method":"question.submitAnswer","params":{"questionCd":"{{{questionCd}}}","questionPattern":"select","shuffle":0,"result":{{{result}}},"userAnswer":["{{{answer}}}"],"correctAnswer":["{{{correct}}}"]}}""");
+        Do("js " + $$$"""{"id":"{{{questionCd}}}-2","method":"question.next","params":{"questionCd":"{{{questionCd}}}","anxietyFlg":0}}""");
+    }
+
+    /// <summary>
+    /// 1 行を実行し、アプリからの receiveMessage (js) には何も返さない
+    /// </summary>
+    private void Do(string line)
+    {
+        app.Do(line);
+        while (app.Screen.Contains("[js]")) app.Do("");
+    }
+
+    /// <summary>
+    /// 起動し直した後のアプリで 1 行を実行し (null: 画面を見るだけ)、アプリからの receiveMessage には何も返さない
+    /// </summary>
+    private static string Execute(string line)
+    {
+        var screen = line == null ? HostPlatform.Instance.Screen.Render() : HostPlatform.Instance.Screen.Execute(line);
+        while (screen.Contains("[js]")) screen = HostPlatform.Instance.Screen.Execute("");
+        return screen;
+    }
+
+    /// <summary>
+    /// 端末に保存されたユーザー設定 (UserSetting.json)
+    /// </summary>
+    private JsonNode UserSetting()
+    {
+        var file = Directory.GetFiles(app.Host.DataDirectory, "UserSetting.json", SearchOption.AllDirectories).Single();
+        return JsonNode.Parse(File.ReadAllText(file));
+    }
+
+    /// <summary>
+    /// アプリが終わり (プロセスの静的な状態もなくなる)、同じ端末で起動し直す。自動ログインでホームまで進む。
+    /// </summary>
+    private string Relaunch()
+    {
+        Execute("sleep");
+        HostPlatform.Instance.Loop.Invoke(() => { HomeModel.Instance.Clear(); return true; });
+        JukenKisoApp.Host.Program.Start(app.Host.DataDirectory, new Uri(app.ServerUrl));
+        return Execute(null);
+    }
+
+    #endregion 補助
+}
