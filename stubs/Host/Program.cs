@@ -53,7 +53,7 @@ public static class Program
     /// MainActivity.OnCreate がすること: 起動 URL なら url_scheme、インテントに付加情報があれば
     /// 通知から、として起動元を記録する
     /// </summary>
-    private static void OnCreate(string url, bool notification)
+    public static void OnCreate(string url, bool notification)
     {
         if (AppLauncherModel.Instance.IsAppLaunchUrl(url))
         {

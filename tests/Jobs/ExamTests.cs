@@ -11,6 +11,16 @@ public class ExamTests : IClassFixture<JobApp>
 
     public ExamTests(JobApp app) => this.app = app;
 
+    /// <summary>ページが app.sleep などに返す応答</summary>
+    private const string Done = "{\"result\":{\"execResult\":\"1\"}}";
+
+    /// <summary>ページの応答を待つ呼び出し (app.sleep など) に、ページとして答えていく</summary>
+    private string Settle()
+    {
+        while (app.Screen.Contains("[js]")) app.Do(Done);
+        return app.Screen;
+    }
+
     /// <summary>ページが app.answer.get に返す解答 (userAnswer "0" は未解答)</summary>
     private string AnswerGet(string questionCd, string answer, string correct)
     {
@@ -50,14 +60,9 @@ public class ExamTests : IClassFixture<JobApp>
 
         app.Tap("[採点する]");
         Assert.Contains("採点しますか？", app.Screen);
-        app.Do("採点する");
-        File.AppendAllText("/tmp/jobsc-screens.txt", app.Screen + "\n----\n");
-        while (app.Screen.Contains("[js]"))
-        {
-            if (app.Screen.Contains("app.answer.get")) AnswerGet("E100200201", "3", "3");
-            else app.Do("");
-            File.AppendAllText("/tmp/jobsc-screens.txt", app.Screen + "\n----\n");
-        }
+        Assert.Contains("app.sleep", app.Do("採点する"));
+        app.Do(Done);
+        AnswerGet("E100200201", "3", "3");
         Assert.Contains("== ExamResultPage", app.Screen);
         var saved = app.Stored()["examResults"].AsArray().Single();
         Assert.Equal("EX0001", (string)saved["examCd"]);
@@ -89,7 +94,7 @@ public class ExamTests : IClassFixture<JobApp>
         Assert.Contains("icon_incorrect_24", app.Screen);
         Assert.Contains("E100200101.html?mode=explanation&userAnswer=2", app.Tap("[次へ]"));
         app.Tap("[×]");
-        Assert.Contains("== ExamResultPage", app.Screen);
+        Assert.Contains("== ExamResultPage", Settle());
     }
 
     [Fact]
@@ -100,11 +105,10 @@ public class ExamTests : IClassFixture<JobApp>
         Assert.Contains("E100100201.html?mode=review", app.Screen);
         app.Do("js {\"id\":\"E100100201-1\",\"method\":\"question.submitAnswer\",\"params\":{\"questionCd\":\"E100100201\",\"questionPattern\":\"select\","
             + "\"shuffle\":0,\"result\":1,\"userAnswer\":[\"2\"],\"correctAnswer\":[\"2\"]}}");
-        Assert.Contains("execResult", app.Screen);
-        app.Do("");
+        Assert.Contains("receiveMessage('{\"id\":\"E100100201-1\",\"result\":{\"execResult\":\"1\"}}')", app.Screen);
+        Settle();
         app.Do("js {\"id\":\"E100100201-2\",\"method\":\"question.next\",\"params\":{\"questionCd\":\"E100100201\",\"anxietyFlg\":0}}");
-        while (app.Screen.Contains("[js]")) app.Do("");
-        Assert.Contains("== ExamResultPage", app.Screen);
+        Assert.Contains("== ExamResultPage", Settle());
         Assert.Single(app.Stored()["examResults"].AsArray());
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 namespace jp.co.zenvilia.Tests.Jobs;
 
 /// <summary>
-/// 起動・ログイン・規約・志望校設定・起動リンクと通知・ログアウト・自動ログイン
+/// 起動・ログイン・規約・志望校設定・起動リンク・ログアウト・通知からの自動ログイン
 /// </summary>
 public class LaunchTests : IClassFixture<JobApp>
 {
@@ -33,6 +33,7 @@ public class LaunchTests : IClassFixture<JobApp>
         app.Approve();
         app.Login();
         Assert.Contains("== TermsOfUseAgreePage", app.Screen);
+        // 新しいセッション (承認で止まったときのセッションは、アプリが終えないままサーバーに残る)
         Assert.Equal(2, Sessions().Count);
     }
 
@@ -66,18 +67,14 @@ public class LaunchTests : IClassFixture<JobApp>
     }
 
     [Fact]
-    public void J4_LinkOpensUnitListAndNotificationKeepsPage()
+    public void J4_LinkWhileRunningOpensUnitList()
     {
         // 起動中のリンク: スプラッシュからやり直し、単元選択タブで講座の単元一覧を開く
         app.Do("link jp.co.zenvilia.jukenkisoapp://open?subjectCd=E&courseCd=E1");
         Assert.Contains("== UnitSelectPage", app.Screen);
         Assert.Contains("英語 基礎", app.Screen);
         Assert.Contains("時制", app.Screen);
-
-        // 通知: 起動元だけが記録され、画面は動かない
-        var page = app.Do("back");
-        Assert.Equal(page, app.Do("notification"));
-        Assert.Equal("notification", AppLauncherModel.Instance.Referer);
+        Assert.Contains("== UnitSelectRootPage", app.Do("back"));
     }
 
     [Fact]
@@ -85,9 +82,7 @@ public class LaunchTests : IClassFixture<JobApp>
     {
         var session = (string)SavedLogin()["session_id"];
         app.Do("tab 4");
-        var t4 = app.Screen;
         app.Tap("ログアウト");
-        Assert.True(app.Screen.Contains("本当に"), "DEBUG\n" + t4 + "\n=====\n" + app.Screen);
         app.Do("ログアウト");
         Assert.Contains("== LoginPage", app.Screen);
         Assert.DoesNotContain(session, Sessions());
@@ -100,7 +95,7 @@ public class LaunchTests : IClassFixture<JobApp>
     }
 
     [Fact]
-    public void J6_RelaunchWithSavedLoginGoesStraightToHome()
+    public void J6_RelaunchFromNotificationWithSavedLoginGoesStraightToHome()
     {
         app.Login();
         if (app.Screen.Contains("[browser]")) app.Do("resume");
@@ -108,15 +103,19 @@ public class LaunchTests : IClassFixture<JobApp>
         var saved = SavedLogin();
 
         // 同じプロセスでの再起動: メモリ上のセッションとモデルを、ログアウトと同じ片付けで消す
-        // (サーバーと保存済みのログインは残す)。残るのは保存済みのログインだけ。
+        // (サーバーのセッションと保存済みのログインは残す)。ログイン画面を飛ばせるのは保存済みのログインだけ。
         KzemiApi.Auth.ClearSession();
         typeof(MemberAuthStateModel).GetMethod("ClearCurrentSession", BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(MemberAuthStateModel.Instance, null);
-        var relaunched = JukenKisoApp.Host.Program.Start(app.Host.DataDirectory, new Uri(app.ServerUrl));
+        var relaunched = JukenKisoApp.Host.Program.Start(app.Host.DataDirectory, new Uri(app.ServerUrl),
+            () => JukenKisoApp.Host.Program.OnCreate(null, notification: true));
         var screen = relaunched.Screen.Render();
 
-        Assert.Contains("== HomeRootPage", screen);
-        Assert.Contains("(戻る先: SplashPage)", screen);
+        // 規約の既読 (端末のユーザー設定) と志望校 (サーバー) も読み直して、ホームへ直行する
+        Assert.Contains("== HomeRootPage \"ホーム\" ==  (戻る先: SplashPage)\n", screen);
+        // 自動ログインの記録は起動元が通知 (ログの送信はタイマーの次の刻みを待たずに行う)
+        relaunched.Loop.Invoke(() => LogModel.Instance.SendRemainingLogAsync()).GetAwaiter().GetResult();
+        Assert.Contains(app.Stored()["logs"].AsArray(), l => (string)l["screen_id"] == "JK001" && (string)l["referer"] == "notification");
         // スプラッシュが保存済みのセッションを更新して保存し直した
         Assert.Equal((string)saved["session_id"], (string)SavedLogin()["session_id"]);
         Assert.NotEqual((string)saved["auth_id"], (string)SavedLogin()["auth_id"]);

@@ -73,26 +73,27 @@ public class StudyTests : IClassFixture<JobApp>
     }
 
     [Fact]
-    public void J5_UnitsWithNigateFilter()
+    public void J5_UnitsAndSubunitsWithNigateFilter()
     {
-        app.Do("back");
-        Assert.Contains("時制", app.Screen);
-        AppDomain.CurrentDomain.FirstChanceException += (_, e) => { if (e.Exception is NullReferenceException) File.AppendAllText("/tmp/jobsb/fce.txt", e.Exception + "\n\n"); };
         app.Do("toggle", "スイッチ");
-        Assert.Contains("文の基本", app.Screen);
-        Assert.DoesNotContain("時制", app.Screen);
-        Assert.Equal("1", (string)UserSetting()["course_nigate_config"].AsArray().Single(c => (string)c["course_cd"] == "E1")["nigate_filter_flg"]);
-        app.Tap("文の基本");
         Assert.Contains("be動詞", app.Screen);
         Assert.DoesNotContain("一般動詞", app.Screen);
+        Assert.Equal("1", NigateFilter());
         app.Do("back");
+        Assert.Contains("文の基本", app.Screen);
+        Assert.DoesNotContain("時制", app.Screen);
+        app.Do("toggle", "スイッチ");
+        Assert.Contains("時制", app.Screen);
+        Assert.Equal("0", NigateFilter());
         app.Do("back");
     }
 
     [Fact]
-    public void J6_HomeNextAndReviewUnitsAndStudyMethod()
+    public void J6_HomeNextAndReviewUnitsNoticeAndStudyMethod()
     {
+        // 最初のホーム表示 (LoginToHome) でブラウザーに開いたお知らせは既読になり、もう開かない
         app.Do("tab 0");
+        Assert.DoesNotContain("[browser]", app.Screen);
         Assert.Equal("2", (string)UserSetting()["notice"]["read_version"]);
         Assert.Contains("総学習問題数 2問", app.Screen);
         var next = app.Screen[app.Screen.IndexOf("次につづける単元")..app.Screen.IndexOf("復習に最適")];
@@ -101,6 +102,7 @@ public class StudyTests : IClassFixture<JobApp>
         Assert.Contains("be動詞", review);
         app.Tap("[学習法]");
         Assert.Contains("[browser]", app.Screen);
+        Assert.Contains("study_method.html", app.Screen);
         app.Do("resume");
         Assert.Contains("== HomeRootPage", app.Screen);
         Assert.DoesNotContain("NEW", app.Screen);
@@ -169,7 +171,14 @@ public class StudyTests : IClassFixture<JobApp>
     }
 
     /// <summary>
-    /// アプリが終わり (プロセスの静的な状態もなくなる)、同じ端末で起動し直す。自動ログインでホームまで進む。
+    /// 講座「英語 基礎」のニガテのみ表示の保存値
+    /// </summary>
+    private string NigateFilter()
+        => (string)UserSetting()["course_nigate_config"].AsArray().Single(c => (string)c["course_cd"] == "E1")["nigate_filter_flg"];
+
+    /// <summary>
+    /// アプリが終わり、同じ端末で起動し直す (自動ログインでホームへ)。テストでは同じプロセスに静的な状態が残るので、
+    /// 新しいプロセスと同じく「中断データ確認済み」(起動ごとに 1 度) を戻す。
     /// </summary>
     private string Relaunch()
     {
