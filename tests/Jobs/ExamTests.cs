@@ -105,7 +105,8 @@ public class ExamTests : IClassFixture<JobApp>
         Assert.Contains("E100100201.html?mode=review", app.Screen);
         app.Do("js {\"id\":\"E100100201-1\",\"method\":\"question.submitAnswer\",\"params\":{\"questionCd\":\"E100100201\",\"questionPattern\":\"select\","
             + "\"shuffle\":0,\"result\":1,\"userAnswer\":[\"2\"],\"correctAnswer\":[\"2\"]}}");
-        Assert.Contains("receiveMessage('{\"id\":\"E100100201-1\",\"result\":{\"execResult\":\"1\"}}')", app.Screen);
+        // アプリはページの要求 id に成功を返す
+        Assert.Contains("\"result\":{\"execResult\":\"1\"},\"id\":\"E100100201-1\"", app.Screen);
         Settle();
         app.Do("js {\"id\":\"E100100201-2\",\"method\":\"question.next\",\"params\":{\"questionCd\":\"E100100201\",\"anxietyFlg\":0}}");
         Assert.Contains("== ExamResultPage", Settle());
