@@ -1,7 +1,9 @@
+using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using jp.co.zenvilia.JukenKisoApp.Host;
 using jp.co.zenvilia.JukenKisoApp.Models;
+using jp.co.zenvilia.KzemiApiClient.Api;
 using jp.co.zenvilia.KzemiApiClient.Http;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
@@ -27,7 +29,7 @@ public sealed class JobApp : IDisposable
 
     public string ServerUrl { get; }
     public string StateDir { get; }
-    public HostPlatform Host { get; }
+    public HostPlatform Host { get; private set; }
 
     /// <summary>最後の画面</summary>
     public string Screen { get; private set; }
@@ -114,6 +116,27 @@ public sealed class JobApp : IDisposable
         Tap("文系");
         Tap("[設定する]");
         return Screen.Contains("[browser]") ? Do("resume") : Screen;
+    }
+
+    /// <summary>
+    /// アプリが終わり、同じ端末 (データフォルダー) で起動し直す。同じプロセスに残る静的な状態のうち新しいプロセスには
+    /// 無いもの (メモリ上のセッション、起動ごとに 1 度の中断データ確認) は、アプリ自身の片付けで消してから起動する。
+    /// サーバーのセッションと端末に保存したログインは残る。
+    /// </summary>
+    public string Relaunch(Action onCreated = null)
+    {
+        Do("sleep");
+        while (Screen.Contains("[js]")) Do("");
+        Host.Loop.Invoke(() =>
+        {
+            KzemiApi.Auth.ClearSession();
+            typeof(MemberAuthStateModel).GetMethod("ClearCurrentSession", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(MemberAuthStateModel.Instance, null);
+            HomeModel.Instance.Clear();
+            return true;
+        });
+        Host = JukenKisoApp.Host.Program.Start(Host.DataDirectory, new Uri(ServerUrl), onCreated);
+        return Screen = Host.Screen.Render();
     }
 
     /// <summary>サーバー代役が会員について保存した状態 (state/member-ID.json)</summary>

@@ -1,7 +1,5 @@
-using System.Reflection;
 using System.Text.Json.Nodes;
 using jp.co.zenvilia.JukenKisoApp.Models;
-using jp.co.zenvilia.KzemiApiClient.Api;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.Jobs;
@@ -102,19 +100,13 @@ public class LaunchTests : IClassFixture<JobApp>
         Assert.Contains("== HomeRootPage", app.Screen);
         var saved = SavedLogin();
 
-        // 同じプロセスでの再起動: メモリ上のセッションとモデルを、ログアウトと同じ片付けで消す
-        // (サーバーのセッションと保存済みのログインは残す)。ログイン画面を飛ばせるのは保存済みのログインだけ。
-        KzemiApi.Auth.ClearSession();
-        typeof(MemberAuthStateModel).GetMethod("ClearCurrentSession", BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(MemberAuthStateModel.Instance, null);
-        var relaunched = JukenKisoApp.Host.Program.Start(app.Host.DataDirectory, new Uri(app.ServerUrl),
-            () => JukenKisoApp.Host.Program.OnCreate(null, notification: true));
-        var screen = relaunched.Screen.Render();
+        // ログイン画面を飛ばせるのは保存済みのログインだけ (メモリ上のセッションは Relaunch が消す)
+        var screen = app.Relaunch(() => JukenKisoApp.Host.Program.OnCreate(null, notification: true));
 
         // 規約の既読 (端末のユーザー設定) と志望校 (サーバー) も読み直して、ホームへ直行する
         Assert.Contains("== HomeRootPage \"ホーム\" ==  (戻る先: SplashPage)\n", screen);
         // 自動ログインの記録は起動元が通知 (ログの送信はタイマーの次の刻みを待たずに行う)
-        relaunched.Loop.Invoke(() => LogModel.Instance.SendRemainingLogAsync()).GetAwaiter().GetResult();
+        app.Host.Loop.Invoke(() => LogModel.Instance.SendRemainingLogAsync()).GetAwaiter().GetResult();
         Assert.Contains(app.Stored()["logs"].AsArray(), l => (string)l["screen_id"] == "JK001" && (string)l["referer"] == "notification");
         // スプラッシュが保存済みのセッションを更新して保存し直した
         Assert.Equal((string)saved["session_id"], (string)SavedLogin()["session_id"]);

@@ -1,6 +1,4 @@
 using System.Text.Json.Nodes;
-using jp.co.zenvilia.JukenKisoApp.Host;
-using jp.co.zenvilia.JukenKisoApp.Models;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.Jobs;
@@ -48,6 +46,11 @@ public class StudyTests : IClassFixture<JobApp>
         Answer("E100100101", "1", "1");
         Assert.Contains("/cdn/questions/E100100102.html", app.Screen);
         Assert.Equal("E100100102", (string)UserSetting()["break_subunit"]["current_question_cd"]);
+        // 学習中にバックグラウンドへ行き来すると、ページに app.sleep / app.resume を知らせる
+        Assert.Contains("\"method\":\"app.sleep\"", app.Do("sleep"));
+        app.Do("");
+        Assert.Contains("\"method\":\"app.resume\"", app.Do("resume"));
+        app.Do("");
         Answer("E100100102", "2", "3");
         Assert.Contains("== LessonResultPage", app.Screen);
         Assert.Null(UserSetting()["break_subunit"]);
@@ -109,23 +112,23 @@ public class StudyTests : IClassFixture<JobApp>
     }
 
     /// <summary>
-    /// 学習の途中でアプリが終わり、次の起動のホームで再開するか尋ねられる (最後に置く: アプリを起動し直す)
+    /// 学習の途中でアプリが終わり、次の起動のホームで再開するか尋ねられる (アプリを起動し直す)
     /// </summary>
     [Fact]
     public void J7_ResumeOrDiscardInterruptedLesson()
     {
         app.Tap("一般動詞");
         Answer("E100100201", "2", "2");
-        var screen = Relaunch();
-        Assert.Contains("一般動詞", screen);
-        Assert.Contains("再開しますか", screen);
-        screen = Execute("再開する");
-        Assert.Contains("== LessonPage", screen);
-        Assert.Contains("/cdn/questions/E100100202.html", screen);
+        app.Relaunch();
+        Assert.Contains("一般動詞", app.Screen);
+        Assert.Contains("再開しますか", app.Screen);
+        Do("再開する");
+        Assert.Contains("== LessonPage", app.Screen);
+        Assert.Contains("/cdn/questions/E100100202.html", app.Screen);
 
-        Relaunch();
-        screen = Execute("再開しない");
-        Assert.Contains("== HomeRootPage", screen);
+        app.Relaunch();
+        Do("再開しない");
+        Assert.Contains("== HomeRootPage", app.Screen);
         Assert.Null(UserSetting()["break_subunit"]);
     }
 
@@ -152,16 +155,6 @@ public class StudyTests : IClassFixture<JobApp>
     }
 
     /// <summary>
-    /// 起動し直した後のアプリで 1 行を実行し (null: 画面を見るだけ)、アプリからの receiveMessage には何も返さない
-    /// </summary>
-    private static string Execute(string line)
-    {
-        var screen = line == null ? HostPlatform.Instance.Screen.Render() : HostPlatform.Instance.Screen.Execute(line);
-        while (screen.Contains("[js]")) screen = HostPlatform.Instance.Screen.Execute("");
-        return screen;
-    }
-
-    /// <summary>
     /// 端末に保存されたユーザー設定 (UserSetting.json)
     /// </summary>
     private JsonNode UserSetting()
@@ -175,18 +168,6 @@ public class StudyTests : IClassFixture<JobApp>
     /// </summary>
     private string NigateFilter()
         => (string)UserSetting()["course_nigate_config"].AsArray().Single(c => (string)c["course_cd"] == "E1")["nigate_filter_flg"];
-
-    /// <summary>
-    /// アプリが終わり、同じ端末で起動し直す (自動ログインでホームへ)。テストでは同じプロセスに静的な状態が残るので、
-    /// 新しいプロセスと同じく「中断データ確認済み」(起動ごとに 1 度) を戻す。
-    /// </summary>
-    private string Relaunch()
-    {
-        Execute("sleep");
-        HostPlatform.Instance.Loop.Invoke(() => { HomeModel.Instance.Clear(); return true; });
-        JukenKisoApp.Host.Program.Start(app.Host.DataDirectory, new Uri(app.ServerUrl));
-        return Execute(null);
-    }
 
     #endregion 補助
 }
