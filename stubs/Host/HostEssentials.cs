@@ -9,6 +9,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Devices;
+using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
 
@@ -48,7 +49,7 @@ public sealed class HostEssentials : IAppInfo, IDeviceInfo, IFileSystem, ISecure
     /// <summary>
     /// 各 Essentials に実装を入れる
     /// </summary>
-    public void Install(HostLoop loop)
+    public void Install(IDispatcher loop)
     {
         Set(typeof(AppInfo), "SetCurrent", this);
         Set(typeof(DeviceInfo), "SetCurrent", this);
@@ -59,7 +60,7 @@ public sealed class HostEssentials : IAppInfo, IDeviceInfo, IFileSystem, ISecure
         Set(typeof(Browser), "SetDefault", this);
         Set(typeof(Clipboard), "SetDefault", this);
         Set(typeof(MainThread), "SetCustomImplementation",
-            new Func<bool>(() => !loop.IsDispatchRequired), new Action<Action>(a => loop.Enqueue(a)));
+            new Func<bool>(() => !loop.IsDispatchRequired), new Action<Action>(a => loop.Dispatch(a)));
     }
 
     private static void Set(Type type, string method, params object[] args)

@@ -1,4 +1,3 @@
-using System.Reflection;
 using jp.co.zenvilia.JukenKisoApp.ViewModels;
 using jp.co.zenvilia.JukenKisoApp.Views.Components;
 using jp.co.zenvilia.JukenKisoApp.Views.Layouts;
@@ -9,7 +8,6 @@ using jp.co.zenvilia.JukenKisoApp.Views.Pages.Home;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Lesson;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Setting;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Units;
-using Microsoft.Maui.ApplicationModel;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.App;
@@ -24,9 +22,6 @@ public class PageCreationTests
     public void EveryXamlView_InitializesFromItsXaml()
     {
         ViewTestPlatform.Init();
-        // LessonResultPage は生成時にログを溜める（アプリのバージョンを読む）
-        typeof(AppInfo).GetMethod("SetCurrent", BindingFlags.NonPublic | BindingFlags.Static)
-            .Invoke(null, [DispatchProxy.Create<IAppInfo, Models.AppTestEnvironment.EssentialsProxy>()]);
 
         // 画面とコンポーネントの生成（InitializeComponent で XAML を読み込む）
         var views = new Func<object>[]

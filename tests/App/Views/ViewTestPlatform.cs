@@ -1,4 +1,4 @@
-using System.Reflection;
+using jp.co.zenvilia.JukenKisoApp.Host;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
@@ -22,7 +22,7 @@ public class ViewTestCollection
 
 /// <summary>
 /// ビューのテスト用の最小のプラットフォーム（電話では Android がすることのうち、テストに要る分だけ）:
-/// その場で実行するディスパッチャーとメインスレッド、ネットワーク（常に接続）、端末情報、メモリ上のセキュアストレージ、
+/// その場で実行するディスパッチャー、ホスト (stubs/Host) の Essentials、
 /// ナビゲーションに完了を返しダイアログと JavaScript を記録するハンドラー。
 /// </summary>
 public static class ViewTestPlatform
@@ -49,7 +49,7 @@ public static class ViewTestPlatform
 
     private static IMauiContext context;
 
-    private static readonly Essentials essentials = new();
+    private static readonly HostEssentials essentials = new(Directory.CreateTempSubdirectory("view-tests").FullName, _ => { }, () => { });
 
     /// <summary>
     /// 準備（記録を消し、プラットフォームの実装を入れ直す。他のテストが入れ替えていることがあるため毎回）
@@ -59,12 +59,9 @@ public static class ViewTestPlatform
         Alerts.Clear();
         Scripts.Clear();
         AlertAnswer = true;
-        DispatcherProvider.SetCurrent(new InlineDispatcher());
-        Set(typeof(MainThread), "SetCustomImplementation", new Func<bool>(() => true), new Action<Action>(action => action()));
-        Set(typeof(AppInfo), "SetCurrent", essentials);
-        Set(typeof(Connectivity), "SetCurrent", essentials);
-        Set(typeof(DeviceInfo), "SetCurrent", essentials);
-        Set(typeof(SecureStorage), "SetDefault", essentials);
+        var dispatcher = new InlineDispatcher();
+        DispatcherProvider.SetCurrent(dispatcher);
+        essentials.Install(dispatcher);
         if (context != null)
         {
             return;
@@ -125,11 +122,6 @@ public static class ViewTestPlatform
         }
     }
 
-    private static void Set(Type type, string method, params object[] args)
-    {
-        type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, args);
-    }
-
     /// <summary>
     /// その場で実行するディスパッチャー
     /// </summary>
@@ -173,41 +165,5 @@ public static class ViewTestPlatform
         public TestViewHandler() : base(ViewMapper, Commands) { }
 
         protected override object CreatePlatformView() => new object();
-    }
-
-    /// <summary>
-    /// Essentials: アプリ 1.0.0、常に接続、Android 端末、メモリ上のセキュアストレージ
-    /// </summary>
-    private sealed class Essentials : IAppInfo, IConnectivity, IDeviceInfo, ISecureStorage
-    {
-        private readonly Dictionary<string, string> secure = new();
-
-        public string PackageName => "jp.co.zenvilia.jukenkisoapp";
-        string IAppInfo.Name => "JukenKisoApp";
-        string IAppInfo.VersionString => "1.0.0";
-        Version IAppInfo.Version => new(1, 0, 0);
-        public string BuildString => "1";
-        public void ShowSettingsUI() { }
-        public AppTheme RequestedTheme => AppTheme.Light;
-        public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
-        public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
-
-        public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
-        public NetworkAccess NetworkAccess => NetworkAccess.Internet;
-        public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
-
-        public string Model => "Test";
-        public string Manufacturer => "Test";
-        public string Name => "test";
-        public string VersionString => "14";
-        public Version Version => new(14, 0);
-        public DevicePlatform Platform => DevicePlatform.Android;
-        public DeviceIdiom Idiom => DeviceIdiom.Phone;
-        public DeviceType DeviceType => DeviceType.Virtual;
-
-        public Task<string> GetAsync(string key) { lock (secure) return Task.FromResult(secure.GetValueOrDefault(key)); }
-        public Task SetAsync(string key, string value) { lock (secure) secure[key] = value; return Task.CompletedTask; }
-        public bool Remove(string key) { lock (secure) return secure.Remove(key); }
-        public void RemoveAll() { lock (secure) secure.Clear(); }
     }
 }
