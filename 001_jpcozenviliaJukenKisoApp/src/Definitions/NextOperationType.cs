@@ -6,11 +6,6 @@ namespace jp.co.zenvilia.JukenKisoApp.Definitions
     public static class NextOperationType
     {
         /// <summary>
-        /// 何もしない
-        /// </summary>
-        public const string None = "none";
-
-        /// <summary>
         /// 認証セッションを更新して再実行
         /// </summary>
         public const string UpdateSession = "update_session";

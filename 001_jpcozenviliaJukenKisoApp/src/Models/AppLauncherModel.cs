@@ -1,6 +1,7 @@
 using jp.co.zenvilia.JukenKisoApp.Models.Base;
 using jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Base;
+using jp.co.zenvilia.KzemiApiClient.Utils;
 
 namespace jp.co.zenvilia.JukenKisoApp.Models
 {
@@ -129,15 +130,9 @@ namespace jp.co.zenvilia.JukenKisoApp.Models
 
             // A new launch replaces the parameters of the previous one.
             launchParams.Clear();
-            var queryIndex = url?.IndexOf('?') ?? -1;
-            if (queryIndex >= 0)
+            foreach (var param in UriUtil.ParseQueryParameter(url))
             {
-                var query = url[(queryIndex + 1)..].Split('#')[0];
-                foreach (var pair in query.Split('&', StringSplitOptions.RemoveEmptyEntries))
-                {
-                    var keyValue = pair.Split('=', 2);
-                    launchParams[Uri.UnescapeDataString(keyValue[0])] = keyValue.Length > 1 ? Uri.UnescapeDataString(keyValue[1].Replace('+', ' ')) : string.Empty;
-                }
+                launchParams[param.Key] = param.Value;
             }
 
             // Before the main page is up, the launch flow reads the parameters itself.

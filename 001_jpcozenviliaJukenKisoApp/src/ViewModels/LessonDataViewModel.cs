@@ -21,12 +21,6 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels {
       defaultBindingMode: BindingMode.OneWay
     );
 
-    public static readonly BindableProperty DisplayTimeProperty = ExBindableProperty.Create<LessonDataViewModel, string>(
-      propertyName: "DisplayTime",
-      defaultValue: "00:00",
-      defaultBindingMode: BindingMode.OneWay
-    );
-
     public static readonly BindableProperty QuestionCountProperty = ExBindableProperty.Create<LessonDataViewModel, int>(
       propertyName: "QuestionCount",
       defaultValue: 0,
@@ -72,11 +66,6 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels {
     public string Title {
       get => (string)GetValue(TitleProperty);
       set => SetValue(TitleProperty, value);
-    }
-
-    public string DisplayTime {
-      get => (string)GetValue(DisplayTimeProperty);
-      set => SetValue(DisplayTimeProperty, value);
     }
 
     public int QuestionCount {
@@ -304,9 +293,7 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels {
     /// <param name="currentTime"></param>
     /// <param name="displayTime"></param>
     public void OnTimerReset(TimeSpan currentTime, string displayTime) {
-      Dispatcher.Dispatch(() => {
-        DisplayTime = displayTime;
-      });
+      // 学習画面は経過時間を表示しない
     }
 
     /// <summary>
@@ -316,13 +303,7 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels {
     /// <param name="displayTime"></param>
     /// <param name="needsUpdateTimeUp"></param>
     public void OnTimerTick(TimeSpan currentTime, string displayTime, bool needsUpdateTimeUp) {
-      Dispatcher.Dispatch(() => {
-        // A tick queued before the timer stopped is dropped so the display stays frozen.
-        if (Timer == null || !Timer.IsTimerRunning || Timer.IsTimerPaused) {
-          return;
-        }
-        DisplayTime = displayTime;
-      });
+      // 学習画面は経過時間を表示しない
     }
 
     #region Dispose

@@ -491,9 +491,9 @@ namespace jp.co.zenvilia.KzemiApiClient.Exceptions
                     this.ErrorCode = errorCode;
                 }
 
-                if (info.TryGetString("NextOperation", out string recoveryOption))
+                if (info.TryGetString("NextOperation", out string nextOperation))
                 {
-                    this.NextOperation = recoveryOption;
+                    this.NextOperation = nextOperation;
                 }
 
                 if (info.TryGetString("Param", out string param))

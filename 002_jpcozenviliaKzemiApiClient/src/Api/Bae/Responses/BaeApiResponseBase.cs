@@ -9,12 +9,6 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Responses
     public class BaeApiResponseBase
     {
         /// <summary>
-        /// JSON-RPCバージョン
-        /// </summary>
-        [JsonPropertyName("jsonrpc")]
-        public string JsonRpc { get; set; }
-
-        /// <summary>
         /// リクエストID
         /// </summary>
         [JsonPropertyName("id")]
@@ -38,12 +32,6 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Responses
     /// </summary>
     public class BaeApiResponseError
     {
-        /// <summary>
-        /// エラーコード
-        /// </summary>
-        [JsonPropertyName("code")]
-        public int Code { get; set; }
-
         /// <summary>
         /// エラーメッセージ（"0056：～" のようにコードから始まる）
         /// </summary>
