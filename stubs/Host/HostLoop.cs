@@ -21,6 +21,11 @@ public sealed class HostLoop : SynchronizationContext, IDispatcher, IDispatcherP
     /// </summary>
     private static readonly TimeSpan ShortDelay = TimeSpan.FromSeconds(2);
 
+    /// <summary>
+    /// async void が終わらないままでも、この間なにも動かなければ落ち着いたとみなす
+    /// </summary>
+    private static readonly TimeSpan OperationQuiet = TimeSpan.FromSeconds(5);
+
     #endregion 定数
 
     //==============================================================================
@@ -32,6 +37,11 @@ public sealed class HostLoop : SynchronizationContext, IDispatcher, IDispatcherP
     /// 待ち行列にある (または間もなく入る) 処理の数
     /// </summary>
     private int busy;
+
+    /// <summary>
+    /// 実行中の async void の数
+    /// </summary>
+    private int operations;
 
     /// <summary>
     /// 最後に処理した時刻
@@ -126,12 +136,17 @@ public sealed class HostLoop : SynchronizationContext, IDispatcher, IDispatcherP
         var start = Stopwatch.GetTimestamp();
         while (Stopwatch.GetElapsedTime(start) < max)
         {
-            if (Volatile.Read(ref busy) == 0 && HttpWatch.InFlight == 0)
+            // 入力待ちの間、その入力を待つ処理 (async void) は終わらないので、処理中でも戻る
+            if (isWaitingInput())
             {
-                if (isWaitingInput() || Stopwatch.GetElapsedTime(Interlocked.Read(ref lastActivity)) >= quiet)
-                {
-                    return;
-                }
+                return;
+            }
+            // async void が残っていても (前の画面の返答待ちなど終わらないものもある)、長く何も動かなければ落ち着いたとみなす
+            var quietFor = Stopwatch.GetElapsedTime(Interlocked.Read(ref lastActivity));
+            if (Volatile.Read(ref busy) == 0 && HttpWatch.InFlight == 0
+                && (quietFor >= quiet && Volatile.Read(ref operations) == 0 || quietFor >= OperationQuiet))
+            {
+                return;
             }
             Thread.Sleep(10);
         }
@@ -150,6 +165,29 @@ public sealed class HostLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     /// <inheritdoc/>
     public override SynchronizationContext CreateCopy() => this;
+
+    /// <summary>
+    /// async void (イベントハンドラーなど) の開始: 終わるまで「処理中」とする (途中でスレッドプールに移っても)
+    /// </summary>
+    public override void OperationStarted() => Interlocked.Increment(ref operations);
+
+    /// <summary>
+    /// async void の終了
+    /// </summary>
+    public override void OperationCompleted()
+    {
+        // 起動し直す前のアプリの分 (ResetOperations で数えなくなったもの) は数えない
+        if (Interlocked.Decrement(ref operations) < 0)
+        {
+            Interlocked.Increment(ref operations);
+        }
+        Interlocked.Exchange(ref lastActivity, Stopwatch.GetTimestamp());
+    }
+
+    /// <summary>
+    /// 実行中の async void を数えなくする (アプリを起動し直すとき: 前のアプリの処理はもう終わらない)
+    /// </summary>
+    public void ResetOperations() => Interlocked.Exchange(ref operations, 0);
 
     #endregion SynchronizationContext
 

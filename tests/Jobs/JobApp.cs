@@ -5,6 +5,7 @@ using jp.co.zenvilia.JukenKisoApp.Host;
 using jp.co.zenvilia.JukenKisoApp.Models;
 using jp.co.zenvilia.KzemiApiClient.Api;
 using jp.co.zenvilia.KzemiApiClient.Http;
+using jp.co.zenvilia.KzemiApiClient.Models.DataManagers;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 using Xunit.Abstractions;
@@ -40,8 +41,10 @@ public sealed class JobApp : IDisposable
         server = jp.co.zenvilia.JukenKisoApp.Stubs.Server.Program.Create(["--urls", "http://127.0.0.1:0", "--state", StateDir]);
         server.StartAsync().GetAwaiter().GetResult();
         ServerUrl = server.Urls.First();
-        // 前のテスト (のアプリ) が残した会員の状態はアプリ自身のログアウトで消し、127.0.0.1 の共有 HttpClient も戻す
+        // 前のテスト (のアプリ) が残した会員の状態はアプリ自身のログアウトで消し、読み込み済みのデータと
+        // 127.0.0.1 の共有 HttpClient も戻す (新しいプロセスには無いもの)
         HttpClientFactory.GetHttpClient(new Uri(ServerUrl), forceOverwrite: true);
+        DataManagerLoader.ClearAll();
         if (HostPlatform.Instance != null)
         {
             HostPlatform.Instance.Loop.Invoke(() => MemberAuthStateModel.Instance.LogoutAsync()).GetAwaiter().GetResult();
