@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Text;
 using jp.co.zenvilia.JukenKisoApp.Models;
 using jp.co.zenvilia.KzemiApiClient.Http;
+using jp.co.zenvilia.Tests.App;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
@@ -25,16 +26,6 @@ public sealed class AppTestEnvironment : IDisposable
 
         protected override object Invoke(MethodInfo targetMethod, object[] args) => Values.GetValueOrDefault(targetMethod.Name)
             ?? (targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null);
-    }
-
-    /// <summary>その場で実行するディスパッチャー（BindableObject とタイマーの通知に必要）</summary>
-    private sealed class InlineDispatcher : IDispatcher, IDispatcherProvider
-    {
-        public bool IsDispatchRequired => false;
-        public bool Dispatch(Action action) { action(); return true; }
-        public bool DispatchDelayed(TimeSpan delay, Action action) => Dispatch(action);
-        public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
-        public IDispatcher GetForCurrentThread() => this;
     }
 
     /// <summary>固定ホストへの要求をテスト用サーバへ転送する</summary>
@@ -62,7 +53,7 @@ public sealed class AppTestEnvironment : IDisposable
 
     public AppTestEnvironment()
     {
-        DispatcherProvider.SetCurrent(new InlineDispatcher());
+        DispatcherProvider.SetCurrent(new ViewTestPlatform.InlineDispatcher());
         SetCurrent(typeof(AppInfo), DispatchProxy.Create<IAppInfo, EssentialsProxy>());
         SetCurrent(typeof(DeviceInfo), DispatchProxy.Create<IDeviceInfo, EssentialsProxy>());
 

@@ -125,7 +125,7 @@ public static class ViewTestPlatform
     /// <summary>
     /// その場で実行するディスパッチャー
     /// </summary>
-    private sealed class InlineDispatcher : IDispatcher, IDispatcherProvider
+    internal sealed class InlineDispatcher : IDispatcher, IDispatcherProvider
     {
         public bool IsDispatchRequired => false;
         public bool Dispatch(Action action) { action(); return true; }
