@@ -19,6 +19,7 @@ public class ServiceApi(ServerStore store)
     public void Map(WebApplication app)
     {
         app.MapPost("/log/add", async (HttpRequest request) => await AddLogAsync(request));
+        app.MapPost("/test/kz/log/add.cgi", async (HttpRequest request) => await AddDebugLogAsync(request));
         app.MapGet("/studycast/connect", Connect);
         app.MapPatch("/studycast/api/v1/studyCasts/synchronize", async (HttpRequest request) => await StudyCastAsync(request, Synchronize));
         app.MapPost("/studycast/api/v1/studyCasts/timeAdd", async (HttpRequest request) => await StudyCastAsync(request, TimeAdd));
@@ -51,6 +52,25 @@ public class ServiceApi(ServerStore store)
             return 0;
         });
         return Program.Json(new { id = Program.Str(body, "id"), jsonrpc = "2.0", result = 0 });
+    }
+
+    /// <summary>
+    /// デバッグログ: 届いた本文をそのまま会員の受信ログに加え、空の JSON を返す
+    /// </summary>
+    private async Task<IResult> AddDebugLogAsync(HttpRequest request)
+    {
+        var member = SessionMember(request);
+        if (member == null)
+        {
+            return Results.StatusCode(460);
+        }
+        var body = await Program.ReadJsonAsync(request);
+        store.UpdateMember(member, state =>
+        {
+            state.Logs.Add(body);
+            return 0;
+        });
+        return Program.Json(new { });
     }
 
     #endregion

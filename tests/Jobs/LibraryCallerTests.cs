@@ -3,6 +3,7 @@ using jp.co.zenvilia.KzemiApiClient.Api;
 using jp.co.zenvilia.KzemiApiClient.Api.Aws.Data;
 using jp.co.zenvilia.KzemiApiClient.Api.Bae.Bundles;
 using jp.co.zenvilia.KzemiApiClient.Api.Log.Data;
+using jp.co.zenvilia.KzemiApiClient.Api.Log.Requests;
 using jp.co.zenvilia.KzemiApiClient.Api.Self;
 using jp.co.zenvilia.KzemiApiClient.Api.Self.Requests;
 using jp.co.zenvilia.KzemiApiClient.Exceptions;
@@ -129,6 +130,11 @@ public class LibraryCallerTests : IAsyncLifetime
 
         await LoginAsync();
         Assert.True(await KzemiApi.Log.RequestAsync(logs));
+
+        KzemiApi.Log.Preference.DebugLogBaseUrl = url;
+        Assert.NotNull(await KzemiApi.Log.RequestAsync(new DebugLogApiRequest()));
+        var received = JsonNode.Parse(File.ReadAllText(Path.Combine(stateDir, "member-10000001.json")))["logs"].AsArray();
+        Assert.Equal(("HOME", "{}"), ((string)received[0]["screen_id"], received[1].ToJsonString()));
     }
 
     [Fact]
@@ -160,11 +166,15 @@ public class LibraryCallerTests : IAsyncLifetime
         await KzemiApi.Bae.RequestAsync(sets);
         Assert.All(sets, set => Assert.True(set.IsExecSucceeded));
 
+        var create = new NicknameCreateRequestBundle("10000001", "kz", "13", "じろう");
+        await KzemiApi.Bae.RequestAsync(create);
+        Assert.True(create.IsExecSucceeded);
+
         var goal = new KvsGetRequestBundle("libjobs", "goal");
         var memo = new KvsGetRequestBundle("libjobs", "memo", "day1");
         var nickname = new NicknameGetRequestBundle();
         await KzemiApi.Bae.RequestAsync(goal, memo, nickname);
-        Assert.Equal(("合格", "英単語", "たろう"), (goal.Value, memo.Value, nickname.Nickname));
+        Assert.Equal(("合格", "英単語", "じろう"), (goal.Value, memo.Value, nickname.Nickname));
     }
 
     [Fact]

@@ -21,8 +21,6 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Bundles
         /// <param name="nickname"></param>
         public NicknameCreateRequestBundle(string memberID, string line, string schoolYearCode, string nickname)
         {
-            // object.Equals gives the same result as string.Equals only while RegistrationResult
-            // is a string; a value of another type, such as the number 1, never equals "1".
             Request = new NicknameCreateRequest
             {
                 JsonRpc = KzemiApi.Bae.Preference.JsonRPCVersion,
@@ -44,7 +42,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Bundles
         /// <summary>
         /// 実行結果判定
         /// </summary>
-        public bool IsExecSucceeded => object.Equals(Response?.Result?.RegistrationResult, "1");
+        public bool IsExecSucceeded => Response?.Result?.RegistrationResult?.ToString() == "1";
 
         #endregion
     }
