@@ -7,7 +7,6 @@ using System.Collections;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
-using System.Text.RegularExpressions;
 
 using Microsoft.Maui.Controls.Internals;
 
@@ -29,11 +28,6 @@ public sealed class HostScreen
     /// 前回の表示で番号を付けたもの (番号 - 1 が添字)
     /// </summary>
     private readonly List<object> targets = new();
-
-    /// <summary>
-    /// 前回の表示
-    /// </summary>
-    private string lastScreen = string.Empty;
 
     /// <summary>
     /// 表示中の InputTransparent の入れ子の深さ
@@ -238,16 +232,7 @@ public sealed class HostScreen
         {
             if (prompts.Count > 0) sb.AppendLine("---").AppendLine(prompts[0].Text);
         }
-        return lastScreen = sb.ToString().TrimEnd();
-    }
-
-    /// <summary>
-    /// 前回の表示で text を含む行の番号 (無ければ 0)。テストで「ログイン」ボタンなどを探す。
-    /// </summary>
-    public int NumberOf(string text)
-    {
-        var match = lastScreen.Split('\n').Select(l => Regex.Match(l, @"^\s*\[(\d+)\].*" + Regex.Escape(text))).FirstOrDefault(m => m.Success);
-        return match == null ? 0 : int.Parse(match.Groups[1].Value);
+        return sb.ToString().TrimEnd();
     }
 
     /// <summary>

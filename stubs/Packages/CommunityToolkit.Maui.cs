@@ -1,6 +1,5 @@
 // 代替 (stand-in): NuGet パッケージ CommunityToolkit.Maui の代わり。
 // このレジストリでは配布されていないため、アプリが呼ぶ型とメンバーだけを呼び出し元から書いたもの。
-// ポップアップは画面を持たないホスト向けに、表示中の一覧 (Popup.OpenPopups) に置くだけで表示とする。
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Hosting;
 
@@ -26,16 +25,9 @@ namespace CommunityToolkit.Maui.Views
     /// <summary>
     /// ポップアップ
     /// </summary>
-    /// <remarks>XAML のルートにでき、Content を一つ持つ。表示中は OpenPopups に入る。</remarks>
+    /// <remarks>XAML のルートにでき、Content を一つ持つ。</remarks>
     public class Popup : ContentView
     {
-        private static readonly List<Popup> openPopups = new();
-
-        /// <summary>
-        /// 表示中のポップアップ (表示した順。ホストはこれを画面として表示する)
-        /// </summary>
-        public static IReadOnlyList<Popup> OpenPopups => openPopups;
-
         /// <summary>
         /// ポップアップの外をタップして閉じられるか
         /// </summary>
@@ -46,24 +38,16 @@ namespace CommunityToolkit.Maui.Views
         /// </summary>
         internal void Open(Page page)
         {
-            if (openPopups.Contains(this))
-            {
-                return;
-            }
             Parent = page;
-            openPopups.Add(this);
         }
 
         /// <summary>
-        /// 閉じる (表示していなければ何もしない)
+        /// 閉じる
         /// </summary>
         /// <param name="result">結果 (使われない)</param>
         public void Close(object? result = null)
         {
-            if (openPopups.Remove(this))
-            {
-                Parent = null;
-            }
+            Parent = null;
         }
     }
 

@@ -1,3 +1,4 @@
+using jp.co.zenvilia.JukenKisoApp.Models;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.Jobs;
@@ -36,10 +37,10 @@ public class ExamTests : IClassFixture<JobApp>
         app.Do("tab 3");
         Assert.Contains("== ExamListRootPage", app.Screen);
         Assert.Contains("配信終了したテストは表示されません。", app.Screen);
-        Assert.Contains("英語 確認テスト 1", app.Screen);
-        Assert.DoesNotContain("確認テスト 0", app.Screen);
-        Assert.Contains("数学 確認テスト 1", app.Tap("数学"));
-        Assert.Contains("英語 確認テスト 1", app.Tap("英語"));
+        Assert.Contains("英語確認テスト1", app.Screen);
+        Assert.DoesNotContain("確認テスト0", app.Screen);
+        Assert.Contains("数学確認テスト1", app.Tap("数学"));
+        Assert.Contains("英語確認テスト1", app.Tap("英語"));
     }
 
     [Fact]
@@ -83,6 +84,10 @@ public class ExamTests : IClassFixture<JobApp>
         Assert.Contains("間違えた問題を解き直して", app.Screen);
         Assert.Contains("/cdn/images/evaluation_criteria.png", app.Tap("[評価基準]"));
         app.Tap("[閉じる]");
+
+        // 結果画面の利用ログ (テスト名のタグ付き) がサーバーに届いている
+        app.Host.Loop.Invoke(() => LogModel.Instance.SendRemainingLogAsync()).GetAwaiter().GetResult();
+        Assert.Contains(app.Stored()["logs"].AsArray(), l => (string)l["screen_id"] == "JK412" && ((string)l["tags"]).Contains("exam_name=英語確認テスト1"));
     }
 
     [Fact]

@@ -36,11 +36,34 @@ namespace jp.co.zenvilia.JukenKisoApp.Models
         /// </summary>
         public class PeriodResult<T>
         {
+            /// <summary>
+            /// 本日の値
+            /// </summary>
             public T Today { get; set; }
+
+            /// <summary>
+            /// 直近7日間の値
+            /// </summary>
             public T Recent7Days { get; set; }
+
+            /// <summary>
+            /// 累計の値
+            /// </summary>
             public T Total { get; set; }
+
+            /// <summary>
+            /// 本日の値が閾値に達しているかどうか
+            /// </summary>
             public bool TodayAchievement { get; set; }
+
+            /// <summary>
+            /// 直近7日間の値が閾値に達しているかどうか
+            /// </summary>
             public bool Recent7DaysAchievement { get; set; }
+
+            /// <summary>
+            /// 累計の値が閾値に達しているかどうか
+            /// </summary>
             public bool TotalAchievement { get; set; }
         }
 
@@ -49,9 +72,24 @@ namespace jp.co.zenvilia.JukenKisoApp.Models
         /// </summary>
         public class DayCountResult
         {
+            /// <summary>
+            /// 累計の学習日数
+            /// </summary>
             public int Total { get; set; }
+
+            /// <summary>
+            /// 連続の学習日数
+            /// </summary>
             public int Continuous { get; set; }
+
+            /// <summary>
+            /// 累計の学習日数が閾値に達しているかどうか
+            /// </summary>
             public bool TotalAchievement { get; set; }
+
+            /// <summary>
+            /// 連続の学習日数が閾値に達しているかどうか
+            /// </summary>
             public bool ContinuousAchievement { get; set; }
         }
 
@@ -80,24 +118,74 @@ namespace jp.co.zenvilia.JukenKisoApp.Models
         /// </summary>
         public List<GetHistoryDataApiResponseRecentData> RecentData { get; private set; } = new();
 
+        /// <summary>
+        /// 本日の問題数
+        /// </summary>
         public int DoneCountToday => DoneCount.Today;
+
+        /// <summary>
+        /// 直近7日間の問題数
+        /// </summary>
         public int DoneCountWeek => DoneCount.Recent7Days;
+
+        /// <summary>
+        /// 累計の問題数
+        /// </summary>
         public int DoneCountTotal => DoneCount.Total;
+
+        /// <summary>
+        /// 本日のクリア数
+        /// </summary>
         public int ClearCountToday => ClearCount.Today;
+
+        /// <summary>
+        /// 直近7日間のクリア数
+        /// </summary>
         public int ClearCountWeek => ClearCount.Recent7Days;
+
+        /// <summary>
+        /// 累計のクリア数
+        /// </summary>
         public int ClearCountTotal => ClearCount.Total;
 
         /// <summary>
-        /// Hours are whole hours of the total, so 25 h 10 min gives 25 and 10.
+        /// 本日の学習時間の時間（日に繰り上げない。25時間10分なら時間は25、分は10）
         /// </summary>
         public int WorkingTimeTodayHour => (int)WorkingTime.Today.TotalHours;
+
+        /// <summary>
+        /// 本日の学習時間の分（時間を除いた残り）
+        /// </summary>
         public int WorkingTimeTodayMin => WorkingTime.Today.Minutes;
+
+        /// <summary>
+        /// 直近7日間の学習時間の時間
+        /// </summary>
         public int WorkingTimeWeekHour => (int)WorkingTime.Recent7Days.TotalHours;
+
+        /// <summary>
+        /// 直近7日間の学習時間の分（時間を除いた残り）
+        /// </summary>
         public int WorkingTimeWeekMin => WorkingTime.Recent7Days.Minutes;
+
+        /// <summary>
+        /// 累計の学習時間の時間
+        /// </summary>
         public int WorkingTimeTotalHour => (int)WorkingTime.Total.TotalHours;
+
+        /// <summary>
+        /// 累計の学習時間の分（時間を除いた残り）
+        /// </summary>
         public int WorkingTimeTotalMin => WorkingTime.Total.Minutes;
 
+        /// <summary>
+        /// 累計の学習日数
+        /// </summary>
         public int TotalStudyDays => DayCount.Total;
+
+        /// <summary>
+        /// 連続の学習日数
+        /// </summary>
         public int ContinuousDayCount => DayCount.Continuous;
 
         /// <summary>
