@@ -34,14 +34,6 @@ namespace CommunityToolkit.Maui.Views
         public bool CanBeDismissedByTappingOutsideOfPopup { get; set; } = true;
 
         /// <summary>
-        /// 表示する (ページを親にして、リソースとバインディングを引き継ぐ)
-        /// </summary>
-        internal void Open(Page page)
-        {
-            Parent = page;
-        }
-
-        /// <summary>
         /// 閉じる
         /// </summary>
         /// <param name="result">結果 (使われない)</param>
@@ -61,7 +53,8 @@ namespace CommunityToolkit.Maui.Views
         /// </summary>
         public static void ShowPopup<TPopup>(this Page page, TPopup popup) where TPopup : Popup
         {
-            popup.Open(page);
+            // ページを親にして、リソースとバインディングを引き継ぐ
+            popup.Parent = page;
         }
     }
 }
