@@ -37,12 +37,12 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
         /// <summary>
         /// 大学学部タイトル
         /// </summary>
-        public List<DisplayItemMasterRecord> UnivCourseItems => Data.UnivCourseItems;
+        public List<DisplayItemMasterRecord> UnivCourseItems => Data?.UnivCourseItems;
 
 		/// <summary>
 		/// 文理区分名タイトル
 		/// </summary>
-        public List<DisplayItemMasterRecord> BunriItems => Data.BunriItems;
+        public List<DisplayItemMasterRecord> BunriItems => Data?.BunriItems;
 
         /// <summary>
         /// 大学学部表URL
