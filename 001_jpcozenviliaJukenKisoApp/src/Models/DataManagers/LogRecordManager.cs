@@ -213,9 +213,9 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                     return false;
                 }
 
-                // File work runs on the main thread. Paths are kept outside the lambda so the
+                // File work runs on a pool thread. Paths are kept outside the lambda so the
                 // error handlers can report them.
-                await MainThread.InvokeOnMainThreadAsync(async () =>
+                await Task.Run(async () =>
                 {
                     // 指定暗号化IDで当アプリのストレージを取得
                     dirPath = PrepareDirecotry();
@@ -234,7 +234,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                         // 文字列からレコード情報オブジェクトに変換
                         Data = JsonUtil.DeserializeObject<StoredLogRecords>(textJson, true);
                     }
-                });
+                }).ConfigureAwait(false);
 
                 // The file stores a masked UserKey, so the real id is put back after each load.
                 if (Data.Logs.Count > 0)
@@ -322,7 +322,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                     }
                 }
 
-                await MainThread.InvokeOnMainThreadAsync(async () =>
+                await Task.Run(async () =>
                 {
                     // 指定暗号化IDで当アプリのストレージを取得
                     dirPath = PrepareDirecotry();
@@ -334,7 +334,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
 
                     // レコード情報ファイルに文字列を出力
                     await File.WriteAllTextAsync(filePath, textJson, System.Text.Encoding.UTF8);
-                });
+                }).ConfigureAwait(false);
 
                 // This restore is skipped if the write throws, and the records in memory then keep
                 // the mask.
