@@ -86,9 +86,17 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
 
                 if (Data?.Notices?.Count > 0)
                 {
-                    // Versions are compared as plain text in descending order, so "10" sorts
-                    // before "9".
-                    Data.Notices.Sort((a, b) => -String.Compare(a.Version, b.Version));
+                    // Versions are compared as numbers in descending order when both parse
+                    // (otherwise as plain text), so "10" sorts before "9".
+                    Data.Notices.Sort((a, b) =>
+                    {
+                        int va, vb;
+                        if (int.TryParse(a.Version, out va) && int.TryParse(b.Version, out vb))
+                        {
+                            return vb.CompareTo(va);
+                        }
+                        return -String.Compare(a.Version, b.Version);
+                    });
                 }
 
                 return true;
