@@ -87,8 +87,8 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
         /// </summary>
         public string StudyCastUserKey
         {
-            // StudyCastInfo is created only by PrepareDataIfEmpty; data loaded from the server is
-            // used as it arrives here.
+            // StudyCastInfo is created by PrepareDataIfEmpty, or by LoadAsync when the server data
+            // lacks it.
             get { this.PrepareDataIfEmpty(); return this.Data.StudyCastInfo.UserKey; }
             set { this.PrepareDataIfEmpty(); this.Data.StudyCastInfo.UserKey = value; }
         }
@@ -156,6 +156,10 @@ namespace jp.co.zenvilia.JukenKisoApp.Models.DataManagers
                         GakubuCd = string.Empty,
                         GakubuShortName = string.Empty
                     };
+                }
+                if (this.Data.StudyCastInfo == null)
+                {
+                    this.Data.StudyCastInfo = new UserInfoMasterStudyCastInfo();
                 }
                 return true;
             }
