@@ -52,16 +52,16 @@ public class ExEntryHandler : EntryHandler
     }
 
     /// <summary>
-    /// Padding is multiplied by the screen's dots per inch on each axis, e.g. Left 0.1 at 420 dpi
-    /// gives 42 pixels.
+    /// Padding is multiplied by the display density, e.g. Left 10 at density 2.625 gives 26
+    /// pixels.
     /// </summary>
     private void SetPadding(AppCompatEditText control, Microsoft.Maui.Thickness padding)
     {
         control.SetPadding(
-            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Xdpi * padding.Left)),
-            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Ydpi * padding.Top)),
-            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Xdpi * padding.Right)),
-            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Ydpi * padding.Bottom)));
+            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Density * padding.Left)),
+            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Density * padding.Top)),
+            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Density * padding.Right)),
+            Convert.ToInt32(Math.Round(Context.Resources.DisplayMetrics.Density * padding.Bottom)));
     }
 
     private void InitSetting(ExEntry element, AppCompatEditText control)

@@ -29,12 +29,12 @@ public class ExPickerHandler : PickerHandler
             return;
         }
 
-        // Padding is scaled by dpi per axis, as in the entry handler.
+        // Padding is scaled by the display density, as in the entry handler.
         nativePicker.SetPadding(
-            Convert.ToInt32(Math.Round(density.Xdpi * view.Padding.Left)),
-            Convert.ToInt32(Math.Round(density.Ydpi * view.Padding.Top)),
-            Convert.ToInt32(Math.Round(density.Xdpi * view.Padding.Right)),
-            Convert.ToInt32(Math.Round(density.Ydpi * view.Padding.Bottom)));
+            Convert.ToInt32(Math.Round(density.Density * view.Padding.Left)),
+            Convert.ToInt32(Math.Round(density.Density * view.Padding.Top)),
+            Convert.ToInt32(Math.Round(density.Density * view.Padding.Right)),
+            Convert.ToInt32(Math.Round(density.Density * view.Padding.Bottom)));
     }
 
     protected static void MapIsBackgroundVisible(ExPickerHandler handler, ExPicker view)
