@@ -177,7 +177,7 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels {
     /// 2 of 3 gives 66, not 67. With QuestionCount 0 the division yields NaN and the cast result is
     /// not a meaningful rate.
     /// </summary>
-    public int CorrectRate => (int)((double)CorrectCount / QuestionCount * 100);
+    public int CorrectRate => (int)((double)CorrectCount * 100 / QuestionCount);
 
     /// <summary>
     /// Builds an image resource name from the total grade, lower-cased, for example

@@ -136,7 +136,7 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels.Data
             CorrectCountNoNull = response.CorrectCount.GetValueOrDefault();
             // Truncates instead of rounding, so 99.9% shows as 99 and only a full score reaches
             // 100; with no questions the rate is 0.
-            CorrectAnswerRate = QuestionCountNoNull > 0 ? (int)((CorrectCountNoNull / QuestionCountNoNull) * 100) : 0;
+            CorrectAnswerRate = QuestionCountNoNull > 0 ? (int)((CorrectCountNoNull * 100) / QuestionCountNoNull) : 0;
             // Colours are fixed at construction and are not recalculated if the counts or
             // LastDoneDate change later.
             CorrectAnswerRateBorderStroke = GetCorrectAnswerRateBorderStroke(CorrectAnswerRate, LastDoneDate);

@@ -155,7 +155,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Components
 
                 // Casting to double avoids integer division, which would give 0. The cast back to
                 // int truncates: 2 of 3 gives 66.67, shown as 66.
-                AchievementRate = (int)((double)Subunit.ClearCount / Subunit.QuestionCount * 100);
+                AchievementRate = (int)((double)Subunit.ClearCount * 100 / Subunit.QuestionCount);
                 // Must run after AchievementRate and AlreadyWorkedFlg are set, because the colour
                 // depends on the rate and on LastDoneDate.
                 SetAchievementRateColor(AchievementRate);
