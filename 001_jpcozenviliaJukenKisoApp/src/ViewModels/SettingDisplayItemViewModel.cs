@@ -285,6 +285,10 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels
                         SelectedUnivCd = selectedUnivCd;
                     }
                 }
+                if (!selected)
+                {
+                    SelectedUnivCd = string.Empty;
+                }
             }
             else
             {
