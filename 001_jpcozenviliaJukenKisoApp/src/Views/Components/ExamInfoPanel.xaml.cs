@@ -35,11 +35,13 @@ public partial class ExamInfoPanel : BaseComponent
             SetPanelData();
     }
     /// <summary>
-    /// Runs on every change of ExamInfoSummary, including a change to null, and reads it without a
-    /// null check, so the bound value must be non-null.
+    /// Runs on every change of ExamInfoSummary, including a change to null, in which case the
+    /// panel is left as it is.
     /// </summary>
     private void SetPanelData()
     {
+        if (ExamInfoSummary == null)
+            return;
         // HasWorked drives three pairs of opposite visibilities (rate badge vs not-done panel
         // here, result vs start button below), so exactly one of each pair is ever shown.
         CorrectAnswerRateBorder.IsVisible = ExamInfoSummary.HasWorked;
