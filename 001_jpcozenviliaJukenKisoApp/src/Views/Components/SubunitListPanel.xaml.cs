@@ -138,7 +138,7 @@ namespace jp.co.zenvilia.JukenKisoApp.Views.Components
 
             // Each derived value is rewritten whenever a new Subunit is assigned, so they never
             // mix data from two subunits.
-            if (string.Equals(SubunitProperty.PropertyName, propertyName))
+            if (string.Equals(SubunitProperty.PropertyName, propertyName) && Subunit != null)
             {
                 SubunitName = Subunit.SubunitName;
                 // For example, 12 questions gives "12問中".
