@@ -532,7 +532,7 @@ public class BasePage : ExContentPage
                 {
                     await LogoutAsync();
                     await PopToSplashPageAsync();
-                }, new TryInvokeOption(preventOtherInvoke:true, showLoading:false, ignoreError:false, checkNetwork:true));
+                }, new TryInvokeOption(preventOtherInvoke:true, showLoading:option.ShowLoading, ignoreError:false, checkNetwork:true));
                 break;
             }
             case NextOperationType.Retry:
@@ -569,7 +569,7 @@ public class BasePage : ExContentPage
                     TryInvoke(async () =>
                     {
                         await PopToSplashPageAsync();
-                    }, new TryInvokeOption(preventOtherInvoke:true, showLoading:false, ignoreError:false, checkNetwork:true));
+                    }, new TryInvokeOption(preventOtherInvoke:true, showLoading:option.ShowLoading, ignoreError:false, checkNetwork:true));
                 }
                 break;
             }
@@ -649,7 +649,7 @@ public class BasePage : ExContentPage
                 {
                     await LogoutAsync();
                     await PopToSplashPageAsync();
-                }, new TryInvokeOption(preventOtherInvoke:true, showLoading:false, ignoreError:false, checkNetwork:true));
+                }, new TryInvokeOption(preventOtherInvoke:true, showLoading:option.ShowLoading, ignoreError:false, checkNetwork:true));
                 break;
             }
             case NextOperationType.Retry:
@@ -684,7 +684,7 @@ public class BasePage : ExContentPage
                     TryInvoke(async () =>
                     {
                         await PopToSplashPageAsync();
-                    }, new TryInvokeOption(preventOtherInvoke:true, showLoading:false, ignoreError:false, checkNetwork:true));
+                    }, new TryInvokeOption(preventOtherInvoke:true, showLoading:option.ShowLoading, ignoreError:false, checkNetwork:true));
                 }
                 break;
             }
