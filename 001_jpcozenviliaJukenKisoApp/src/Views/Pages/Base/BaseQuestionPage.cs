@@ -228,98 +228,103 @@ public class BaseQuestionPage : BasePage
       // Handling runs on the UI thread so the events and script calls reach views from there.
       Dispatcher.DispatchAsync(async () =>
       {
-        switch (method)
+        try
         {
-          // An unknown method gets no reply but still holds the busy flag for the 400 ms wait.
-          case "question.submitAnswer":
-            {
-              // 開始制御
-              try
+          switch (method)
+          {
+            // An unknown method gets no reply but still holds the busy flag for the 400 ms wait.
+            case "question.submitAnswer":
               {
-                // WaitAsync sits inside the try, so if it throws, the finally releases a count
-                // never taken.
-                await semaphore.WaitAsync();
-
-                // 要求をパース
-                var request = JsonUtil.DeserializeObject<QuestionSubmitAnswerRequest>(requestJson, ignoreCase: true);
-                // A request without params is answered with error 1101; an exception gives 2100.
-                if (request.Params is not null)
+                // 開始制御
+                try
                 {
-                  // 要求処理
-                  var eventArgs = new QuestionSubmitAnswerEventArgs(request.Params);
-                  SubmitAnswerRequested?.Invoke(this, eventArgs);
+                  // WaitAsync sits inside the try, so if it throws, the finally releases a count
+                  // never taken.
+                  await semaphore.WaitAsync();
 
-                  // 成功した旨をJavaScriptで返却
-                  await ExecJsSubmitAnswerCallback(id!);
+                  // 要求をパース
+                  var request = JsonUtil.DeserializeObject<QuestionSubmitAnswerRequest>(requestJson, ignoreCase: true);
+                  // A request without params is answered with error 1101; an exception gives 2100.
+                  if (request.Params is not null)
+                  {
+                    // 要求処理
+                    var eventArgs = new QuestionSubmitAnswerEventArgs(request.Params);
+                    SubmitAnswerRequested?.Invoke(this, eventArgs);
+
+                    // 成功した旨をJavaScriptで返却
+                    await ExecJsSubmitAnswerCallback(id!);
+                  }
+                  else
+                  {
+                    // 失敗した旨をJavaScriptで返却
+                    await ExecJsSubmitAnswerCallback(id!, errorCode: string.Format("AE01-0{0}-1101", ScreenId?[2..] ?? "000"));
+                  }
                 }
-                else
+                catch (Exception exception)
                 {
+                  // ログ出力
+                  AppCenterUtil.TrackError(exception);
+
                   // 失敗した旨をJavaScriptで返却
-                  await ExecJsSubmitAnswerCallback(id!, errorCode: string.Format("AE01-0{0}-1101", ScreenId?[2..] ?? "000"));
+                  await ExecJsSubmitAnswerCallback(id!, errorCode: string.Format("AE01-0{0}-2100", ScreenId?[2..] ?? "000"));
+                }
+                finally
+                {
+                  // Releasing in finally keeps the semaphore usable after an exception.
+                  semaphore.Release();
                 }
               }
-              catch (Exception exception)
-              {
-                // ログ出力
-                AppCenterUtil.TrackError(exception);
+              break;
 
-                // 失敗した旨をJavaScriptで返却
-                await ExecJsSubmitAnswerCallback(id!, errorCode: string.Format("AE01-0{0}-2100", ScreenId?[2..] ?? "000"));
-              }
-              finally
+            // Same steps as submitAnswer, with error code 1102 for missing params.
+            case "question.next":
               {
-                // Releasing in finally keeps the semaphore usable after an exception.
-                semaphore.Release();
-              }
-            }
-            break;
-
-          // Same steps as submitAnswer, with error code 1102 for missing params.
-          case "question.next":
-            {
-              // 開始制御
-              try
-              {
-                await semaphore.WaitAsync();
-
-                // 要求をパース
-                var request = JsonUtil.DeserializeObject<QuestionNextRequest>(requestJson, ignoreCase: true);
-                if (request.Params is not null)
+                // 開始制御
+                try
                 {
-                  // 要求処理
-                  var eventArgs = new QuestionNextEventArgs(request.Params);
-                  NextRequested?.Invoke(this, eventArgs);
+                  await semaphore.WaitAsync();
 
-                  // 成功した旨をJavaScriptで返却
-                  await ExecJsNextCallback(id!);
+                  // 要求をパース
+                  var request = JsonUtil.DeserializeObject<QuestionNextRequest>(requestJson, ignoreCase: true);
+                  if (request.Params is not null)
+                  {
+                    // 要求処理
+                    var eventArgs = new QuestionNextEventArgs(request.Params);
+                    NextRequested?.Invoke(this, eventArgs);
+
+                    // 成功した旨をJavaScriptで返却
+                    await ExecJsNextCallback(id!);
+                  }
+                  else
+                  {
+                    // 失敗した旨をJavaScriptで返却
+                    await ExecJsNextCallback(id!, errorCode: string.Format("AE01-0{0}-1102", ScreenId?[2..] ?? "000"));
+                  }
                 }
-                else
+                catch (Exception exception)
                 {
+                  // ログ出力
+                  AppCenterUtil.TrackError(exception);
+
                   // 失敗した旨をJavaScriptで返却
-                  await ExecJsNextCallback(id!, errorCode: string.Format("AE01-0{0}-1102", ScreenId?[2..] ?? "000"));
+                  await ExecJsNextCallback(id!, errorCode: string.Format("AE01-0{0}-2100", ScreenId?[2..] ?? "000"));
+                }
+                finally
+                {
+                  semaphore.Release();
                 }
               }
-              catch (Exception exception)
-              {
-                // ログ出力
-                AppCenterUtil.TrackError(exception);
-
-                // 失敗した旨をJavaScriptで返却
-                await ExecJsNextCallback(id!, errorCode: string.Format("AE01-0{0}-2100", ScreenId?[2..] ?? "000"));
-              }
-              finally
-              {
-                semaphore.Release();
-              }
-            }
-            break;
+              break;
+          }
         }
+        finally
+        {
+          // WebViewを想定し、400ms待機して、再度呼出可とする
+          await Task.Delay(400);
 
-        // WebViewを想定し、400ms待機して、再度呼出可とする
-        await Task.Delay(400);
-
-        // リクエストの受信中を解除する
-        IsMessageReceivedRunning = false;
+          // リクエストの受信中を解除する
+          IsMessageReceivedRunning = false;
+        }
       });
     }
     else
@@ -532,7 +537,7 @@ public class BaseQuestionPage : BasePage
     if (responseJson is not null)
     {
       // JavaScript 側でエスケープされているので除去する
-      responseJson = responseJson.Replace(@"\""", @"""");
+      responseJson = Regex.Unescape(responseJson);
     }
     // The result is null when the script returns nothing; callers pass it on to deserialization as
     // is.
