@@ -54,9 +54,9 @@ public partial class ExamListRootPage : BasePage
                 {
                     // タブを維持する対応
                     var beforeSubjectCd = viewModel.SelectedSubject.SubjectCd;
-                    // First throws if the previously selected subject is no longer in the new
-                    // list.
-                    viewModel.SelectedSubject = viewModel.Subjects.First(x => string.Equals(x.SubjectCd, beforeSubjectCd));
+                    // Falls back to the first tab if the previously selected subject is no longer
+                    // in the new list.
+                    viewModel.SelectedSubject = viewModel.Subjects.FirstOrDefault(x => string.Equals(x.SubjectCd, beforeSubjectCd)) ?? viewModel.Subjects[0];
                 }
 
                 // ログ送信、GA送信
