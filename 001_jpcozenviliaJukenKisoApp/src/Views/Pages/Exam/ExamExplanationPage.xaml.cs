@@ -63,7 +63,7 @@ public partial class ExamExplanationPage : BaseQuestionPage
             {
                 // The load is not awaited, so the log and analytics below, and the unlock, happen
                 // before the page has finished loading.
-                _ = LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ExplanationUrl);
+                TryInvoke(async () => await LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ExplanationUrl), new TryInvokeOption(preventOtherInvoke: false));
                 this.PoolLog_DisplayPage(ViewModel.CurrentQuestion);
                 this.SendGA_DisplayPage(ViewModel.CurrentQuestion);
                 // Until this runs the state is not Explanation, so the prev, next and close

@@ -47,13 +47,16 @@ public partial class ExamPage : BaseQuestionPage
         {
             if (ViewModel != null)
             {
-                // The load is not awaited, so the state moves to Excercise while the page may
-                // still be loading.
-                _ = LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ExamUrl);
-                ViewModel.Timer?.Reset();
-                ViewModel.Timer?.Start();
+                // The load is awaited, so the timer starts and the state moves to Excercise only
+                // after the page has loaded.
+                TryInvoke(async () =>
+                {
+                    await LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ExamUrl);
+                    ViewModel.Timer?.Reset();
+                    ViewModel.Timer?.Start();
 
-                ChangeState(LessonState.Excercise);
+                    ChangeState(LessonState.Excercise);
+                }, new TryInvokeOption());
             }
         }
         else

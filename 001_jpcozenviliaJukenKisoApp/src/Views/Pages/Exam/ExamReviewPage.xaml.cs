@@ -74,7 +74,7 @@ public partial class ExamReviewPage : QuestionPage
                 // The first question is loaded and the JS event handlers are subscribed only when
                 // the page is created, so a resume never loads the page twice or adds the handlers
                 // again.
-                LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ReviewUrl);
+                TryInvoke(async () => await LoadQuestionUrlAsync(ViewModel.CurrentQuestion.ReviewUrl), new TryInvokeOption(preventOtherInvoke: false));
 
                 SubmitAnswerRequested += ExamReviewPage_SubmitAnswerRequested;
                 NextRequested += ExamReviewPage_NextRequested;

@@ -38,7 +38,7 @@ public partial class LessonPage : BaseQuestionPage
         {
             if (ViewModel != null)
             {
-                LoadQuestionUrlAsync(ViewModel.CurrentQuestion.LessonUrl);
+                TryInvoke(async () => await LoadQuestionUrlAsync(ViewModel.CurrentQuestion.LessonUrl), new TryInvokeOption(preventOtherInvoke: false));
                 ViewModel.Timer?.Reset();
                 ViewModel.Timer?.Start();
                 SubmitAnswerRequested += LessonPage_SubmitAnswerRequested;
