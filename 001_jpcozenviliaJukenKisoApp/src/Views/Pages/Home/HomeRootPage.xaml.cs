@@ -576,9 +576,9 @@ public partial class HomeRootPage : BasePage
             var subunit = SubunitInfoManager.Instance;
             subunit.SetRequestParameter(subunitInfo.SubjectCd, subunitInfo.CourseCd, subunitInfo.UnitCd, subunitInfo.SubunitCd);
             await DataManagerLoader.LoadParallel([subunit]);
-            // Only Response is null-checked here, unlike the resume and launch-link paths, which
-            // also check SubunitInfo.
-            if(subunit.Response == null) {
+            // Both Response and SubunitInfo are null-checked here, as in the resume and
+            // launch-link paths.
+            if(subunit.Response?.SubunitInfo == null) {
                 await DisplayAlert("エラー", StringUtil.ToMultiLine(
                     "大変申し訳ありません。エラーが発生しました。",
                     $"（エラーコード：{ErrorCodeNotFoundSubunit}）"), "閉じる");
