@@ -473,12 +473,12 @@ public partial class DebugPage : BasePage
             if (actionList[result].Contains("sessionid"))
             {
 
-                newSessionId = await DisplayPromptAsync("セッションキー書き換え", "新しい値を入力してください", "OK", "キャンセル", keyboard: Keyboard.Url, initialValue: KzemiApi.Auth.SessionId);
+                newSessionId = await DisplayPromptAsync("セッションキー書き換え", "新しい値を入力してください", "OK", "キャンセル", keyboard: Keyboard.Url, initialValue: KzemiApi.Auth.SessionId) ?? KzemiApi.Auth.SessionId;
             }
 
             if (actionList[result].Contains("authid"))
             {
-                newAuthId = await DisplayPromptAsync("認証キー書き換え", "新しい値を入力してください", "OK", "キャンセル", keyboard: Keyboard.Url, initialValue: KzemiApi.Auth.AuthId);
+                newAuthId = await DisplayPromptAsync("認証キー書き換え", "新しい値を入力してください", "OK", "キャンセル", keyboard: Keyboard.Url, initialValue: KzemiApi.Auth.AuthId) ?? KzemiApi.Auth.AuthId;
             }
 
             // The session is rewritten and saved only when at least one of the two values differs
