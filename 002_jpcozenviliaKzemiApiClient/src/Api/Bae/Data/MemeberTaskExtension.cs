@@ -312,7 +312,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Api.Bae.Data
                 .ThenBy(item => (item.IsAllDay()) ? 0 : 1)
                 .ThenBy(item => item.StartDate ?? "0")
                 .ThenBy(item => item.EndDate ?? "1")
-                .ThenByDescending(item => (item as MemberTaskBase)?.Info.ID)
+                .ThenByDescending(item => (item as MemberTaskBase)?.Info?.ID)
                 .ToList();
         }
 
