@@ -110,8 +110,17 @@ public class CdnApi
                     // Result does not block here because WhenAll has already completed every task.
                     var res = result.Result;
 
-                    // Status codes are not checked on this path; whatever body comes back is
-                    // handed to the bundle.
+                    // A non-success status throws before the body is read; only successful
+                    // bodies are handed to the bundle.
+                    if (!res.IsSuccessStatusCode)
+                    {
+                        throw new AppException(
+                            AppExceptionType.Cdn,
+                            "CE04-0001-2100",
+                            debugInfo: AppExceptionDebugInfoFactory.FromHttpResponse(res)
+                        );
+                    }
+
                     bundle.SetResponse(await res.GetContentStringAsync());
                 }
             }
