@@ -40,35 +40,28 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             // Keys are compared as exact strings with the default comparer. So two spellings of
             // the same file, for example relative and absolute, or differing in case, get separate
             // semaphores and are not serialised against each other.
-            if (semaphoreList.ContainsKey(path))
+            SemaphoreSlim item;
+            lock (semaphoreList)
             {
-                // With a real token the wait ends with OperationCanceledException carrying that
-                // token once it is cancelled. The catch blocks of the callers turn that into a
-                // quiet return.
-                if (token != CancellationToken.None)
+                if (!semaphoreList.TryGetValue(path, out item))
                 {
-                    await semaphoreList[path].WaitAsync(token);
+                    // Initial and maximum count of 1 lets exactly one operation hold a path at a time.
+                    // The creating call takes the first slot itself, through the wait below.
+                    item = new SemaphoreSlim(1, 1);
+                    semaphoreList.Add(path, item);
                 }
-                else
-                {
-                    await semaphoreList[path].WaitAsync();
-                }
+            }
+
+            // With a real token the wait ends with OperationCanceledException carrying that
+            // token once it is cancelled. The catch blocks of the callers turn that into a
+            // quiet return.
+            if (token != CancellationToken.None)
+            {
+                await item.WaitAsync(token);
             }
             else
             {
-                // Initial and maximum count of 1 lets exactly one operation hold a path at a time.
-                // The creating call takes the first slot itself, through the wait below.
-                SemaphoreSlim item = new SemaphoreSlim(1, 1);
-                semaphoreList.Add(path, item);
-
-                if (token != CancellationToken.None)
-                {
-                    await item.WaitAsync(token);
-                }
-                else
-                {
-                    await item.WaitAsync();
-                }
+                await item.WaitAsync();
             }
         }
         /// <summary>
@@ -77,16 +70,18 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <param name="path">ファイルパス</param>
         private static void Release(string path)
         {
-            // The callers' finally blocks also run when the path check in WaitAsync failed, so an
-            // empty path must be ignored here rather than looked up.
+            // An empty path never has a semaphore, so it is ignored here rather than looked up.
             if (string.IsNullOrEmpty(path))
             {
                 return;
             }
 
-            if (semaphoreList.ContainsKey(path))
+            lock (semaphoreList)
             {
-                semaphoreList[path].Release();
+                if (semaphoreList.ContainsKey(path))
+                {
+                    semaphoreList[path].Release();
+                }
             }
         }
         #endregion
@@ -161,9 +156,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの読み込みに失敗</exception>
         public static async Task<string> ReadTextAsync(string path, Encoding encoding, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -235,9 +232,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                // Runs on every exit path, including the quiet returns after cancellation and the
-                // early null for a missing file, so the next waiter on this path can proceed.
-                Release(path);
+                // Once the path is held, this releases it on every exit path, including the quiet
+                // returns after cancellation and the early null for a missing file, so the next
+                // waiter on this path can proceed.
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
 
@@ -275,9 +276,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの読み込みに失敗</exception>
         public static async Task<byte[]> ReadDataAsync(string path, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -338,7 +341,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                Release(path);
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
 
@@ -375,9 +381,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの読み込みに失敗</exception>
         public static async Task<MemoryStream> ReadAsStreamAsync(string path, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -438,7 +446,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                Release(path);
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
 
@@ -488,9 +499,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの書き込みに失敗</exception>
         public static async Task WriteTextAsync(string path, string contents, Encoding encoding, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -545,7 +558,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                Release(path);
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
 
@@ -569,9 +585,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの書き込みに失敗</exception>
         public static async Task WriteDataAsync(string path, byte[] data, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -626,7 +644,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                Release(path);
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
         #endregion
@@ -652,9 +673,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <exception cref="AppException">ファイルの削除に失敗</exception>
         public static async Task DeleteAsync(string path, CancellationToken token)
         {
+            bool acquired = false;
             try
             {
                 await WaitAsync(path, token);
+                acquired = true;
 
                 if (token != CancellationToken.None)
                 {
@@ -714,7 +737,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
             }
             finally
             {
-                Release(path);
+                if (acquired)
+                {
+                    Release(path);
+                }
             }
         }
         #endregion
