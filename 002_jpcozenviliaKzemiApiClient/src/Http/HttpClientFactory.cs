@@ -11,8 +11,8 @@ namespace jp.co.zenvilia.KzemiApiClient.Http
     public static class HttpClientFactory
     {
         /// <summary>
-        /// One HttpClient is cached per host, shared by all ports and schemes on that host. The
-        /// Dictionary is not synchronised, so concurrent callers can corrupt it.
+        /// One HttpClient is cached per host, shared by all ports and schemes on that host. Access
+        /// to the Dictionary is serialised by locking on the Dictionary itself.
         /// </summary>
         private static readonly Dictionary<string, HttpClient> httpClientMap = new Dictionary<string, HttpClient>();
 
@@ -47,22 +47,25 @@ namespace jp.co.zenvilia.KzemiApiClient.Http
             HttpClient httpClient;
             // With forceOverwrite, the cached client is disposed. Any caller still holding it will
             // get ObjectDisposedException on later use.
-            if (forceOverwrite)
+            lock (httpClientMap)
             {
-                if (httpClientMap.TryGetValue(key, out httpClient))
+                if (forceOverwrite)
                 {
-                    httpClient.Dispose();
-                    httpClientMap.Remove(key);
+                    if (httpClientMap.TryGetValue(key, out httpClient))
+                    {
+                        httpClient.Dispose();
+                        httpClientMap.Remove(key);
+                    }
+                    httpClient = handler != null ? new HttpClient(handler) : new HttpClient();
+                    httpClientMap.Add(key, httpClient);
                 }
-                httpClient = handler != null ? new HttpClient(handler) : new HttpClient();
-                httpClientMap.Add(key, httpClient);
+                else if (!httpClientMap.TryGetValue(key, out httpClient))
+                {
+                    httpClient = handler != null ? new HttpClient(handler) : new HttpClient();
+                    httpClientMap.Add(key, httpClient);
+                }
+                return httpClient;
             }
-            else if (!httpClientMap.TryGetValue(key, out httpClient))
-            {
-                httpClient = handler != null ? new HttpClient(handler) : new HttpClient();
-                httpClientMap.Add(key, httpClient);
-            }
-            return httpClient;
         }
     }
 
