@@ -257,6 +257,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Models.DataManagers
                                 if (canceledStore.Contains(bundleStore)) continue;
                                 // こちらではCallbackのかわりにBundleリストを返す
                                 var requestBundleList = await bundleStore.GetLoadRequests(i).ConfigureAwait(false);
+                                if (requestBundleList == null) continue;
                                 await ExecBundleRequestAsync(requestBundleList);
                                 // A false result stops the remaining rounds for this loader and
                                 // moves on to the next target.
@@ -309,6 +310,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Models.DataManagers
                                 if (canceledStore.Contains(bundleStore)) continue;
                                 // こちらではCallbackのかわりにBundleリストを返す
                                 var requestBundle = await bundleStore.GetSaveRequests(i).ConfigureAwait(false);
+                                if (requestBundle == null) continue;
                                 await ExecBundleRequestAsync(requestBundle);
                                 // A false result ends this saver's rounds, and the next target
                                 // continues.
