@@ -77,22 +77,22 @@ namespace jp.co.zenvilia.KzemiApiClient.Structs {
         /// <summary>
         /// 小学生を表しているかどうか
         /// </summary>
-        public bool IsPrimarySchool => SchoolType == SchoolType.PrimarySchool;
+        public bool IsPrimarySchool { get; private set; } = false;
 
         /// <summary>
         /// 中学生を表しているかどうか
         /// </summary>
-        public bool IsJuniorHighSchool => SchoolType == SchoolType.JuniorHighSchool;
+        public bool IsJuniorHighSchool { get; private set; } = false;
 
         /// <summary>
         /// 高校生を表しているかどうか
         /// </summary>
-        public bool IsHighSchool => SchoolType == SchoolType.HighSchool;
+        public bool IsHighSchool { get; private set; } = false;
 
         /// <summary>
         /// 卒業済みを表しているかどうか
         /// </summary>
-        public bool IsGraduated => SchoolType == SchoolType.Graduated;
+        public bool IsGraduated { get; private set; } = false;
 
         /// <summary>
         /// どの学校情報なのか
@@ -201,6 +201,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Structs {
                     Grade = 1;
                     break;
             }
+
+            IsPrimarySchool = SchoolType == SchoolType.PrimarySchool;
+            IsJuniorHighSchool = SchoolType == SchoolType.JuniorHighSchool;
+            IsHighSchool = SchoolType == SchoolType.HighSchool;
+            IsGraduated = SchoolType == SchoolType.Graduated;
 
             // The null-forgiving operator holds here because IsValid is only set by a case that
             // matched a non-null literal.
