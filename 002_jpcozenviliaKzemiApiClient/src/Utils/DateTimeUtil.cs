@@ -23,7 +23,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <returns></returns>
         public static string NowToString(string format = "s")
         {
-            return DateTime.Now.ToString(format, lazyCultureInfoJa.Value);
+            return (format == "R" || format == "r" ? DateTime.UtcNow : DateTime.Now).ToString(format, lazyCultureInfoJa.Value);
         }
 
         #region DateTime.ParseExact
