@@ -107,10 +107,12 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 if (timeout > TimeSpan.Zero)
                 {
                     // Wait(TimeSpan, CancellationToken) returns false when the timeout expires and
-                    // throws OperationCanceledException when the token is cancelled. The bool is
-                    // not passed back, so the caller cannot tell a timeout from a successful
-                    // entry.
-                    semaphore.Wait(timeout, token);
+                    // throws OperationCanceledException when the token is cancelled. A timeout is
+                    // reported to the caller as TimeoutException.
+                    if (!semaphore.Wait(timeout, token))
+                    {
+                        throw new TimeoutException();
+                    }
                     return;
                 }
                 semaphore.Wait(token);
@@ -118,9 +120,11 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             }
             if (timeout > TimeSpan.Zero)
             {
-                // On timeout this returns false without throwing, and this method returns normally
-                // either way.
-                semaphore.Wait(timeout);
+                // On timeout this returns false, and this method then throws TimeoutException.
+                if (!semaphore.Wait(timeout))
+                {
+                    throw new TimeoutException();
+                }
                 return;
             }
             semaphore.Wait();
@@ -200,21 +204,27 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             {
                 if (timeout > TimeSpan.Zero)
                 {
-                    // ConfigureAwait(true) resumes on the captured context, whatever
-                    // configureAwait the caller of InvokeSequentiallyAsync passed. The timed-out
-                    // result is discarded here as well.
-                    await semaphore.WaitAsync(timeout, token).ConfigureAwait(true);
+                    // ConfigureAwait(false) does not resume on the captured context; the caller's
+                    // own await decides where it continues. A timeout is reported as
+                    // TimeoutException here as well.
+                    if (!await semaphore.WaitAsync(timeout, token).ConfigureAwait(false))
+                    {
+                        throw new TimeoutException();
+                    }
                     return;
                 }
-                await semaphore.WaitAsync(token).ConfigureAwait(true);
+                await semaphore.WaitAsync(token).ConfigureAwait(false);
                 return;
             }
             if (timeout > TimeSpan.Zero)
             {
-                await semaphore.WaitAsync(timeout).ConfigureAwait(true);
+                if (!await semaphore.WaitAsync(timeout).ConfigureAwait(false))
+                {
+                    throw new TimeoutException();
+                }
                 return;
             }
-            await semaphore.WaitAsync().ConfigureAwait(true);
+            await semaphore.WaitAsync().ConfigureAwait(false);
             return;
         }
 
@@ -298,6 +308,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <exception cref="System.Threading.Tasks.TaskCanceledException"></exception>
         public static void InvokeSequentially(string key, Action action, CancellationToken? token = default(CancellationToken?), TimeSpan? timeout = default(TimeSpan?), int initialCount = 1, int maxCount = 1, AppExceptionType? type = default(AppExceptionType?))
         {
+            bool acquired = false;
             try
             {
                 // Semaphore確保
@@ -305,6 +316,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 {
                     // timeout null becomes TimeSpan.Zero, which Wait treats as no time limit.
                     Wait(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount);
+                    acquired = true;
                     // This checks the token again after the wait. If cancellation arrives between
                     // getting the slot and starting the action, the action does not run.
                     token?.ThrowIfCancellationRequested();
@@ -313,6 +325,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 else
                 {
                     Wait(key, timeout ?? TimeSpan.Zero, initialCount, maxCount);
+                    acquired = true;
                     action();
                 }
             }
@@ -342,7 +355,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
             }
         }
 
@@ -364,16 +380,19 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         {
             // Same flow as the void overload, but a cancellation for the passed token returns
             // defaultValue instead of throwing.
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     Wait(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
                     return action();
                 }
                 Wait(key, timeout ?? TimeSpan.Zero, initialCount, maxCount);
+                acquired = true;
                 return action();
             }
             catch (AppException ex)
@@ -397,7 +416,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
             }
         }
 
@@ -418,12 +440,14 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             // The stopwatch starts before the semaphore wait, so the time the action sees includes
             // the time spent queued on the key.
             var stopWatch = Stopwatch.StartNew();
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     Wait(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
                     // A null action is skipped, so the call only takes and releases the semaphore.
                     action?.Invoke(stopWatch);
@@ -431,6 +455,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 else
                 {
                     Wait(key, timeout ?? TimeSpan.Zero, initialCount, maxCount);
+                    acquired = true;
                     action?.Invoke(stopWatch);
                 }
 
@@ -454,7 +479,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
                 // The stopwatch is stopped after Release, so it also covers the release step. An
                 // action that keeps the stopwatch sees it stopped once this method returns.
                 stopWatch?.Stop();
@@ -479,18 +507,21 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             // Timing starts before waiting on the key, so action sees the queue time too.
             var stopWatch = Stopwatch.StartNew();
 
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     Wait(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
                     // Unlike the void Stopwatch overload, a null action here throws
                     // NullReferenceException, which is then wrapped in AppException.
                     return action(stopWatch);
                 }
                 Wait(key, timeout ?? TimeSpan.Zero, initialCount, maxCount);
+                acquired = true;
                 return action(stopWatch);
             }
             catch (AppException ex)
@@ -512,7 +543,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
                 stopWatch?.Stop();
             }
         }
@@ -534,15 +568,17 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <exception cref="System.Threading.Tasks.TaskCanceledException"></exception>
         public static async Task InvokeSequentiallyAsync(string key, Func<Task> action, CancellationToken? token = default(CancellationToken?), TimeSpan? timeout = default(TimeSpan?), int initialCount = 1, int maxCount = 1, bool configureAwait = false, bool useNewTask = false, AppExceptionType? type = default(AppExceptionType?))
         {
+            bool acquired = false;
             try
             {
 
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
-                    // The wait itself always resumes with ConfigureAwait(true) inside WaitAsync.
+                    // The wait inside WaitAsync does not resume on the captured context.
                     // configureAwait only affects the awaits in this method.
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
 
                     if (useNewTask)
@@ -560,6 +596,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 else
                 {
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
 
                     if (useNewTask)
                     {
@@ -597,7 +634,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
             }
         }
 
@@ -619,12 +659,14 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <exception cref="System.Threading.Tasks.TaskCanceledException"></exception>
         public static async Task<T> InvokeSequentiallyAsync<T>(string key, Func<Task<T>> action, T defaultValue = default(T), CancellationToken? token = default(CancellationToken?), TimeSpan? timeout = default(TimeSpan?), int initialCount = 1, int maxCount = 1, bool configureAwait = false, bool useNewTask = false, AppExceptionType? type = default(AppExceptionType?))
         {
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
                     if (useNewTask)
                     {
@@ -635,6 +677,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                     return await action().ConfigureAwait(configureAwait);
                 }
                 await WaitAsync(key, timeout ?? TimeSpan.Zero, initialCount, maxCount).ConfigureAwait(configureAwait);
+                acquired = true;
                 if (useNewTask)
                 {
                     return await Task.Run(async () => await action().ConfigureAwait(configureAwait)).ConfigureAwait(configureAwait);
@@ -660,7 +703,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
             }
         }
 
@@ -683,12 +729,14 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         {
             // The stopwatch covers queue time on the key as well as the action.
             Stopwatch stopWatch = Stopwatch.StartNew();
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
 
                     if (useNewTask)
@@ -703,6 +751,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                 else
                 {
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
 
                     if (useNewTask)
                     {
@@ -733,7 +782,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
                 // Stop runs after Release, so the measured span also includes the release.
                 stopWatch?.Stop();
             }
@@ -760,12 +812,14 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             // Timing starts before the semaphore wait, so action sees total elapsed time including
             // queueing.
             Stopwatch stopWatch = Stopwatch.StartNew();
+            bool acquired = false;
             try
             {
                 // Semaphore確保
                 if (token != null && token != CancellationToken.None)
                 {
                     await WaitAsync(key, timeout ?? TimeSpan.Zero, token.Value, initialCount, maxCount).ConfigureAwait(configureAwait);
+                    acquired = true;
                     token?.ThrowIfCancellationRequested();
                     if (useNewTask)
                     {
@@ -774,6 +828,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
                     return await action(stopWatch).ConfigureAwait(configureAwait);
                 }
                 await WaitAsync(key, timeout ?? TimeSpan.Zero, initialCount, maxCount).ConfigureAwait(configureAwait);
+                acquired = true;
                 if (useNewTask)
                 {
                     return await Task.Run(async () => await action(stopWatch).ConfigureAwait(configureAwait)).ConfigureAwait(configureAwait);
@@ -799,7 +854,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             finally
             {
                 // Semaphore解放
-                Release(key);
+                if (acquired)
+                {
+                    Release(key);
+                }
                 stopWatch?.Stop();
             }
         }
