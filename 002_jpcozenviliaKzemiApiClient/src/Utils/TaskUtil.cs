@@ -40,13 +40,13 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <returns>評価した結果のタスクの結果のリスト</returns>
         public static async Task<List<T>> ParallelAsync<T>(IEnumerable<Task<T>> tasks)
         {
-            // The sequence is enumerated twice, once by WhenAll and once by the loop below. Pass a
-            // materialised list or array: a lazy query that creates tasks would produce fresh,
-            // un-awaited tasks on the second pass.
-            await Task.WhenAll(tasks);
+            // The sequence is enumerated only once, into a list that both WhenAll and the loop
+            // below use, so a lazy query that creates tasks produces each task only once.
+            var taskList = new List<Task<T>>(tasks);
+            await Task.WhenAll(taskList);
 
             var results = new List<T>();
-            foreach (var task in tasks)
+            foreach (var task in taskList)
             {
                 // Every task has completed by now, so Result does not block. Results keep the
                 // input order, not the order in which tasks finished.
