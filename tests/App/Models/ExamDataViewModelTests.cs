@@ -39,4 +39,17 @@ public class ExamDataViewModelTests
         Assert.Equal(grade, vm.GetTotalEvaluation());
         UserInfoManager.Instance.Clear();
     }
+
+    [Fact]
+    public void ExamResult_RateIsTheWholePercent()
+    {
+        // 100 問中 58 問正解は 58%（58/100*100 は 57.99… になる）
+        var exam = new ExamInfoDetailData
+        {
+            ExamCd = "X1", ExamName = "テスト", TimeLimit = 1800, WorkingTime = 1800, LastDoneDate = "2030-01-10",
+            Questions = Enumerable.Range(0, 100).Select(i => new ExamQuestionDetail { QuestionCd = $"Q{i}", QuestionOrder = i, FilePath = "x.html", Result = i < 58 ? 1 : 0, LastDoneDate = "2030-01-10" }).ToList(),
+        };
+
+        Assert.Equal(58, ExamDataViewModel.CreateForResult(exam).CorrectRate);
+    }
 }

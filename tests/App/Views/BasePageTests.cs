@@ -32,7 +32,7 @@ public class BasePageTests
     /// <summary>
     /// 1 回目（always なら毎回）だけ、指定の次の操作を持つ例外を投げる処理を実行し、終わるまで待つ
     /// </summary>
-    private void Invoke(string nextOperation, bool always = false)
+    private void Invoke(string nextOperation, bool always = false, bool showLoading = false)
     {
         page.TryInvoke(async () =>
         {
@@ -40,7 +40,7 @@ public class BasePageTests
             {
                 throw new AppException("タイトル", "メッセージ", "リトライ", "閉じる", AppExceptionType.Warning, "AE01-0000-0001", nextOperation);
             }
-        });
+        }, new TryInvokeOption(showLoading: showLoading));
         ViewTestPlatform.WaitUntil(() => !page.IsTryInvokeRunning);
     }
 
@@ -84,12 +84,19 @@ public class BasePageTests
     {
         // 保存された認証情報が無いのでセッションは更新できない
         KzemiApi.Auth.ClearSession();
+        // 読み込み中の表示 (UserDialogs) はコンソールに出る
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
 
-        Invoke(nextOperation);
-        ViewTestPlatform.WaitUntil(() => navigation.Navigation.NavigationStack.Count == 1);
+        Invoke(nextOperation, showLoading: true);
+        ViewTestPlatform.WaitUntil(() => navigation.Navigation.NavigationStack.Count == 1 && !page.IsTryInvokeRunning);
+        Console.SetOut(console);
 
         Assert.Equal(1, runs);
         Assert.Equal(new[] { "タイトル" }, ViewTestPlatform.Alerts);
+        // ログアウトの後、読み込み中の表示は消えている
+        Assert.Equal("[Loading] (hide)", output.ToString().Split('\n').Last(line => line.StartsWith("[Loading]")).TrimEnd());
     }
 
     /// <summary>

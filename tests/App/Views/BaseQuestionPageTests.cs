@@ -1,4 +1,5 @@
 using System.Text.Json;
+using jp.co.zenvilia.JukenKisoApp.Models.Data.JSInterfaces.Responses;
 using jp.co.zenvilia.JukenKisoApp.Views.Extensions;
 using jp.co.zenvilia.JukenKisoApp.Views.Pages.Base;
 using Xunit;
@@ -22,6 +23,7 @@ public class BaseQuestionPageTests
         public override string ScreenId => "JK211";
         protected override ExWebView ContentWebView => WebView;
         public bool IsBusy => IsMessageReceivedRunning;
+        public Task<AppAnswerGetResponse> AnswerGet() => ExecJsAppAnswerGet();
 
         public QuestionPage()
         {
@@ -62,6 +64,21 @@ public class BaseQuestionPageTests
             Assert.Equal(expectedError, reply.RootElement.GetProperty("error").GetProperty("message").GetString());
             Assert.Empty(page.Events);
         }
+    }
+
+    [Fact]
+    public async Task AnswerGet_ReadsAnAnswerWithAQuote()
+    {
+        ViewTestPlatform.Init();
+        var page = new QuestionPage();
+        ViewTestPlatform.Attach(page.WebView);
+        // ページは JSON 文字列を返し、Android はそれをエスケープして渡す（解答 I"m の引用符は \\\" になる）
+        ViewTestPlatform.ScriptReply = """{\"result\":{\"questionCd\":\"Q1\",\"result\":1,\"userAnswer\":[\"I\\\"m\"]}}""";
+
+        var response = await page.AnswerGet();
+
+        Assert.Equal(("Q1", 1), (response.Result.QuestionCd, response.Result.Result));
+        Assert.Equal(new[] { "I\"m" }, response.Result.UserAnswer);
     }
 
     [Fact]

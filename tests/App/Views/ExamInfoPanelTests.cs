@@ -12,7 +12,7 @@ namespace jp.co.zenvilia.Tests.App;
 [Collection(ViewTestPlatform.Name)]
 public class ExamInfoPanelTests
 {
-    private static ExamInfoPanel Show(int daysToDeadline, string lastDoneDate, int correctCount)
+    private static ExamInfoPanel Show(int daysToDeadline, string lastDoneDate, int correctCount, int questionCount = 10)
     {
         ViewTestPlatform.Init();
         var summary = new ExamInfoSummaryData
@@ -20,7 +20,7 @@ public class ExamInfoPanelTests
             ExamName = "テスト",
             TermTo = DateTime.Now.AddDays(daysToDeadline).ToString("yyyy-MM-dd HH:mm:ss"),
             LastDoneDate = lastDoneDate,
-            QuestionCount = 10,
+            QuestionCount = questionCount,
             CorrectCount = correctCount,
         };
         return new ExamInfoPanel { ExamInfoSummary = new ExamListPanelDislpayData(summary) };
@@ -57,6 +57,15 @@ public class ExamInfoPanelTests
         Assert.Equal(Of(background), border.BackgroundColor);
         Assert.Equal(Of(text), panel.FindByName<Label>("CorretAnswerRate").TextColor);
         Assert.True(IsVisible(panel, "HasWorkedBtn"));
+    }
+
+    [Fact]
+    public void CorrectRate_ShowsTheWholePercent()
+    {
+        // 29/100 は 2 進の小数で割り切れないが、29% と出る
+        var panel = Show(10, "2026-01-01 10:00:00", 29, questionCount: 100);
+
+        Assert.Equal("29", panel.FindByName<Label>("CorretAnswerRate").Text);
     }
 
     /// <summary>

@@ -47,6 +47,11 @@ public static class ViewTestPlatform
     /// </summary>
     public static List<string> Scripts { get; } = new();
 
+    /// <summary>
+    /// JavaScript の返答（Android と同じく、文字列の結果はエスケープされたまま。null: なし）
+    /// </summary>
+    public static string ScriptReply { get; set; }
+
     private static IMauiContext context;
 
     private static readonly HostEssentials essentials = new(Directory.CreateTempSubdirectory("view-tests").FullName, _ => { }, () => { });
@@ -58,6 +63,7 @@ public static class ViewTestPlatform
     {
         Alerts.Clear();
         Scripts.Clear();
+        ScriptReply = null;
         AlertAnswer = true;
         var dispatcher = new InlineDispatcher();
         DispatcherProvider.SetCurrent(dispatcher);
@@ -143,7 +149,7 @@ public static class ViewTestPlatform
     }
 
     /// <summary>
-    /// ページと WebView のハンドラー: ナビゲーション要求にはすぐ完了を返し、JavaScript は記録して返答なし
+    /// ページと WebView のハンドラー: ナビゲーション要求にはすぐ完了を返し、JavaScript は記録して ScriptReply を返す
     /// </summary>
     private sealed class TestViewHandler : ViewHandler<IView, object>
     {
@@ -158,7 +164,7 @@ public static class ViewTestPlatform
                 {
                     Scripts.Add(request.Script);
                 }
-                request.TrySetResult(null);
+                request.TrySetResult(ScriptReply);
             },
         };
 
