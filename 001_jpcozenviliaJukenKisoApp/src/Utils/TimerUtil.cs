@@ -56,10 +56,10 @@ public static class TimerUtil
         var minutes = time.Hours * 60 + time.Minutes;
         if (minutes >= 100)
         {
-            return 99 * 60 + 59;
+            return 99 * SecondsPerMinute + 59;
         }
 
-        return minutes * 60 + seconds;
+        return minutes * SecondsPerMinute + seconds;
     }
 
     /// <summary>
