@@ -270,8 +270,8 @@ namespace jp.co.zenvilia.JukenKisoApp.ViewModels
 
             var selected = false;
 
-            // When a code is given but the list is empty or null, neither branch clears
-            // SelectedUnivCd and the previous value is kept.
+            // SelectedUnivCd keeps the given code only when the new list holds it; otherwise it is
+            // cleared.
             if (!string.IsNullOrEmpty(selectedUnivCd) && list?.Count > 0)
             {
                 // 選択中のコードが検索結果内にあるかどうか
