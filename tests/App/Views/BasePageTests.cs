@@ -89,14 +89,20 @@ public class BasePageTests
         var output = new StringWriter();
         Console.SetOut(output);
 
-        Invoke(nextOperation, showLoading: true);
-        ViewTestPlatform.WaitUntil(() => navigation.Navigation.NavigationStack.Count == 1 && !page.IsTryInvokeRunning);
-        Console.SetOut(console);
+        try
+        {
+            Invoke(nextOperation, showLoading: true);
+            ViewTestPlatform.WaitUntil(() => navigation.Navigation.NavigationStack.Count == 1);
+            // ログアウトの後、読み込み中の表示は消える
+            ViewTestPlatform.WaitUntil(() => output.ToString().Split('\n').Last(line => line.StartsWith("[Loading]")).TrimEnd() == "[Loading] (hide)");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
 
         Assert.Equal(1, runs);
         Assert.Equal(new[] { "タイトル" }, ViewTestPlatform.Alerts);
-        // ログアウトの後、読み込み中の表示は消えている
-        Assert.Equal("[Loading] (hide)", output.ToString().Split('\n').Last(line => line.StartsWith("[Loading]")).TrimEnd());
     }
 
     /// <summary>
