@@ -70,18 +70,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Files
         /// <param name="path">ファイルパス</param>
         private static void Release(string path)
         {
-            // An empty path never has a semaphore, so it is ignored here rather than looked up.
-            if (string.IsNullOrEmpty(path))
-            {
-                return;
-            }
-
+            // Called only after WaitAsync has taken the path, so its semaphore is always there.
             lock (semaphoreList)
             {
-                if (semaphoreList.ContainsKey(path))
-                {
-                    semaphoreList[path].Release();
-                }
+                semaphoreList[path].Release();
             }
         }
         #endregion
