@@ -77,22 +77,22 @@ namespace jp.co.zenvilia.KzemiApiClient.Structs {
         /// <summary>
         /// 小学生を表しているかどうか
         /// </summary>
-        public bool IsPrimarySchool { get; private set; } = false;
+        public bool IsPrimarySchool => SchoolType == SchoolType.PrimarySchool;
 
         /// <summary>
         /// 中学生を表しているかどうか
         /// </summary>
-        public bool IsJuniorHighSchool { get; private set; } = false;
+        public bool IsJuniorHighSchool => SchoolType == SchoolType.JuniorHighSchool;
 
         /// <summary>
         /// 高校生を表しているかどうか
         /// </summary>
-        public bool IsHighSchool { get; private set; } = false;
+        public bool IsHighSchool => SchoolType == SchoolType.HighSchool;
 
         /// <summary>
         /// 卒業済みを表しているかどうか
         /// </summary>
-        public bool IsGraduated { get; private set; } = false;
+        public bool IsGraduated => SchoolType == SchoolType.Graduated;
 
         /// <summary>
         /// どの学校情報なのか
@@ -201,11 +201,6 @@ namespace jp.co.zenvilia.KzemiApiClient.Structs {
                     Grade = 1;
                     break;
             }
-
-            IsPrimarySchool = SchoolType == SchoolType.PrimarySchool;
-            IsJuniorHighSchool = SchoolType == SchoolType.JuniorHighSchool;
-            IsHighSchool = SchoolType == SchoolType.HighSchool;
-            IsGraduated = SchoolType == SchoolType.Graduated;
 
             // The null-forgiving operator holds here because IsValid is only set by a case that
             // matched a non-null literal.
