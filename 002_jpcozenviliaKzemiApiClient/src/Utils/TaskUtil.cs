@@ -213,10 +213,10 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <param name="t7">返却するタスクのリストに追加するためのタスクです。</param>
         /// <param name="t8">返却するタスクのリストに追加するためのタスクです。</param>
         /// <returns>評価した結果のタスクの結果のリスト</returns>
-        public static async Task<Tuple<T1, T2, T3, T4, T5, T6, T7, T8>> ParallelAsync<T1, T2, T3, T4, T5, T6, T7, T8>(Task<T1> t1, Task<T2> t2, Task<T3> t3, Task<T4> t4, Task<T5> t5, Task<T6> t6, Task<T7> t7, Task<T8> t8)
+        public static async Task<Tuple<T1, T2, T3, T4, T5, T6, T7, Tuple<T8>>> ParallelAsync<T1, T2, T3, T4, T5, T6, T7, T8>(Task<T1> t1, Task<T2> t2, Task<T3> t3, Task<T4> t4, Task<T5> t5, Task<T6> t6, Task<T7> t7, Task<T8> t8)
         {
             await Task.WhenAll(new Task[] { t1, t2, t3, t4, t5, t6, t7, t8 });
-            return new Tuple<T1, T2, T3, T4, T5, T6, T7, T8>(t1.Result, t2.Result, t3.Result, t4.Result, t5.Result, t6.Result, t7.Result, t8.Result);
+            return new Tuple<T1, T2, T3, T4, T5, T6, T7, Tuple<T8>>(t1.Result, t2.Result, t3.Result, t4.Result, t5.Result, t6.Result, t7.Result, new Tuple<T8>(t8.Result));
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <param name="t7">返却するタスクのリストに追加するためのタスクです。</param>
         /// <param name="t8">返却するタスクのリストに追加するためのタスクです。</param>
         /// <returns>評価した結果のタスクの結果のリスト</returns>
-        public static async Task<Tuple<T1, T2, T3, T4, T5, T6, T7, T8>> SerialAsync<T1, T2, T3, T4, T5, T6, T7, T8>(Task<T1> t1, Task<T2> t2, Task<T3> t3, Task<T4> t4, Task<T5> t5, Task<T6> t6, Task<T7> t7, Task<T8> t8)
+        public static async Task<Tuple<T1, T2, T3, T4, T5, T6, T7, Tuple<T8>>> SerialAsync<T1, T2, T3, T4, T5, T6, T7, T8>(Task<T1> t1, Task<T2> t2, Task<T3> t3, Task<T4> t4, Task<T5> t5, Task<T6> t6, Task<T7> t7, Task<T8> t8)
         {
             var result1 = await t1;
             var result2 = await t2;
@@ -459,7 +459,7 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
             var result6 = await t6;
             var result7 = await t7;
             var result8 = await t8;
-            return new Tuple<T1, T2, T3, T4, T5, T6, T7, T8>(result1, result2, result3, result4, result5, result6, result7, result8);
+            return new Tuple<T1, T2, T3, T4, T5, T6, T7, Tuple<T8>>(result1, result2, result3, result4, result5, result6, result7, new Tuple<T8>(result8));
         }
     }
 }
