@@ -1,5 +1,6 @@
 using jp.co.zenvilia.KzemiApiClient.Api.Log.Data;
 using jp.co.zenvilia.KzemiApiClient.Utils;
+using System.Text;
 using Xunit;
 
 namespace jp.co.zenvilia.Tests.Library;
@@ -30,5 +31,15 @@ public class JsonUtilTests
 
         Assert.Null(JsonUtil.DeserializeObject<LogRecord>(json).UserKey);
         Assert.Equal("member01", JsonUtil.DeserializeObject<LogRecord>(json, ignoreCase: true).UserKey);
+    }
+
+    [Fact]
+    public async Task DeserializeBytes_ReadsThemInTheGivenEncoding()
+    {
+        var bytes = Encoding.Unicode.GetBytes("{\"user_key\":\"会員01\"}");
+
+        var record = await JsonUtil.DeserializeObjectAsync<LogRecord>(bytes, Encoding.Unicode);
+
+        Assert.Equal("会員01", record.UserKey);
     }
 }

@@ -125,9 +125,12 @@ namespace jp.co.zenvilia.KzemiApiClient.Utils
         /// <param name="stream">Json StringのByteストリーム</param>
         public static async Task<T> DeserializeStreamAsync<T>(Stream stream, Encoding encoding, JsonSerializerOptions setting)
         {
-            // encoding is not used; System.Text.Json reads the stream as UTF-8 in every case.
-            var item = await JsonSerializer.DeserializeAsync<T>(stream, setting);
-            return item;
+            // System.Text.Json はUTF-8で読むため、指定の文字コードからUTF-8に変換しながら読む
+            using (var utf8Stream = Encoding.CreateTranscodingStream(stream, encoding, Encoding.UTF8, leaveOpen: true))
+            {
+                var item = await JsonSerializer.DeserializeAsync<T>(utf8Stream, setting);
+                return item;
+            }
         }
 
         /// <summary>
